@@ -1,0 +1,12 @@
+namespace RBT.Core
+{
+	/// <summary>
+	/// Imperial is the default zero value; the migration converts only when the system is not
+	/// Imperial.
+	/// </summary>
+	public enum UnitSystem
+	{
+		Imperial,
+		Metric
+	}
+}

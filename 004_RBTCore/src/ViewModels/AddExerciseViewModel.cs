@@ -1,0 +1,249 @@
+using System;
+using RBT.Core;
+using Ralsavik.Core;
+using MvvmCross.Core.ViewModels;
+using Acr.UserDialogs;
+using MvvmCross.Platform;
+using System.IO;
+using System.Threading.Tasks;
+using Microsoft.WindowsAzure.Storage.Blob;
+using MvvmCross.Plugins.DownloadCache;
+using Microsoft.WindowsAzure.Storage;
+
+namespace RBT.Core.ViewModels
+{
+	/// <summary>
+	/// Edits ExerciseService.Current, creating and adding an empty exercise when none is set.
+	/// </summary>
+	public class AddExerciseViewModel: BaseViewModel
+	{
+		#region Properties
+		public override string Title { get { return Strings.AddExercise; } }
+		bool _isLoadingImage;
+
+		IExerciseService ExerciseService;
+		Exercise Exercise {
+			get { return ExerciseService.Current; }
+		}
+		#endregion
+
+		#region Constructors
+		public AddExerciseViewModel ()
+		{
+			ExerciseService = Mvx.Resolve<IExerciseService> ();
+			AddMenuItem (Strings.Delete, "ic_delete_white_24dp", Delete, true);
+			SubscribeModel<Exercise> ();
+		}
+
+		public override async void Start()
+		{
+			base.Start();
+			//Make sure the models are loaded properly
+			await WaitForSyncContext ();
+
+			if (Exercise == null) {
+				ExerciseService.Current = new Exercise ();				
+				ExerciseService.Add (Exercise);
+			}
+		}
+		#endregion
+
+		#region Methods
+		public IMvxCommand Delete {
+			get { return new MvvmCross.Core.ViewModels.MvxCommand (DoDelete); }
+		}
+
+		void DoDelete()
+		{
+			ExerciseService.Delete (Exercise);
+			Close (this);
+		}
+
+		public string Name {
+			get{ return Exercise.Name; }
+		}
+
+		public string SmallImage
+		{
+			// While an upload runs, empty strings are returned so the views drop the old cached
+			// image.
+			get { return _isLoadingImage? "" : Exercise.SmallImage; }
+		}
+
+		public string BigImage
+		{
+			get { return _isLoadingImage ? "" : Exercise.BigImage; }
+		}
+
+		public bool AnkleStrap
+		{
+			get { return Exercise.NeedsAnkleStrap; }
+			set
+			{
+				Exercise.NeedsAnkleStrap = value;
+				ExerciseService.Update (Exercise);
+			}
+		}
+
+		public bool IsOneSided
+		{
+			get { return Exercise.IsOneSided; }
+			set
+			{
+				Exercise.IsOneSided = value;
+				ExerciseService.Update (Exercise);
+			}
+		}
+
+		public string SelectedType
+		{
+			get { return this[Exercise.ExerciseTypeResName[Exercise.IntType] ]; }
+		}
+
+		public string SelectedPosition
+		{
+			get { return this[Exercise.ExercisePosResName[Exercise.IntPosition]]; }
+		}
+
+		public IMvxCommand SelectNameCmd {
+			get{ return new MvvmCross.Core.ViewModels.MvxCommand (SelectName); }
+		}
+
+		void SelectName()
+		{
+			var config = new PromptConfig {
+				Title = Strings.Name,
+				InputType = Acr.UserDialogs.InputType.Default,
+				Text = Exercise.Name,
+				IsCancellable = true,
+				OnAction = (res) => {
+					if (res.Ok) {
+						// The name is written to both language fields, so a custom exercise shows
+						// the same name in either language.
+						Exercise.NameFr = res.Text;
+						Exercise.NameEn = res.Text;
+						ExerciseService.Update (Exercise);
+					}
+				}
+			};
+			UserDialogs.Instance.Prompt (config);
+		}
+
+		public IMvxCommand SelectMuscleCmd {
+			get { return new MvvmCross.Core.ViewModels.MvxCommand (SelectMuscle); }
+		}
+
+		void SelectMuscle()
+		{
+			var config = new ActionSheetConfig () {
+				Title = "Select the muscle group this exercise targets"
+			};
+			// These indices are stored in IntType and used to index Exercise.ExerciseTypeResName,
+			// so the order must match that table.
+			config.Add (Strings.Legs, () => { SelectMuscle (0); });
+			config.Add (Strings.Core, () => { SelectMuscle (1); });
+			config.Add (Strings.Back, () => { SelectMuscle (2); });
+			config.Add (Strings.Chest, () => { SelectMuscle (3); });
+			config.Add (Strings.Arms, () => { SelectMuscle (4); });
+			config.Add (Strings.Shoulders, () => { SelectMuscle (5); });
+
+			UserDialogs.Instance.ActionSheet (config);
+		}
+
+		void SelectMuscle(int muscle)
+		{
+			Exercise.IntType = muscle;
+			ExerciseService.Update (Exercise);
+		}
+
+		public IMvxCommand SelectAnchorPointCmd {
+			get { return new MvvmCross.Core.ViewModels.MvxCommand (SelectAnchorPoint); }
+		}
+
+		void SelectAnchorPoint()
+		{
+			var config = new ActionSheetConfig () {
+				Title = "Select the position to anchor the bands"
+			};
+			// Stored in IntPosition and used to index Exercise.ExercisePosResName; the order must
+			// match it.
+			config.Add (Strings.LowOrFeet, () => { SelectPosition (0); });
+			config.Add (Strings.Feet, () => { SelectPosition (1); });
+			config.Add (Strings.Low, () => { SelectPosition (2); });
+			config.Add (Strings.Medium, () => { SelectPosition (3); });
+			config.Add (Strings.High, () => { SelectPosition (4); });
+			UserDialogs.Instance.ActionSheet (config);
+		}
+
+		void SelectPosition(int position)
+		{
+			Exercise.IntPosition = position;
+			ExerciseService.Update (Exercise);
+		}
+
+		public async void ChangeThumbnail(byte[] image)
+		{
+			//Delete old image in the cache
+			Mvx.Resolve<IMvxFileDownloadCache> ().Clear (Exercise.SmallImage); 
+
+			//Upload new image
+			await UploadImage (Exercise.Id + "_a.png", image);
+
+			// Reset small image url for the new image to appear 
+			if (!String.IsNullOrEmpty (Exercise.SmallImageUrl)) {
+				Exercise.SmallImageUrl = "";
+				ExerciseService.Update (Exercise).Forget ();
+			}
+			//Raise all changed properties (because the images won't change for boolean change db update)
+			this.RaiseAllPropertiesChanged ();
+		}
+
+		public async void ChangeImage(byte[] image)
+		{
+			//Delete old image in the cache
+			Mvx.Resolve<IMvxFileDownloadCache> ().Clear (Exercise.BigImage); 
+
+			await UploadImage (Exercise.Id + "_b.png", image);
+
+
+			// Reset big image url for the new image to appear 
+			if (!String.IsNullOrEmpty (Exercise.BigImageUrl)) {
+				Exercise.BigImageUrl = "";
+				ExerciseService.Update (Exercise).Forget ();
+			}
+			//Raise all changed properties (because the images won't change for boolean change db update)
+			this.RaiseAllPropertiesChanged ();
+		}
+
+		public async Task UploadImage(string id, byte[] bytes)
+		{
+			//Warn the UI thread that image is loading
+			_isLoadingImage = true;
+			// Raising every property makes SmallImage and BigImage return empty while the upload
+			// runs.
+			RaiseAllPropertiesChanged ();
+
+			CloudStorageAccount cloudStorageAccount = CloudStorageAccount.Parse("DefaultEndpointsProtocol=https;AccountName=examplestorage;AccountKey=YOUR_STORAGE_ACCOUNT_KEY;BlobEndpoint=https://blob.storage.example/;TableEndpoint=https://table.storage.example/;QueueEndpoint=https://queue.storage.example/;FileEndpoint=https://file.storage.example/");
+			CloudBlobClient blobclient = cloudStorageAccount.CreateCloudBlobClient();
+			var container = blobclient.GetContainerReference("images");
+
+			try {
+				CloudBlockBlob blockBlob = container.GetBlockBlobReference(id);
+
+				// The old blob is removed before uploading under the same name.
+				await blockBlob.DeleteIfExistsAsync ();
+				using (MemoryStream memStream = new MemoryStream (bytes.Length)) {
+					memStream.Write (bytes, 0, bytes.Length);
+					memStream.Position = 0;
+					await blockBlob.UploadFromStreamAsync (memStream);
+				}
+			} catch(Exception) {
+				//ignore
+			}
+
+			//Warn the UI thread that image is available
+			_isLoadingImage = false;
+		}
+		#endregion
+	}
+}

@@ -1,0 +1,112 @@
+using Android.App;
+using Android.Content.PM;
+using Android.Graphics;
+using Android.OS;
+using Android.Runtime;
+using Android.Views;
+using Android.Widget;
+using MvvmCross.Binding.BindingContext;
+using Ralsavik.Droid;
+using Android.Support.Design.Widget;
+using Android.Support.V4.Widget;
+using MvvmCross.Droid.Shared.Attributes;
+using RBT.Core.ViewModels;
+using RBT.Core;
+using Android.Content;
+using System.IO;
+
+namespace RBT.Droid.Views
+{
+    [MvxFragment(typeof(MainViewModel), Resource.Id.content_frame)]
+    [Register("rbt.droid.views.AddExerciseView")]
+    public class AddExerciseView : BaseFragment<AddExerciseViewModel>
+    {
+        protected override int FragmentId
+        {
+            get
+            {
+                return Resource.Layout.frag_addexercise;
+            }
+        }
+
+        /// <summary>
+        /// These request codes tell thumbnail picks apart from image picks in OnActivityResult.
+        /// </summary>
+        public static readonly int PickThumbnailId = 1000;
+        public static readonly int PickImageId = 1001;
+
+        public override Android.Views.View OnCreateView(Android.Views.LayoutInflater inflater, Android.Views.ViewGroup container, Android.OS.Bundle savedInstanceState)
+        {
+            var codeView = base.OnCreateView(inflater, container, savedInstanceState);
+
+            codeView.FindViewById<LinearLayout>(Resource.Id.btnSelectThumb).Click += _imageView_Click;
+            codeView.FindViewById<LinearLayout>(Resource.Id.btnSelectImage).Click += _imageView2_Click;
+            return codeView;
+        }
+
+        void _imageView_Click(object sender, System.EventArgs e)
+        {
+            var imageIntent = new Intent();
+            imageIntent.SetType("image/*");
+            imageIntent.SetAction(Intent.ActionGetContent);
+            StartActivityForResult(Intent.CreateChooser(imageIntent, "Select Picture"), PickThumbnailId);
+        }
+
+        void _imageView2_Click(object sender, System.EventArgs e)
+        {
+            var imageIntent = new Intent();
+            imageIntent.SetType("image/*");
+            imageIntent.SetAction(Intent.ActionGetContent);
+            StartActivityForResult(Intent.CreateChooser(imageIntent, "Select Picture"), PickImageId);
+        }
+
+        public override void OnActivityResult(int requestCode, int resultCode, Android.Content.Intent data)
+        {
+            // A cancelled pick, or a result without data, changes nothing.
+            if (resultCode != (int)Result.Ok || data == null)
+                return;
+
+            if (requestCode == PickThumbnailId)
+            {
+                // The scaling ignores aspect ratio: a 1000x1000 picture becomes exactly 128x128
+                // here, and 768x512 in the image branch.
+                var image = GetImage(data.Data, 128, 128);
+                ViewModel.ChangeThumbnail(image);
+            }
+
+            if (requestCode == PickImageId)
+            {
+                // Pulled image from gallery
+                var image = GetImage(data.Data, 768, 512);
+                ViewModel.ChangeImage(image);
+            }
+        }
+
+        /// <summary>
+        /// Decodes the picture, scales it to exactly width by height, and returns PNG bytes. PNG is
+        /// lossless, so the quality value 100 has no effect.
+        /// </summary>
+        byte[] GetImage(Android.Net.Uri uri, int width, int height)
+        {
+            var stream = Activity.ContentResolver.OpenInputStream(uri);
+            var options = new BitmapFactory.Options { InPurgeable = true };
+
+            var original = BitmapFactory.DecodeStream(stream, null, options);
+            var image = Bitmap.CreateScaledBitmap(original, width, height, false);
+
+            // The full-size bitmap is released before compressing, so it and the compressed copy
+            // are not held at the same time.
+            original.Dispose();
+
+            var memStream = new MemoryStream();
+            memStream.SetLength(0);
+            image.Compress(Bitmap.CompressFormat.Png, 100, memStream);
+            image.Dispose();
+            System.GC.Collect();
+            var bytes = memStream.ToArray();
+            memStream.Close();
+
+            return bytes;
+        }
+    }
+}

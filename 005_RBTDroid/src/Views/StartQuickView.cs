@@ -1,0 +1,34 @@
+using Android.App;
+using Android.Content.PM;
+using Android.OS;
+using Android.Runtime;
+using Android.Views;
+using Android.Widget;
+using MvvmCross.Binding.BindingContext;
+using Ralsavik.Droid;
+using Android.Support.Design.Widget;
+using Android.Support.V4.Widget;
+using Toolbar = Android.Support.V7.Widget.Toolbar;
+using MvvmCross.Droid.Shared.Attributes;
+using RBT.Core.ViewModels;
+using RBT.Core;
+
+namespace RBT.Droid.Views
+{
+    /// <summary>
+    /// Only supplies the layout id. MvxFragment places it in MainViewModel's content frame when
+    /// StartQuickViewModel is shown.
+    /// </summary>
+    [MvxFragment(typeof(MainViewModel), Resource.Id.content_frame)]
+    [Register("rbt.droid.views.StartQuickView")]
+    public class StartQuickView : BaseFragment<StartQuickViewModel>
+    {
+        protected override int FragmentId
+        {
+            get
+            {
+                return Resource.Layout.frag_startquick;
+            }
+        }
+    }
+}
