@@ -84,12 +84,11 @@ namespace Ralsavik.Core
 					await Client.SyncContext.InitializeAsync(store);
 				}
 				await this.InternalRestoreData();
-				// On an exception this line is skipped, so IsRestoring stays true.
 				IsRestoring = false;
 			}
 			catch (Exception)
 			{
-
+				IsRestoring = false;
 			}
 		}
 

@@ -81,7 +81,7 @@ namespace Ralsavik.Core
         /// Pull and push are separate flags, so a reload can refresh from the backend, send pending
         /// local changes, both, or neither.
         /// </summary>
-        Task Reload(bool pull, bool push);
+        Task Reload(bool pull, bool push = true);
 
         TModel Current { get; set; }
 

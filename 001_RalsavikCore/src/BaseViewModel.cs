@@ -135,7 +135,7 @@ namespace Ralsavik.Core
             Tokens.Add(Messenger.Subscribe<ModelChangedMsg<TModel>>((ModelChangedMsg<TModel> msg) => { action.Invoke(); }));
         }
 
-        protected void SubscribeModel<TModel>(Raise property) where TModel : BaseModel
+        protected void SubscribeModel<TModel>(Raise property = Raise.All) where TModel : BaseModel
         {
             switch (property)
             {
@@ -155,7 +155,7 @@ namespace Ralsavik.Core
             Tokens.Add(Messenger.Subscribe<CurrentChangedMsg<TModel>>((CurrentChangedMsg<TModel> msg) => { action.Invoke(); }));
         }
 
-        protected void SubscribeCurrent<TModel>(Raise property) where TModel : BaseModel
+        protected void SubscribeCurrent<TModel>(Raise property = Raise.All) where TModel : BaseModel
         {
             switch (property)
             {

@@ -95,14 +95,14 @@ namespace Ralsavik.Droid
 			{
                 _Order = value;
                 // none hides the sort arrow; asc shows key_up, anything else key_down.
-                if (_Order == OrderEnum.none)
+                if (_Order == OrderEnum.None)
                 {
                     ImageView.Visibility = ViewStates.Invisible;
                 }
                 else
                 {
                     ImageView.Visibility = ViewStates.Visible;
-                    if (_Order == OrderEnum.asc)
+                    if (_Order == OrderEnum.Ascending)
                     {
                         ImageView.SetImageResource(Resource.Drawable.key_up);
                     }

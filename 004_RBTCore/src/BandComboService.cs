@@ -93,8 +93,8 @@ namespace RBT.Core
         }
 
         /// <summary>
-        /// An exact min/max match is returned first; otherwise the index of the first combination
-        /// heavier than the request, or the last index.
+        /// An exact min/max match is returned first; otherwise, of the first combination heavier
+        /// than the request and the one before it, the index of the closer by average, or the last index.
         /// </summary>
         public int GetClosestBandCombinationIdx(float MinWeight, float MaxWeight)
         {
@@ -109,9 +109,9 @@ namespace RBT.Core
                 {
                     float avg = (MinWeight + MaxWeight) / 2.0f;
                     float thisAvg = (_bandCombinations[j].MinWeight + _bandCombinations[j].MaxWeight) / 2.0f;
-                    float previousAvg = (_bandCombinations[j].MinWeight + _bandCombinations[j].MaxWeight) / 2.0f;
+                    float previousAvg = (_bandCombinations[Math.Max(j - 1, 0)].MinWeight + _bandCombinations[Math.Max(j - 1, 0)].MaxWeight) / 2.0f;
 
-                    if (Math.Abs(avg - thisAvg) < Math.Abs(avg - previousAvg))
+                    if (Math.Abs(avg - previousAvg) < Math.Abs(avg - thisAvg))
                         return j - 1;
                     else
                         return j;
@@ -125,8 +125,6 @@ namespace RBT.Core
             if (_bandCombinations.Count == 0)
                 return null;
             var index = GetClosestBandCombinationIdx(minWeight, maxWeight);
-            // GetClosestBandCombinationIdx can return -1 when the first combination is already
-            // heavier than the request.
             if (index == -1)
                 return _bandCombinations[0];
             if (index == _bandCombinations.Count - 1)

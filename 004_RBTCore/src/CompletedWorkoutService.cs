@@ -1,5 +1,4 @@
 using Ralsavik.Core;
-using Ralsavik.Core.Cache;
 using MvvmCross.Platform;
 using System;
 using System.Collections.Generic;

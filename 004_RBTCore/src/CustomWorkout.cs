@@ -110,8 +110,7 @@ namespace RBT.Core
                 return;
             }
 
-            // Reset to false, but the &= below can then never become true.
-            _IsAllTime = false;
+            _IsAllTime = true;
             _NbSets = 0;
             _Time = 0;
             foreach (var item in WorkoutItems)

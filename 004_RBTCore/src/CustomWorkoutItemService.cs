@@ -10,11 +10,6 @@ using System.Collections.Generic;
 
 namespace RBT.Core
 {
-	public interface ICustomWorkoutItemService : IBasePrivateCollectionService<CustomWorkoutItem>
-	{
-		List<CustomWorkoutItem> GetItems(string Id);
-	}
-
 	public class CustomWorkoutItemService : BasePrivateCollectionService<CustomWorkoutItem>,ICustomWorkoutItemService
 	{
 		public List<CustomWorkoutItem> GetItems(string Id)

@@ -26,7 +26,7 @@ namespace RBT.Core
             await CustomWorkoutItemService.Update(item.WorkoutItems, true);
             await Table.UpdateAsync(item);
             item.WorkoutItems.Sort((cw1, cw2) => cw1.Position - cw2.Position);
-            await Reload(forceReload: true);
+            await Reload(false, push);
         }
 
         public string DeletingWorkoutId { get; set; }

@@ -125,13 +125,14 @@ namespace RBT.Core
 
 
 		/// <summary>
-		/// This check is asymmetric. LowOrFeet matches Low or Feet only as the second argument, so
-		/// (LowOrFeet, Low) is false.
+		/// LowOrFeet matches Low or Feet in either order.
 		/// </summary>
 		public static bool AreSamePosition(PositionType positionType1, PositionType positionType2)
 		{
 			if (positionType1 == positionType2)
 				return true;
+			if (positionType1 == PositionType.LowOrFeet)
+				return AreSamePosition(positionType2, positionType1);
 			if (positionType2 == PositionType.LowOrFeet)
 			{
 				if (positionType1 == PositionType.Low ||

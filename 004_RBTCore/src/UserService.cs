@@ -6,17 +6,6 @@ using MvvmCross.Platform;
 
 namespace RBT.Core
 {
-	public interface IUserService:IBaseUserService<User>
-	{
-		string GetWeightStr(float weight);
-		float GetWeightInLbs(float weight);
-		float GetWeightFromLbs(float weight);
-		string BandWeightStr(double minWeight, double maxWeight);
-		string CurrentUnitSystemStr { get; }
-		string WeightStr { get; }
-		int Weight { get; set; }
-	}
-
 	public class UserService : BaseUserService<User>,IUserService
 	{
 		protected override async Task OnSetup()

@@ -1,5 +1,4 @@
 namespace RBT.Droid {
-	[System.CodeDom.Compiler.GeneratedCodeAttribute("Xamarin.Android.Build.Tasks", "1.0.0.0")]
 	public partial class Resource {
 		
 		public class String {
@@ -1059,6 +1058,17 @@ namespace RBT.Droid {
 			
 			// aapt resource value: 0x7f0a0155
 			public const int widelatpulldown = 2131362133;
+			
+			// Added by hand (there is no aapt step): strings the layouts use.
+			public const int AddBand = 2131362144;
+			public const int AverageResistance = 2131362145;
+			public const int BandTensionType = 2131362146;
+			public const int MaxResistance = 2131362147;
+			public const int MinResistance = 2131362148;
+			public const int SignInFacebook = 2131362149;
+			public const int SignInGoogle = 2131362150;
+			public const int SignInMicrosoft = 2131362151;
+			public const int SignInTwitter = 2131362152;
 			
 			static String() {
 				global::Android.Runtime.ResourceIdManager.UpdateIdValues();

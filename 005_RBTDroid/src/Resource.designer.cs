@@ -15,34 +15,34 @@ namespace RBT.Droid
 			public const int BuyBtn = 2131755133;
 			
 			// aapt resource value: 0x7f1000f5
-			public const int CalTextView = 2131755253;
+			public const int menu_cal = 2131755253;
 			
 			// aapt resource value: 0x7f1000f2
-			public const int DecreaseResistance = 2131755250;
+			public const int cm_decrease = 2131755250;
 			
 			// aapt resource value: 0x7f1000ef
-			public const int Delete = 2131755247;
+			public const int cm_remove = 2131755247;
 			
 			// aapt resource value: 0x7f1000ee
-			public const int Edit = 2131755246;
+			public const int cm_edit = 2131755246;
 			
 			// aapt resource value: 0x7f1000f6
-			public const int End = 2131755254;
+			public const int menu_end = 2131755254;
 			
 			// aapt resource value: 0x7f1000b6
 			public const int Image = 2131755190;
 			
 			// aapt resource value: 0x7f1000f3
-			public const int IncreaseResistance = 2131755251;
+			public const int cm_share = 2131755251;
 			
 			// aapt resource value: 0x7f1000e9
-			public const int MainLayout = 2131755241;
+			public const int linearLayout = 2131755241;
 			
 			// aapt resource value: 0x7f1000f1
-			public const int MoveDown = 2131755249;
+			public const int cm_movedown = 2131755249;
 			
 			// aapt resource value: 0x7f1000f0
-			public const int MoveUp = 2131755248;
+			public const int cm_moveup = 2131755248;
 			
 			// aapt resource value: 0x7f10000b
 			public const int MvvmCrossTagId = 2131755019;
@@ -54,7 +54,7 @@ namespace RBT.Droid
 			public const int ProgressBar = 2131755242;
 			
 			// aapt resource value: 0x7f1000f4
-			public const int Rating = 2131755252;
+			public const int cm_changerating = 2131755252;
 			
 			// aapt resource value: 0x7f1000b8
 			public const int SubTitle = 2131755192;
@@ -165,7 +165,7 @@ namespace RBT.Droid
 			public const int button_update = 2131755176;
 			
 			// aapt resource value: 0x7f100090
-			public const int calView = 2131755152;
+			public const int calendarView = 2131755152;
 			
 			// aapt resource value: 0x7f1000d8
 			public const int cancel_action = 2131755224;
@@ -309,10 +309,10 @@ namespace RBT.Droid
 			public const int image = 2131755086;
 			
 			// aapt resource value: 0x7f10007a
-			public const int imageView1 = 2131755130;
+			public const int btnSelectThumb = 2131755130;
 			
 			// aapt resource value: 0x7f10007b
-			public const int imageView2 = 2131755131;
+			public const int btnSelectImage = 2131755131;
 			
 			// aapt resource value: 0x7f1000d4
 			public const int image_view_row_icon = 2131755220;
@@ -384,10 +384,10 @@ namespace RBT.Droid
 			public const int list_item = 2131755088;
 			
 			// aapt resource value: 0x7f100079
-			public const int listview = 2131755129;
+			public const int simpleExpandableListView = 2131755129;
 			
 			// aapt resource value: 0x7f10008f
-			public const int listview22 = 2131755151;
+			public const int expandableListView = 2131755151;
 			
 			// aapt resource value: 0x7f1000b0
 			public const int loadingImage = 2131755184;
@@ -492,7 +492,7 @@ namespace RBT.Droid
 			public const int multiply = 2131755058;
 			
 			// aapt resource value: 0x7f1000b5
-			public const int navigation_frame = 2131755189;
+			public const int listview_layout = 2131755189;
 			
 			// aapt resource value: 0x7f100086
 			public const int navigation_header_container = 2131755142;
@@ -519,13 +519,13 @@ namespace RBT.Droid
 			public const int pin = 2131755077;
 			
 			// aapt resource value: 0x7f1000e5
-			public const int plotview = 2131755237;
+			public const int plot1 = 2131755237;
 			
 			// aapt resource value: 0x7f1000e6
 			public const int progressBar1 = 2131755238;
 			
 			// aapt resource value: 0x7f1000eb
-			public const int progressView = 2131755243;
+			public const int rpCounter = 2131755243;
 			
 			// aapt resource value: 0x7f100006
 			public const int progress_circular = 2131755014;
@@ -752,6 +752,67 @@ namespace RBT.Droid
 			// aapt resource value: 0x7f10009e
 			public const int wrapper_messages_buttons = 2131755166;
 			
+			// Added by hand (there is no aapt step): ids the layouts use.
+			public const int anchorPoint = 2131755255;
+			public const int ankleStrap = 2131755256;
+			public const int arms = 2131755257;
+			public const int averageResistance = 2131755258;
+			public const int back = 2131755259;
+			public const int band = 2131755260;
+			public const int bigImage = 2131755261;
+			public const int btnAdd = 2131755262;
+			public const int btnCancel = 2131755263;
+			public const int btnDeleteWorkout = 2131755264;
+			public const int btnEnd = 2131755265;
+			public const int btnExerciseSettings = 2131755266;
+			public const int btnFacebook = 2131755267;
+			public const int btnGo = 2131755268;
+			public const int btnGoogle = 2131755269;
+			public const int btnMicrosoft = 2131755270;
+			public const int btnReset = 2131755271;
+			public const int btnRestore = 2131755272;
+			public const int btnSave = 2131755273;
+			public const int btnSign = 2131755274;
+			public const int btnTwitter = 2131755275;
+			public const int calories = 2131755276;
+			public const int chest = 2131755277;
+			public const int color = 2131755278;
+			public const int core = 2131755279;
+			public const int defaultRestTime = 2131755280;
+			public const int doorAnchor = 2131755281;
+			public const int exercise = 2131755282;
+			public const int inChart = 2131755283;
+			public const int legs = 2131755284;
+			public const int listview = 2131755285;
+			public const int maxResistance = 2131755286;
+			public const int minResistance = 2131755287;
+			public const int muscle = 2131755288;
+			public const int name = 2131755289;
+			public const int nbBands = 2131755290;
+			public const int nbSets = 2131755291;
+			public const int oneSided = 2131755292;
+			public const int position = 2131755293;
+			public const int price = 2131755294;
+			public const int proText = 2131755295;
+			public const int progress = 2131755296;
+			public const int rating = 2131755297;
+			public const int ratingBar = 2131755298;
+			public const int rest = 2131755299;
+			public const int restBetweenSets = 2131755300;
+			public const int set = 2131755301;
+			public const int setLength = 2131755302;
+			public const int setType = 2131755303;
+			public const int shoulders = 2131755304;
+			public const int smallImage = 2131755305;
+			public const int tensionType = 2131755306;
+			public const int timeChangingBands = 2131755307;
+			public const int timeChangingPosition = 2131755308;
+			public const int timeToChangeSides = 2131755309;
+			public const int unitSystem = 2131755310;
+			public const int units = 2131755311;
+			public const int weight = 2131755312;
+			public const int workoutTime = 2131755313;
+			
 			static Id()
 			{
 				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
@@ -942,16 +1003,16 @@ namespace RBT.Droid
 			public const int add_exercise_item = 2130903066;
 			
 			// aapt resource value: 0x7f03001b
-			public const int AddBand = 2130903067;
+			public const int frag_addband = 2130903067;
 			
 			// aapt resource value: 0x7f03001c
-			public const int AddCustom = 2130903068;
+			public const int frag_addcustom = 2130903068;
 			
 			// aapt resource value: 0x7f03001d
-			public const int AddCustomItem = 2130903069;
+			public const int frag_addcustomitem = 2130903069;
 			
 			// aapt resource value: 0x7f03001e
-			public const int AddExercise = 2130903070;
+			public const int frag_addexercise = 2130903070;
 			
 			// aapt resource value: 0x7f03001f
 			public const int alert_dialog_wearable = 2130903071;
@@ -960,7 +1021,7 @@ namespace RBT.Droid
 			public const int band_item = 2130903072;
 			
 			// aapt resource value: 0x7f030021
-			public const int buy = 2130903073;
+			public const int frag_buy = 2130903073;
 			
 			// aapt resource value: 0x7f030022
 			public const int calendarmonth = 2130903074;
@@ -1029,10 +1090,10 @@ namespace RBT.Droid
 			public const int dismiss_overlay = 2130903095;
 			
 			// aapt resource value: 0x7f030038
-			public const int edit_rating = 2130903096;
+			public const int dlg_rating = 2130903096;
 			
 			// aapt resource value: 0x7f030039
-			public const int Equipment = 2130903097;
+			public const int frag_equipment = 2130903097;
 			
 			// aapt resource value: 0x7f03003a
 			public const int error_layout = 2130903098;
@@ -1047,13 +1108,13 @@ namespace RBT.Droid
 			public const int exercise_setting_item = 2130903101;
 			
 			// aapt resource value: 0x7f03003e
-			public const int ExerciseSettings = 2130903102;
+			public const int frag_exercisesettings = 2130903102;
 			
 			// aapt resource value: 0x7f03003f
 			public const int ExerciseTypeItem = 2130903103;
 			
 			// aapt resource value: 0x7f030040
-			public const int History = 2130903104;
+			public const int frag_history = 2130903104;
 			
 			// aapt resource value: 0x7f030041
 			public const int hockeyapp_activity_expiry_info = 2130903105;
@@ -1083,7 +1144,7 @@ namespace RBT.Droid
 			public const int loadingprogress = 2130903113;
 			
 			// aapt resource value: 0x7f03004a
-			public const int Login = 2130903114;
+			public const int frag_login = 2130903114;
 			
 			// aapt resource value: 0x7f03004b
 			public const int Main = 2130903115;
@@ -1140,13 +1201,13 @@ namespace RBT.Droid
 			public const int notification_template_part_time = 2130903132;
 			
 			// aapt resource value: 0x7f03005d
-			public const int Progress = 2130903133;
+			public const int frag_progress = 2130903133;
 			
 			// aapt resource value: 0x7f03005e
 			public const int progress_settings_item = 2130903134;
 			
 			// aapt resource value: 0x7f03005f
-			public const int ProgressSettings = 2130903135;
+			public const int frag_progresssettings = 2130903135;
 			
 			// aapt resource value: 0x7f030060
 			public const int RestItem = 2130903136;
@@ -1161,19 +1222,19 @@ namespace RBT.Droid
 			public const int select_dialog_singlechoice_material = 2130903139;
 			
 			// aapt resource value: 0x7f030064
-			public const int SelectCustom = 2130903140;
+			public const int frag_selectcustom = 2130903140;
 			
 			// aapt resource value: 0x7f030065
 			public const int separation_row = 2130903141;
 			
 			// aapt resource value: 0x7f030066
-			public const int Settings = 2130903142;
+			public const int frag_settings = 2130903142;
 			
 			// aapt resource value: 0x7f030067
-			public const int StartCustom = 2130903143;
+			public const int frag_startcustom = 2130903143;
 			
 			// aapt resource value: 0x7f030068
-			public const int StartQuick = 2130903144;
+			public const int frag_startquick = 2130903144;
 			
 			// aapt resource value: 0x7f030069
 			public const int support_simple_spinner_dropdown_item = 2130903145;
@@ -1188,13 +1249,16 @@ namespace RBT.Droid
 			public const int watch_card_content = 2130903148;
 			
 			// aapt resource value: 0x7f03006d
-			public const int Workout = 2130903149;
+			public const int frag_workout = 2130903149;
 			
 			// aapt resource value: 0x7f03006e
-			public const int WorkoutEnd = 2130903150;
+			public const int frag_workoutend = 2130903150;
 			
 			// aapt resource value: 0x7f03006f
-			public const int WorkoutSettings = 2130903151;
+			public const int frag_workoutsettings = 2130903151;
+			
+			// Added by hand (there is no aapt step).
+			public const int frag_selectexercise = 2130903152;
 			
 			static Layout()
 			{
@@ -1210,16 +1274,16 @@ namespace RBT.Droid
 		{
 			
 			// aapt resource value: 0x7f110000
-			public const int AddExerciseCAB = 2131820544;
+			public const int addcustom_cab = 2131820544;
 			
 			// aapt resource value: 0x7f110001
-			public const int ExerciseSettingsCAB = 2131820545;
+			public const int favorites_cab = 2131820545;
 			
 			// aapt resource value: 0x7f110002
-			public const int WorkoutEndCAB = 2131820546;
+			public const int workout_end = 2131820546;
 			
 			// aapt resource value: 0x7f110003
-			public const int WorkoutMenu = 2131820547;
+			public const int menu_frag_workout = 2131820547;
 			
 			static Menu()
 			{

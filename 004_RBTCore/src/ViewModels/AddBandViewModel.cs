@@ -20,7 +20,7 @@ namespace RBT.Core.ViewModels
         {
             BandService = Mvx.Resolve<IBandService>();
             UserService = Mvx.Resolve<IUserService>();
-            SubscribeModel<Band>(Raise.None);
+            SubscribeModel<Band>(Raise.All);
             AddMenuItem(Strings.Delete, "ic_delete_white_24dp", Delete, true);
         }
 

@@ -2,7 +2,6 @@ using System.Threading.Tasks;
 using Ralsavik.Core;
 using System.Collections.Generic;
 using System;
-using RBT.Core.Model;
 using System.Linq;
 using Acr.UserDialogs;
 using MvvmCross.Platform;

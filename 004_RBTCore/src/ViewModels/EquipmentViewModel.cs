@@ -22,9 +22,9 @@ namespace RBT.Core.ViewModels
             UserService = Mvx.Resolve<IUserService>();
             BandService = Mvx.Resolve<IBandService>();
 
-            // Band changes refresh the Bands list; user changes raise nothing here.
+            // Band changes refresh the Bands list; user changes refresh every label.
             SubscribeModel<Band>("Bands");
-            SubscribeModel<User>(Raise.None);
+            SubscribeModel<User>(Raise.All);
         }
 
         public int NbBands

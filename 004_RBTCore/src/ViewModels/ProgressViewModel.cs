@@ -176,11 +176,9 @@ namespace RBT.Core.ViewModels
                     }
 
                     if (previous != null)
-                        _DataPoints[item.ExerciseId].Add(new DataPoint(DateTimeAxis.ToDouble(CompletedWorkoutService.Get(previous.CompletedWorkoutId).Date), (previous.MinWeight + previous.MaxWeight / (float)2)));
+                        _DataPoints[item.ExerciseId].Add(new DataPoint(DateTimeAxis.ToDouble(CompletedWorkoutService.Get(previous.CompletedWorkoutId).Date), ((previous.MinWeight + previous.MaxWeight) / (float)2)));
 
-                    // The y value is MinWeight + MaxWeight / 2 by operator precedence; e.g. min
-                    // 10, max 20 gives 20.
-                    _DataPoints[item.ExerciseId].Add(new DataPoint(DateTimeAxis.ToDouble(workout.Date), (item.MinWeight + item.MaxWeight / (float)2)));
+                    _DataPoints[item.ExerciseId].Add(new DataPoint(DateTimeAxis.ToDouble(workout.Date), ((item.MinWeight + item.MaxWeight) / (float)2)));
                 }
 
                 // Exercises whose last items were skipped as unchanged get a closing point at
@@ -188,7 +186,7 @@ namespace RBT.Core.ViewModels
                 foreach (string id in isUnchanged.Keys)
                 {
                     if (isUnchanged[id])
-                        _DataPoints[id].Add(new DataPoint(DateTimeAxis.ToDouble(CompletedWorkoutService.Get(lastItems[id].CompletedWorkoutId).Date), (lastItems[id].MinWeight + lastItems[id].MaxWeight / (float)2)));
+                        _DataPoints[id].Add(new DataPoint(DateTimeAxis.ToDouble(CompletedWorkoutService.Get(lastItems[id].CompletedWorkoutId).Date), ((lastItems[id].MinWeight + lastItems[id].MaxWeight) / (float)2)));
                 }
 
                 // Axis range comes from the first and last charted items after sorting by date;
@@ -204,7 +202,7 @@ namespace RBT.Core.ViewModels
             }
             catch (Exception)
             {
-
+                ProgressVisible = false;
             }
         }
 

@@ -18,8 +18,8 @@ namespace RBT.Core.ViewModels
         public SettingsViewModel()
         {
             UserService = Mvx.Resolve<IUserService>();
-            // User changes raise nothing here.
-            SubscribeModel<User>(Raise.None);
+            // User changes refresh every label.
+            SubscribeModel<User>(Raise.All);
         }
 
         public string AddTimeChangingBands

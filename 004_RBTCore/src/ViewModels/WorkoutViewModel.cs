@@ -3,7 +3,6 @@ using System.Linq;
 using System.Diagnostics;
 using System.Threading.Tasks;
 using Ralsavik.Core;
-using RBT.Core.Model;
 using MvvmCross.Platform.UI;
 using MvvmCross.Platform;
 using MvvmCross.Core.ViewModels;
@@ -527,7 +526,6 @@ namespace RBT.Core.ViewModels
                 else
                 {
                     MaxValue = _workoutService.CurrentWorkout.CurrentWorkoutItem.NbReps * 1000;
-                    Count = 1;
                 }
                 var title = _workoutService.CurrentWorkout.CurrentWorkoutItem.Exercise.Name;
                 if (_workoutService.CurrentWorkout.CurrentWorkoutItem.Exercise.IsOneSided)
