@@ -8,7 +8,9 @@ using System.Linq.Expressions;
 using System.Reflection;
 using System.Text;
 using MvvmCross.Binding.BindingContext;
+using MvvmCross.Platform;
 using MvvmCross.Platform.Converters;
+using MvvmCross.Platform.Platform;
 
 namespace MvvmCross.Binding
 {
@@ -133,6 +135,17 @@ namespace MvvmCross.Binding
 				return value is string text ? Enum.Parse(plain, text, true) : Enum.ToObject(plain, value);
 			}
 			return Convert.ChangeType(value, plain, CultureInfo.CurrentCulture);
+		}
+
+		// A failed binding update is traced (through the registered IMvxTrace), never thrown into the app.
+		public static void TraceError(string message)
+		{
+			IMvxTrace trace;
+			if (Mvx.TryResolve(out trace))
+			{
+				trace.Trace(MvxTraceLevel.Error, "MvxBind", message);
+			}
+			System.Diagnostics.Debug.WriteLine("MvxBind: " + message);
 		}
 
 		// Top-level split that ignores separators inside brackets, parentheses and quotes.
@@ -465,13 +478,17 @@ namespace MvvmCross.Binding
 			{
 				return;
 			}
-			var value = !available && _description.FallbackValue != null ? _description.FallbackValue
-				: _converter == null ? current
-				: _converter.Convert(current, typeof(object), _description.ConverterParameter, CultureInfo.CurrentUICulture);
 			_updatingTarget = true;
 			try
 			{
+				var value = !available && _description.FallbackValue != null ? _description.FallbackValue
+					: _converter == null ? current
+					: _converter.Convert(current, typeof(object), _description.ConverterParameter, CultureInfo.CurrentUICulture);
 				_target.SetValue(value);
+			}
+			catch (Exception x)
+			{
+				MvxBindingEngine.TraceError("Binding '" + _description.TargetName + " " + _description.SourcePath + "' failed to update its target: " + (x is TargetInvocationException t ? t.InnerException : x).Message);
 			}
 			finally
 			{

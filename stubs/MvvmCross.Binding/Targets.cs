@@ -87,18 +87,33 @@ namespace MvvmCross.Binding
 		}
 	}
 
+	// A property with an event named <Property>Changed is two-way: the event sends the new value back.
 	internal class MvxPropertyTargetBinding : MvxTargetBinding
 	{
 		private readonly PropertyInfo _property;
+		private readonly EventInfo _changed;
+		private readonly EventHandler _handler;
 
 		public MvxPropertyTargetBinding(object target, PropertyInfo property) : base(target)
 		{
 			_property = property;
+			_changed = target.GetType().GetEvent(property.Name + "Changed", BindingFlags.Public | BindingFlags.Instance);
+			if (_changed?.EventHandlerType == typeof(EventHandler))
+			{
+				_handler = (s, e) => RaiseValueChanged(_property.GetValue(Target));
+				_changed.AddEventHandler(target, _handler);
+			}
 		}
 
 		public override void SetValue(object value)
 		{
 			_property.SetValue(Target, MvxBindingEngine.ConvertValue(value, _property.PropertyType));
+		}
+
+		public override void Dispose()
+		{
+			if (_handler != null)
+				_changed.RemoveEventHandler(Target, _handler);
 		}
 	}
 

@@ -32,5 +32,13 @@ namespace RBT.Droid.Views
                 return Resource.Layout.frag_addcustomitem;
             }
         }
+
+        public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
+        {
+            var ret = base.OnCreateView(inflater, container, savedInstanceState);
+            // The exercise row opens the exercise list.
+            ret.FindViewById(Resource.Id.exercise).Click += (sender, e) => ViewModel.DoSelectExercise();
+            return ret;
+        }
     }
 }

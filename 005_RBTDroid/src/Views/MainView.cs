@@ -11,6 +11,7 @@ using Ralsavik.Droid;
 using MvvmCross.Droid.Shared.Attributes;
 using MvvmCross.Platform;
 using Ralsavik.Watch;
+using RBT.Core;
 using RBT.Core.ViewModels;
 
 namespace RBT.Droid.Views
@@ -81,6 +82,7 @@ namespace RBT.Droid.Views
             activityCache.AddFragment<AddExerciseView, AddExerciseViewModel>    ( true, false, true);
             activityCache.AddFragment<AddBandView, AddBandViewModel>            ( true, false, true);
             activityCache.AddFragment<AddCustomItemView, AddCustomItemViewModel>( true, false, true);
+            activityCache.AddFragment<SelectExerciseView, SelectExerciseViewModel>( true, false, true);
             activityCache.AddFragment<LoginView, LoginViewModel>                ( true, false, true);
         }
     }

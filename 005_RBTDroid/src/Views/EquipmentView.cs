@@ -1,0 +1,25 @@
+using Android.Runtime;
+using MvvmCross.Droid.Shared.Attributes;
+using Ralsavik.Droid;
+using RBT.Core;
+using RBT.Core.ViewModels;
+
+namespace RBT.Droid.Views
+{
+    /// <summary>
+    /// Only supplies the layout id. MvxFragment places it in MainViewModel's content frame when
+    /// EquipmentViewModel is shown.
+    /// </summary>
+    [MvxFragment(typeof(MainViewModel), Resource.Id.content_frame)]
+    [Register("rbt.droid.views.EquipmentView")]
+    public class EquipmentView : BaseFragment<EquipmentViewModel>
+    {
+        protected override int FragmentId
+        {
+            get
+            {
+                return Resource.Layout.frag_equipment;
+            }
+        }
+    }
+}

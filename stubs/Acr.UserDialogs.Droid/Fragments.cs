@@ -1,0 +1,47 @@
+// Stand-in for Acr.UserDialogs 6.x Android dialog fragments (AbstractDialogFragment, AbstractAppCompatDialogFragment): a config-built dialog.
+using Android.App;
+using Android.OS;
+using Android.Support.V7.App;
+
+namespace Acr.UserDialogs.Fragments
+{
+	// A framework dialog fragment whose dialog is built from Config by CreateDialog.
+	public abstract class AbstractDialogFragment<T> : DialogFragment where T : class
+	{
+		public T Config { get; set; }
+
+		protected abstract Dialog CreateDialog(T config);
+
+		// The fragment is as cancelable as the dialog built.
+		public override Dialog OnCreateDialog(Bundle savedInstanceState)
+		{
+			var dialog = CreateDialog(Config);
+			Cancelable = dialog.Cancelable;
+			return dialog;
+		}
+	}
+
+	// A support (AppCompat) dialog fragment whose dialog is built from Config by CreateDialog. One recreated by
+	// Android after a restart has no Config (its callbacks are gone): it shows nothing.
+	public abstract class AbstractAppCompatDialogFragment<T> : AppCompatDialogFragment where T : class
+	{
+		public T Config { get; set; }
+
+		protected abstract Dialog CreateDialog(T config);
+
+		public override void OnCreate(Bundle savedInstanceState)
+		{
+			base.OnCreate(savedInstanceState);
+			if (Config == null)
+				ShowsDialog = false;
+		}
+
+		// The fragment is as cancelable as the dialog built.
+		public override Dialog OnCreateDialog(Bundle savedInstanceState)
+		{
+			var dialog = CreateDialog(Config);
+			Cancelable = dialog.Cancelable;
+			return dialog;
+		}
+	}
+}
