@@ -49,13 +49,24 @@ namespace Ralsavik.Droid
 		{
 			base.OnResume();
 			ShowTitle();
+			if (ViewModel != null)
+				ViewModel.PropertyChanged += TitleChanged;
 			ViewModel?.Resume();
 		}
 
 		public override void OnPause()
 		{
 			base.OnPause();
+			if (ViewModel != null)
+				ViewModel.PropertyChanged -= TitleChanged;
 			ViewModel?.Stop();
+		}
+
+		// The toolbar follows the view model's Title (the workout's running time).
+		void TitleChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
+		{
+			if (e.PropertyName == nameof(ViewModel.Title) || string.IsNullOrEmpty(e.PropertyName))
+				ShowTitle();
 		}
 
 		// One item per ViewModel.MenuItems entry: id ItemId, title Name, icon the drawable named ResourceName.

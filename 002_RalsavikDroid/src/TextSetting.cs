@@ -13,23 +13,27 @@ namespace Ralsavik.Droid
         public TextSetting(Context context, IAttributeSet attrs)
             : base(context, attrs)
         {
-            Initialize();
+            Initialize(attrs);
         }
 
         public TextSetting(Context context, IAttributeSet attrs, int defStyle)
             : base(context, attrs, defStyle)
         {
-            Initialize();
+            Initialize(attrs);
         }
 
         TextView textView;
         TextView valueView;
-        void Initialize()
+        void Initialize(IAttributeSet attrs)
         {
             View view = View.Inflate(Context, Ralsavik.Droid.Resource.Layout.text_setting, null);
             textView = view.FindViewById<TextView>(Resource.Id.textview);
             valueView = view.FindViewById<TextView>(Resource.Id.valueview);
             AddView(view);
+            // The label is the layout's android:text.
+            var label = attrs.GetAttributeResourceValue("http://schemas.android.com/apk/res/android", "text", 0);
+            if (label != 0)
+                textView.Text = Context.GetString(label);
         }
 
         public string Text

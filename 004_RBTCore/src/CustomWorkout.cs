@@ -96,6 +96,7 @@ namespace RBT.Core
         {
             _CurrentExerciseIdx = -1;
             _NbSetsDone = 0;
+            _IsTimeCalculated = false;
         }
 
         private bool _IsTimeCalculated;
@@ -136,7 +137,7 @@ namespace RBT.Core
         /// </summary>
         public int GetProgress(double TotalTime, int SetDone)
         {
-            // Uses the cached total; the first call fixes it until TimeStr forces a recalculation.
+            // Uses the cached total; the first call after Reset fixes it for the run.
             CalculateTime();
 
             if (_IsAllTime)

@@ -425,8 +425,15 @@ namespace AndroidHost
 		// Opens the drawer.
 		public void Drawer() => Do(() => DrawerLayout().OpenDrawer(GravityCompat.Start));
 
-		// Picks a drawer entry by number (from 1) or title.
-		public void Drawer(string entry) => Do(() =>
+		// Picks a drawer entry by number (from 1) or title. The app's drawer waits 250 ms off the UI thread before it
+		// navigates, so the command lets that time pass before it settles.
+		public void Drawer(string entry)
+		{
+			PickDrawerEntry(entry);
+			Wait(0.25);
+		}
+
+		void PickDrawerEntry(string entry) => Do(() =>
 		{
 			var d = DrawerLayout();
 			d.OpenDrawer(GravityCompat.Start);
@@ -464,9 +471,15 @@ namespace AndroidHost
 			lv.PerformItemClick(row, n - 1, lv.GetItemIdAtPosition(n - 1));
 		});
 
-		// Sets the top dialog's NumberPicker (a number, or one of its displayed values); `dialog ok` confirms.
+		// Sets the top dialog's NumberPicker (a number, or one of its displayed values); `dialog ok` confirms. With no
+		// dialog open, sets the stars of the screen's RatingBar (a dialog-styled activity).
 		public void Number(string value) => Do(() =>
 		{
+			if (TopDialog() == null && Shown(Root()).OfType<RatingBar>().FirstOrDefault() is RatingBar stars)
+			{
+				stars.SetRating(Float(value), true);
+				return;
+			}
 			var p = Shown(TopDialog()?.ContentView).OfType<NumberPicker>().FirstOrDefault() ?? throw new CommandException("no dialog with a number");
 			var shown = p.GetDisplayedValues();
 			var i = shown == null ? -1 : Array.IndexOf(shown, value);

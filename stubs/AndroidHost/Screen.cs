@@ -107,6 +107,7 @@ namespace AndroidHost
 					CompoundButton c => (TextOf(x) is { Length: > 0 } t ? Q(t) + " " : "") + (c.Checked ? "[x]" : "[ ]"),
 					TextView t => t.Text.Length > 0 ? t.Text : null,
 					ViewGroup => null,
+					_ when x.Background is Android.Graphics.Drawables.ColorDrawable d => d.Color.ToString(),
 					_ => Props(x),
 				}).Where(s => !string.IsNullOrEmpty(s));
 				sb.Append(' ', depth * 2).AppendLine($"{label}. {string.Join(" | ", parts)}{state}");
@@ -143,6 +144,9 @@ namespace AndroidHost
 					break;
 				case AdapterView or RecyclerView:
 					parts.Add($"{((ViewGroup)v).ChildCount} rows");
+					break;
+				case { Background: Android.Graphics.Drawables.ColorDrawable c } when v.GetType() == typeof(View):
+					parts.Add(c.Color.ToString());
 					break;
 			}
 			if (!v.Enabled)

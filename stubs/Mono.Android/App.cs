@@ -67,6 +67,9 @@ namespace Android.App
 
 		public override string PackageName => _package ?? base.PackageName;
 
+		// An application is its own application context (so its package names the app).
+		public override Context ApplicationContext => this;
+
 		internal static Application Of(Type activityType)
 		{
 			var name = activityType.Assembly.GetName().Name.ToLowerInvariant();

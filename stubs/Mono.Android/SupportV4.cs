@@ -307,6 +307,7 @@ namespace Android.Support.V4.App
 		readonly Queue<FragmentTransaction> _pending = new Queue<FragmentTransaction>();
 		int _state;
 		bool _busy;
+		List<Fragment> _readded;
 
 		// A manager first used late starts at its activity's current state.
 		internal FragmentManager(FragmentActivity host)
@@ -364,6 +365,7 @@ namespace Android.Support.V4.App
 			if (index < 0 || index >= _stack.Count)
 				return false;
 			var removed = new List<Fragment>();
+			_readded = new List<Fragment>();
 			while (_stack.Count > index)
 			{
 				var e = _stack[_stack.Count - 1];
@@ -371,6 +373,11 @@ namespace Android.Support.V4.App
 				for (var i = e.Ops.Count - 1; i >= 0; i--)
 					Run(e.Ops[i].Cmd % 2 == 1 ? e.Ops[i].Cmd + 1 : e.Ops[i].Cmd - 1, e.Ops[i].F, removed);
 			}
+			// As Android, a pop of several entries brings up only the fragments added once all are popped.
+			var readded = _readded;
+			_readded = null;
+			foreach (var f in readded.Where(_added.Contains))
+				Move(f, _state);
 			Settle(removed);
 			BackStackChanged?.Invoke(this, EventArgs.Empty);
 			return true;
@@ -431,7 +438,10 @@ namespace Android.Support.V4.App
 				_added.Add(f);
 				f.IsAdded = true;
 				removed.Remove(f);
-				Move(f, _state);
+				if (_readded != null)
+					_readded.Add(f);
+				else
+					Move(f, _state);
 			}
 			else if (cmd == 2 && _added.Remove(f))
 			{

@@ -265,10 +265,19 @@ namespace MvvmCross.Binding.Droid.Views
 
 		public event EventHandler SelectedItemPositionChanged;
 
+		// The selected row is shown Activated.
 		public int SelectedItemPosition
 		{
 			get { return _selectedItemPosition; }
-			set { _selectedItemPosition = value; }
+			set
+			{
+				_selectedItemPosition = value;
+				ClearChoices();
+				if (value >= 0)
+				{
+					SetItemChecked(value, true);
+				}
+			}
 		}
 
 		public override bool PerformItemClick(View view, int position, long id)
@@ -277,13 +286,14 @@ namespace MvvmCross.Binding.Droid.Views
 			{
 				return base.PerformItemClick(view, position, id);
 			}
-			if (position != _selectedItemPosition)
+			var selected = position != _selectedItemPosition && SelectedItemPositionChanged != null;
+			if (selected)
 			{
-				_selectedItemPosition = position;
-				SelectedItemPositionChanged?.Invoke(this, EventArgs.Empty);
+				SelectedItemPosition = position;
+				SelectedItemPositionChanged(this, EventArgs.Empty);
 			}
 			var handled = base.PerformItemClick(view, position, id);
-			return MvxListViews.Execute(ItemClick, MvxAdapter?.GetRawItem(position)) || handled;
+			return MvxListViews.Execute(ItemClick, MvxAdapter?.GetRawItem(position)) || handled || selected;
 		}
 	}
 

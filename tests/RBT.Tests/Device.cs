@@ -46,6 +46,8 @@ namespace RBT.Tests
 		// Starts the app again on the same folder, as after the process was ended.
 		public void Boot(bool wear = false)
 		{
+			// Ending the last app's activity stops its screens, so no workout of it ticks on.
+			_running?.Do(() => Android.App.Application.CurrentActivity?.Finish());
 			_running?.Dispose();
 			MvxAndroidSetupSingleton.Reset();
 			WearableMessageHub.Reset();

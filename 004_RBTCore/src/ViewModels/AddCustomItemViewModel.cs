@@ -141,6 +141,8 @@ namespace RBT.Core.ViewModels
 
 		public void DoSelectExercise()
 		{
+			// The list opens on this item's exercise, so picking another row always changes it.
+			WorkoutService.SelectedExercise = SelectedExercisePosition;
 			ShowViewModel<SelectExerciseViewModel>();
 		}
 

@@ -186,14 +186,9 @@ namespace RBT.Core.ViewModels
 			//Delete old image in the cache
 			Mvx.Resolve<IMvxFileDownloadCache> ().Clear (Exercise.SmallImage); 
 
-			//Upload new image
-			await UploadImage (Exercise.Id + "_a.png", image);
-
-			// Reset small image url for the new image to appear 
-			if (!String.IsNullOrEmpty (Exercise.SmallImageUrl)) {
-				Exercise.SmallImageUrl = "";
-				ExerciseService.Update (Exercise).Forget ();
-			}
+			//Upload new image, then point the small image url at it
+			Exercise.SmallImageUrl = await UploadImage (Exercise.Id + "_a.png", image);
+			ExerciseService.Update (Exercise).Forget ();
 			//Raise all changed properties (because the images won't change for boolean change db update)
 			this.RaiseAllPropertiesChanged ();
 		}
@@ -203,19 +198,13 @@ namespace RBT.Core.ViewModels
 			//Delete old image in the cache
 			Mvx.Resolve<IMvxFileDownloadCache> ().Clear (Exercise.BigImage); 
 
-			await UploadImage (Exercise.Id + "_b.png", image);
-
-
-			// Reset big image url for the new image to appear 
-			if (!String.IsNullOrEmpty (Exercise.BigImageUrl)) {
-				Exercise.BigImageUrl = "";
-				ExerciseService.Update (Exercise).Forget ();
-			}
+			Exercise.BigImageUrl = await UploadImage (Exercise.Id + "_b.png", image);
+			ExerciseService.Update (Exercise).Forget ();
 			//Raise all changed properties (because the images won't change for boolean change db update)
 			this.RaiseAllPropertiesChanged ();
 		}
 
-		public async Task UploadImage(string id, byte[] bytes)
+		public async Task<string> UploadImage(string id, byte[] bytes)
 		{
 			//Warn the UI thread that image is loading
 			_isLoadingImage = true;
@@ -223,7 +212,7 @@ namespace RBT.Core.ViewModels
 			// runs.
 			RaiseAllPropertiesChanged ();
 
-			CloudStorageAccount cloudStorageAccount = CloudStorageAccount.Parse("DefaultEndpointsProtocol=https;AccountName=examplestorage;AccountKey=YOUR_STORAGE_ACCOUNT_KEY;BlobEndpoint=https://blob.storage.example/;TableEndpoint=https://table.storage.example/;QueueEndpoint=https://queue.storage.example/;FileEndpoint=https://file.storage.example/");
+			CloudStorageAccount cloudStorageAccount = CloudStorageAccount.Parse(Environment.GetEnvironmentVariable("STORAGE_CONNECTION_STRING") ?? "DefaultEndpointsProtocol=https;AccountName=examplestorage;AccountKey=YOUR_STORAGE_ACCOUNT_KEY;BlobEndpoint=https://blob.storage.example/;TableEndpoint=https://table.storage.example/;QueueEndpoint=https://queue.storage.example/;FileEndpoint=https://file.storage.example/");
 			CloudBlobClient blobclient = cloudStorageAccount.CreateCloudBlobClient();
 			var container = blobclient.GetContainerReference("images");
 
@@ -243,6 +232,7 @@ namespace RBT.Core.ViewModels
 
 			//Warn the UI thread that image is available
 			_isLoadingImage = false;
+			return container.GetBlockBlobReference(id).Uri.AbsoluteUri;
 		}
 		#endregion
 	}

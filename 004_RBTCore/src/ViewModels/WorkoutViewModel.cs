@@ -284,14 +284,6 @@ namespace RBT.Core.ViewModels
             _updateTask = null;
         }
 
-        public override void Stop()
-        {
-            base.Stop();
-            // Pausing on stop means that, when the loop resumes, elapsed time is not added to the
-            // workout.
-            _workoutService.IsPaused = true;
-        }
-
         //Events
 
         private void AccelTreament_RepDone(object sender, EventArgs e)

@@ -68,8 +68,6 @@ namespace RBT.Droid.Views
 
             if (requestCode == PickThumbnailId)
             {
-                // The scaling ignores aspect ratio: a 1000x1000 picture becomes exactly 128x128
-                // here, and 768x512 in the image branch.
                 var image = GetImage(data.Data, 128, 128);
                 ViewModel.ChangeThumbnail(image);
             }
@@ -83,8 +81,8 @@ namespace RBT.Droid.Views
         }
 
         /// <summary>
-        /// Decodes the picture, scales it to exactly width by height, and returns PNG bytes. PNG is
-        /// lossless, so the quality value 100 has no effect.
+        /// Decodes the picture, scales it to fit within width by height keeping its aspect ratio, and
+        /// returns PNG bytes. PNG is lossless, so the quality value 100 has no effect.
         /// </summary>
         byte[] GetImage(Android.Net.Uri uri, int width, int height)
         {
@@ -92,7 +90,8 @@ namespace RBT.Droid.Views
             var options = new BitmapFactory.Options { InPurgeable = true };
 
             var original = BitmapFactory.DecodeStream(stream, null, options);
-            var image = Bitmap.CreateScaledBitmap(original, width, height, false);
+            var scale = System.Math.Min((double)width / original.Width, (double)height / original.Height);
+            var image = Bitmap.CreateScaledBitmap(original, (int)System.Math.Round(original.Width * scale), (int)System.Math.Round(original.Height * scale), false);
 
             // The full-size bitmap is released before compressing, so it and the compressed copy
             // are not held at the same time.

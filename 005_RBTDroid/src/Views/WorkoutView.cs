@@ -124,9 +124,6 @@ namespace RBT.Droid.Views
 
             if (_Ad != null)
                 _Ad.Resume();
-
-            // Play runs on every resume, including a return from the background.
-            ViewModel.Play();
         }
 
         public override void OnPause()

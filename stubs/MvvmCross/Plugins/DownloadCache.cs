@@ -63,7 +63,8 @@ namespace MvvmCross.Plugins.DownloadCache
 
 		public void Clear(string httpSource)
 		{
-			System.IO.File.Delete(CachePath(httpSource));
+			if (System.IO.File.Exists(CachePath(httpSource)))
+				System.IO.File.Delete(CachePath(httpSource));
 		}
 	}
 

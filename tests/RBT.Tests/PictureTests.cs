@@ -1,0 +1,50 @@
+using System;
+using System.IO;
+using System.Threading.Tasks;
+using Android.Widget;
+using Microsoft.WindowsAzure.Storage;
+using MvvmCross.Platform;
+using RBT.Core;
+using SkiaSharp;
+using Xamarin.InAppBilling;
+using Xunit;
+
+namespace RBT.Tests
+{
+	// Needs Azurite on 127.0.0.1:10000 (stubs/azurite/start.sh; .ci/run starts it).
+	public class PictureTests : IDisposable
+	{
+		public void Dispose()
+		{
+			InAppBillingStandIn.ClearPurchasesForTest();
+		}
+
+		[Fact]
+		public async Task PicturesPickedForTheThumbnailAndTheImageAreScaledUploadedAndShown()
+		{
+			Environment.SetEnvironmentVariable("STORAGE_CONNECTION_STRING", "UseDevelopmentStorage=true");
+			InAppBillingStandIn.RecordPurchaseForTest("pro_edition");
+			var host = Device.Start().Host;
+			Device.Wait(() => Mvx.Resolve<IUserService>().IsPro);
+			var file = Path.Combine(Device.NewFolder(), "wide.png");
+			using (var wide = new SKBitmap(1000, 500))
+				File.WriteAllBytes(file, wide.Encode(SKEncodedImageFormat.Png, 100).ToArray());
+			host.Drawer("Exercises");
+			host.Tap("btnAdd");
+			host.Tap("btnSelectThumb");
+			host.Picture(file);
+			host.Tap("btnSelectImage");
+			host.Picture(file);
+
+			var id = host.Get(() => Mvx.Resolve<IExerciseService>().Current.Id);
+			var images = CloudStorageAccount.DevelopmentStorageAccount.CreateCloudBlobClient().GetContainerReference("images");
+			foreach (var (name, view, width, height) in new[] { (id + "_a.png", "smallImage", 128, 64), (id + "_b.png", "bigImage", 768, 384) })
+			{
+				var blob = images.GetBlockBlobReference(name);
+				Device.Wait(() => ((TextView)host.Find(view)).Text == blob.Uri.AbsoluteUri);
+				using var png = SKBitmap.Decode(await blob.OpenReadAsync());
+				Assert.Equal((width, height), (png.Width, png.Height));
+			}
+		}
+	}
+}
