@@ -88,6 +88,9 @@ namespace RBT.Tests
 			host.Watch.Row("customList", 1);
 			WatchShowsTheWorkout();
 			AssertRuns<CustomWorkout>();
+			// Only the running workout's screen takes the press.
+			host.Watch.Tap("select");
+			Assert.True(host.Get(() => Workouts.IsPaused));
 		}
 
 		[Fact]

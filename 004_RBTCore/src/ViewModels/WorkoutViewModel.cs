@@ -148,14 +148,9 @@ namespace RBT.Core.ViewModels
             AccelTreament = Mvx.Resolve<IAccelTreatmentService>();
 
             _workoutService = Mvx.Resolve<IWorkoutService>();
-            AccelTreament.RepDone += AccelTreament_RepDone;
 
             //recollect watch event
             Mvx.TryResolve(out _watchCentral);
-            if (_watchCentral != null)
-            {
-                _watchCentral.DataReceived += _pebble_DataReceiver_DataReceived;
-            }
 
             // Start creates the update loop only while this is null, and the loop sets it back to
             // null when it exits, so at most one loop runs at a time.
@@ -253,6 +248,11 @@ namespace RBT.Core.ViewModels
         public override async void Start()
         {
             base.Start();
+            // The services' events are held only while this screen runs, so the screen of a
+            // finished workout no longer counts reps or takes watch presses.
+            AccelTreament.RepDone += AccelTreament_RepDone;
+            if (_watchCentral != null)
+                _watchCentral.DataReceived += _pebble_DataReceiver_DataReceived;
             await WaitForRestore();
 
             if (!_workoutService.WorkoutStarted && _workoutService.CurrentWorkout.CurrentWorkoutItem == null)
@@ -282,6 +282,14 @@ namespace RBT.Core.ViewModels
                 await Task.Delay(33);
             }
             _updateTask = null;
+        }
+
+        public override void Stop()
+        {
+            base.Stop();
+            AccelTreament.RepDone -= AccelTreament_RepDone;
+            if (_watchCentral != null)
+                _watchCentral.DataReceived -= _pebble_DataReceiver_DataReceived;
         }
 
         //Events
