@@ -426,11 +426,11 @@ namespace AndroidHost
 		public void Drawer() => Do(() => DrawerLayout().OpenDrawer(GravityCompat.Start));
 
 		// Picks a drawer entry by number (from 1) or title. The app's drawer waits 250 ms off the UI thread before it
-		// navigates, so the command lets that time pass before it settles.
+		// navigates, so the command lets that time (with a margin for a busy machine) pass before it settles.
 		public void Drawer(string entry)
 		{
 			PickDrawerEntry(entry);
-			Wait(0.25);
+			Wait(0.5);
 		}
 
 		void PickDrawerEntry(string entry) => Do(() =>
