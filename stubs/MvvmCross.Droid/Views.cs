@@ -57,20 +57,10 @@ namespace MvvmCross.Binding.Droid.Views
 			get { return _itemsSource; }
 			set
 			{
-				if (ReferenceEquals(_itemsSource, value) && !ReloadOnAllItemsSourceSets)
+				if (MvxListViews.SwapItemsSource(ref _itemsSource, value, ReloadOnAllItemsSourceSets, OnCollectionChanged))
 				{
-					return;
+					NotifyDataSetChanged();
 				}
-				if (_itemsSource is INotifyCollectionChanged old)
-				{
-					old.CollectionChanged -= OnCollectionChanged;
-				}
-				_itemsSource = value;
-				if (value is INotifyCollectionChanged observable)
-				{
-					observable.CollectionChanged += OnCollectionChanged;
-				}
-				NotifyDataSetChanged();
 			}
 		}
 
@@ -212,6 +202,25 @@ namespace MvvmCross.Binding.Droid.Views
 
 	internal static class MvxListViews
 	{
+		// Moves the collection-changed handler to the new source; false when the same source is set again and needs no reload.
+		public static bool SwapItemsSource(ref IEnumerable itemsSource, IEnumerable value, bool reloadAll, NotifyCollectionChangedEventHandler handler)
+		{
+			if (ReferenceEquals(itemsSource, value) && !reloadAll)
+			{
+				return false;
+			}
+			if (itemsSource is INotifyCollectionChanged old)
+			{
+				old.CollectionChanged -= handler;
+			}
+			itemsSource = value;
+			if (value is INotifyCollectionChanged observable)
+			{
+				observable.CollectionChanged += handler;
+			}
+			return true;
+		}
+
 		// In a multiple-modal list with an action mode open, taps select rows instead (as Android's list does).
 		public static bool InActionMode(ListView view)
 		{
@@ -399,20 +408,10 @@ namespace MvvmCross.Droid.Support.V7.RecyclerView
 			get { return _itemsSource; }
 			set
 			{
-				if (ReferenceEquals(_itemsSource, value) && !ReloadOnAllItemsSourceSets)
+				if (MvxListViews.SwapItemsSource(ref _itemsSource, value, ReloadOnAllItemsSourceSets, OnCollectionChanged))
 				{
-					return;
+					NotifyDataSetChanged();
 				}
-				if (_itemsSource is INotifyCollectionChanged old)
-				{
-					old.CollectionChanged -= OnCollectionChanged;
-				}
-				_itemsSource = value;
-				if (value is INotifyCollectionChanged observable)
-				{
-					observable.CollectionChanged += OnCollectionChanged;
-				}
-				NotifyDataSetChanged();
 			}
 		}
 
