@@ -113,7 +113,11 @@ namespace Ralsavik.Core
             //if we have pending operations, push/pull again otherwise we can't delete as the item is still in the db
             while(AzureService.Client.SyncContext.PendingOperations>0) //force push
             {
+                var pending = AzureService.Client.SyncContext.PendingOperations;
                 await AzureService.PushAsync();
+                // A failed push leaves the queue as it was: the delete then waits in the queue too.
+                if (AzureService.Client.SyncContext.PendingOperations >= pending)
+                    break;
             }
 
             // Runs before the row is removed so overrides can still read the item and delete its

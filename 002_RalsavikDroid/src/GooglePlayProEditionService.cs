@@ -34,8 +34,10 @@ namespace Ralsavik.Droid
 
         public string Price => "";
 
+        // Restoring asks the store for the purchases again.
         public void Restore()
         {
+            Verify();
         }
 
         private void Start()

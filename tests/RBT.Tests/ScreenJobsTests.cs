@@ -216,7 +216,7 @@ namespace RBT.Tests
 		}
 
 		[Fact]
-		public void BuyingWithTheUnpaidStoreLeavesTheFreeEditionAndAPurchaseIsVerifiedAtStart()
+		public void BuyingWithTheUnpaidStoreLeavesTheFreeEditionAndAPurchaseIsRestoredOrVerifiedAtStart()
 		{
 			Host.Drawer("Buy Pro");
 			Host.Tap("BuyBtn");
@@ -224,8 +224,10 @@ namespace RBT.Tests
 			Assert.Contains("BuyBtn Button \"Buy\"", Host.Screen());
 			Assert.False(Mvx.Resolve<IUserService>().IsPro);
 			InAppBillingStandIn.RecordPurchaseForTest("pro_edition");
-			_device.Boot();
-			Device.Wait(() => Host.Get(() => Mvx.Resolve<IUserService>().IsPro));
+			Host.Tap("btnRestore");
+			Device.Wait(() => Host.Screen().Contains("Thank you"));
+			var other = Device.Start().Host;
+			Device.Wait(() => other.Get(() => Mvx.Resolve<IUserService>().IsPro));
 		}
 
 		[Fact]

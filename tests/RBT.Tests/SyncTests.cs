@@ -48,12 +48,19 @@ namespace RBT.Tests
 		}
 
 		[Fact]
-		public async Task AChangeMadeOfflineStaysQueuedUntilALaterPush()
+		public async Task ChangesAndADeleteMadeOfflineStayQueuedUntilALaterPush()
 		{
-			var backend = Device.NewFolder();
-			var device = Device.Start(backend);
+			Device.Start();
+			var workouts = Mvx.Resolve<ICustomWorkoutService>();
+			var workout = new CustomWorkout { Name = "Offline" };
+			await workouts.Add(workout);
+			Device.Wait(() => Pending == 0);
 			Environment.SetEnvironmentVariable("MOBILE_SERVICES_OFFLINE", "1");
-			await Mvx.Resolve<ICustomWorkoutService>().Add(new CustomWorkout { Name = "Offline" });
+			workout.Name = "Renamed";
+			await workouts.Update(workout);
+			var delete = Task.Run(() => workouts.Delete(workout));
+			Assert.Same(delete, await Task.WhenAny(delete, Task.Delay(10000)));
+			Assert.DoesNotContain(workouts.All, w => w.Id == workout.Id);
 			Assert.True(Pending > 0);
 			Environment.SetEnvironmentVariable("MOBILE_SERVICES_OFFLINE", null);
 			await Mvx.Resolve<IAzureService>().PushAsync();

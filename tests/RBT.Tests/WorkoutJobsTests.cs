@@ -114,6 +114,9 @@ namespace RBT.Tests
 			H.Row("listview", 3);
 			Set("timeToChangeSides", 4);
 			H.Back();
+			H.Menu("Settings");
+			Set("timeToChangeSides", 6);
+			H.Back();
 			H.Tap("btnAdd");
 			H.Tap("exercise");
 			H.Row("listview", 3);
@@ -129,7 +132,7 @@ namespace RBT.Tests
 			H.Back();
 			Assert.Contains("2. 0:30 | Rotator Cuff External Rotation | 3x12", H.Screen());
 			var items = Stored(Strings.NewWorkout).WorkoutItems;
-			Assert.Equal(4, items[0].TimeToChangeSides);
+			Assert.Equal((4, 6), (items[0].TimeToChangeSides, items[1].TimeToChangeSides));
 			Assert.Equal(("Rotator Cuff External Rotation", false, 3, 12, 5), (items[1].Exercise.Name, items[1].IsTimed, items[1].NbSets, items[1].NbReps, items[1].RestBetweenSets));
 		}
 
@@ -158,7 +161,7 @@ namespace RBT.Tests
 		public async Task AWorkoutRunsItsCountdownSetsRestsAndSidesAndAsksBeforeLeaving()
 		{
 			await Seed("Run", new CustomWorkoutItem { IsTimed = false, NbSets = 2, NbReps = 100, RestBetweenSets = 1 },
-				new CustomWorkoutItem { ExerciseId = AnExercise(true).Id, IsTimed = true, NbSets = 1, Time = 2, TimeToChangeSides = 1 });
+				new CustomWorkoutItem { ExerciseId = AnExercise(true).Id, IsTimed = true, NbSets = 3, Time = 1, TimeToChangeSides = 2 });
 			H.Row("listview", 1);
 			H.Tap("btnGo");
 			Assert.Contains("Get ready", H.Screen());
@@ -171,7 +174,7 @@ namespace RBT.Tests
 			H.Wait(1);
 			screen = H.Screen();
 			Assert.Contains("Set 2 of 2", screen);
-			Assert.Contains("progress ProgressBar 333/1000", screen);
+			Assert.Contains("progress ProgressBar 200/1000", screen);
 			Assert.DoesNotContain("menu: 0 cal", screen);
 			Assert.Matches("^0:0[1-9]$", Title);
 			H.Back();
@@ -179,7 +182,11 @@ namespace RBT.Tests
 			H.Dialog("No");
 			H.Tap("rpCounter");
 			Assert.Contains(" - Left side", H.Screen());
-			Device.Wait(() => Title == Strings.WorkoutFinished, 10);
+			Device.Wait(() => H.Screen().Contains("Set 1 of 3"));
+			Device.Wait(() => H.Screen().Contains("Coming up: Right side"));
+			H.Rotate();
+			Assert.Matches("Set [12] of 3", H.Screen());
+			Device.Wait(() => Title == Strings.WorkoutFinished);
 		}
 
 		[Fact]

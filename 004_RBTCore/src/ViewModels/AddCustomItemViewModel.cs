@@ -69,7 +69,7 @@ namespace RBT.Core.ViewModels
 					NbReps = UserService.User.CustomNbReps,
 					Time = UserService.User.CustomTime,
 					RestBetweenSets = UserService.User.CustomRestBetweenSets,
-					TimeToChangeSides = UserService.User.TimeToChangeSides
+					TimeToChangeSides = WorkoutService.CustomWorkout.TimeToChangeSides
 				};
 				// Not awaited, so the item appears in the workout while the save completes in the
 				// background.
@@ -180,7 +180,7 @@ namespace RBT.Core.ViewModels
 			//Save current settings for next custom workout item
 			User u = UserService.User;
 			// TimeToChangeSides is not compared or stored here, so its default comes only from the
-			// user setting read in Start.
+			// workout read in Start.
 			if (u.CustomIsTimed != WorkoutItem.IsTimed 
 				|| u.CustomNbSets != WorkoutItem.NbSets
 				|| u.CustomNbReps != WorkoutItem.NbReps

@@ -123,6 +123,7 @@ namespace RBT.Core.ViewModels
                 if (_nbSets != value)
                 {
                     SetProperty(ref _nbSets, value);
+                    RaisePropertyChanged(() => SetString);
                 }
             }
         }
@@ -257,6 +258,8 @@ namespace RBT.Core.ViewModels
 
             if (!_workoutService.WorkoutStarted && _workoutService.CurrentWorkout.CurrentWorkoutItem == null)
                 StartNextExercise();
+            else
+                NbSets = _workoutService.CurrentWorkout.CurrentWorkoutItem.NbSets;
             if (_updateTask == null)
                 _updateTask = Task.Run(() =>
                 {
@@ -513,7 +516,7 @@ namespace RBT.Core.ViewModels
                 MaxValue = _workoutService.CurrentWorkout.CurrentWorkoutItem.TimeToChangeSides * 1000;
                 MainTitle = _workoutService.CurrentWorkout.CurrentWorkoutItem.Exercise.Name;
                 IsSubtitleVisible = true;
-                Subtitle = $"{Strings.ComingUp} {Strings.LeftSide}";
+                Subtitle = $"{Strings.ComingUp} {Strings.RightSide}";
                 IsSetVisible = _workoutService.CurrentWorkout.CurrentWorkoutItem.NbSets != 1;
             }
             else

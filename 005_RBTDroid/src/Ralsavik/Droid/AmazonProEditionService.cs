@@ -20,9 +20,10 @@ namespace Ralsavik.Droid
 			get { return ""; }
 		}
 
+        // Restoring asks the store for the purchases again.
         public void Restore()
         {
-
+            Verify();
         }
 
 		public void Verify()
