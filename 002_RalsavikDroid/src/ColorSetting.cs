@@ -18,24 +18,20 @@ namespace Ralsavik.Droid
 
 		public ColorSetting(Context context, IAttributeSet attrs) : base(context, attrs)
 		{
-			Initialize(attrs);
+			Initialize();
 		}
 
 		public ColorSetting(Context context, IAttributeSet attrs, int defStyle) : base(context, attrs, defStyle)
 		{
-			Initialize(attrs);
+			Initialize();
 		}
 
-		void Initialize(IAttributeSet attrs)
+		void Initialize()
 		{
 			var view = View.Inflate(Context, Resource.Layout.color_setting, null);
 			textView = view.FindViewById<TextView>(Resource.Id.textview);
 			colorView = view.FindViewById<View>(Resource.Id.valueview);
 			AddView(view);
-			// The label is the layout's android:text.
-			var label = attrs.GetAttributeResourceValue("http://schemas.android.com/apk/res/android", "text", 0);
-			if (label != 0)
-				textView.Text = Context.GetString(label);
             // Starts black so the swatch and _Color agree before any binding sets a value.
             Color = MvxColors.Black;
 		}

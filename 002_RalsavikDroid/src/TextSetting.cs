@@ -13,27 +13,23 @@ namespace Ralsavik.Droid
         public TextSetting(Context context, IAttributeSet attrs)
             : base(context, attrs)
         {
-            Initialize(attrs);
+            Initialize();
         }
 
         public TextSetting(Context context, IAttributeSet attrs, int defStyle)
             : base(context, attrs, defStyle)
         {
-            Initialize(attrs);
+            Initialize();
         }
 
         TextView textView;
         TextView valueView;
-        void Initialize(IAttributeSet attrs)
+        void Initialize()
         {
             View view = View.Inflate(Context, Ralsavik.Droid.Resource.Layout.text_setting, null);
             textView = view.FindViewById<TextView>(Resource.Id.textview);
             valueView = view.FindViewById<TextView>(Resource.Id.valueview);
             AddView(view);
-            // The label is the layout's android:text.
-            var label = attrs.GetAttributeResourceValue("http://schemas.android.com/apk/res/android", "text", 0);
-            if (label != 0)
-                textView.Text = Context.GetString(label);
         }
 
         public string Text
