@@ -1,4 +1,3 @@
-// Base of the app's screens: binding-inflates FragmentId, shows the toolbar title and the view model's menu, follows its lifecycle.
 using System.Collections.Generic;
 using System.Linq;
 using Android.OS;
@@ -16,6 +15,10 @@ namespace Ralsavik.Droid
 		bool CanPressBack();
 	}
 
+	/// <summary>
+	/// Base of the app's screens: binding-inflates FragmentId, shows the toolbar title and the view model's
+	/// menu, and follows its lifecycle.
+	/// </summary>
 	public abstract class BaseFragment<TViewModel> : MvxFragment<TViewModel>, IBaseFragment where TViewModel : BaseViewModel
 	{
 		string _toolbarTitle;

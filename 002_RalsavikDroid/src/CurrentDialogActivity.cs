@@ -1,4 +1,3 @@
-// The dialog activity on screen (RatingView), closed by MainFragmentActivity on a ClosePresentationHint.
 using Android.App;
 
 namespace Ralsavik.Droid
@@ -8,6 +7,9 @@ namespace Ralsavik.Droid
 		Activity DialogActivity { get; set; }
 	}
 
+	/// <summary>
+	/// The dialog activity on screen (RatingView), closed by MainFragmentActivity on a ClosePresentationHint.
+	/// </summary>
 	public class CurrentDialogActivity : ICurrentDialogActivity
 	{
 		public Activity DialogActivity { get; set; }

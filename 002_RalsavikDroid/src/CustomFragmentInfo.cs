@@ -1,9 +1,11 @@
-// Fragment cache info with the root flag (drawer screens) and the transaction animations (-1 for none).
 using System;
 using MvvmCross.Droid.Shared.Caching;
 
 namespace Ralsavik.Droid
 {
+	/// <summary>
+	/// Fragment cache info with the root flag (drawer screens) and the transaction animations (-1 for none).
+	/// </summary>
 	public class CustomFragmentInfo : MvxCachedFragmentInfo
 	{
 		public CustomFragmentInfo(string tag, Type fragmentType, Type viewModelType, bool cacheFragment, bool addToBackstack, bool isRoot,

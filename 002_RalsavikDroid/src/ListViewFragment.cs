@@ -1,4 +1,3 @@
-// Screens with a list whose rows are selected in a contextual action mode (CABMenu): ListViewFragment and ExpandableListViewFragment.
 using System;
 using System.Collections.Generic;
 using Android.OS;
@@ -8,8 +7,11 @@ using Ralsavik.Core;
 
 namespace Ralsavik.Droid
 {
-	// A long press on a row of ListViewRes starts the action mode and selects the row; while it is open taps add or
-	// remove rows (the list runs no ItemClick then), and it ends when none is left. TPosition is the row's position.
+	/// <summary>
+	/// Screens with a list whose rows are selected in a contextual action mode (CABMenu). A long press on a row
+	/// of ListViewRes starts the action mode and selects the row; while it is open taps add or remove rows (the
+	/// list runs no ItemClick then), and it ends when none is left. TPosition is the row's position.
+	/// </summary>
 	public abstract class SelectableListFragment<TViewModel, TPosition> : BaseFragment<TViewModel>, ActionMode.ICallback where TViewModel : BaseViewModel
 	{
 		readonly List<TPosition> _selection = new List<TPosition>();

@@ -1,4 +1,3 @@
-// The main activity: drawer and toolbar around the fragment cache built by BuildFragmentsInfo; root screens and pushed ones.
 using System.Linq;
 using Android.App;
 using Android.Content;
@@ -20,7 +19,10 @@ using SupportFragmentTransaction = Android.Support.V4.App.FragmentTransaction;
 
 namespace Ralsavik.Droid
 {
-	// Root screens (CustomFragmentInfo.IsRoot) empty the back stack and show the drawer toggle; pushed ones the up arrow.
+	/// <summary>
+	/// The main activity: drawer and toolbar around the fragment cache built by BuildFragmentsInfo. Root screens
+	/// (CustomFragmentInfo.IsRoot) empty the back stack and show the drawer toggle; pushed ones the up arrow.
+	/// </summary>
 	public abstract class MainFragmentActivity<TViewModel> : MvxCachingFragmentCompatActivity<TViewModel> where TViewModel : BaseMainViewModel
 	{
 		public DrawerLayout DrawerLayout { get; private set; }

@@ -134,7 +134,7 @@ namespace Xamarin.InAppBilling.Utilities
 {
 	public static class Security
 	{
-		// Joins the key pieces in segmentOrder; the key is not decoded or checked.
-		public static string Unify(string[] element, int[] segmentOrder) => string.Concat(segmentOrder.Select(i => element[i]));
+		// The stand-in's connection takes no key, so the pieces are not joined: Unify returns an empty string.
+		public static string Unify(string[] element, int[] segmentOrder) => "";
 	}
 }

@@ -36,12 +36,14 @@ namespace RBT.Tests
 			host.Tap("btnSelectImage");
 			host.Picture(file);
 
-			var id = host.Get(() => Mvx.Resolve<IExerciseService>().Current.Id);
+			var exercise = host.Get(() => Mvx.Resolve<IExerciseService>().Current);
 			var images = CloudStorageAccount.DevelopmentStorageAccount.CreateCloudBlobClient().GetContainerReference("images");
-			foreach (var (name, view, width, height) in new[] { (id + "_a.png", "smallImage", 128, 64), (id + "_b.png", "bigImage", 768, 384) })
+			foreach (var (name, view, shown, width, height) in new[] { (exercise.Id + "_a.png", "smallImage", exercise.SmallImage, 128, 64), (exercise.Id + "_b.png", "bigImage", exercise.BigImage, 768, 384) })
 			{
+				Assert.EndsWith("/images/" + name, shown);
+				Assert.Equal(shown, ((TextView)host.Find(view)).Text);
 				var blob = images.GetBlockBlobReference(name);
-				Device.Wait(() => ((TextView)host.Find(view)).Text == blob.Uri.AbsoluteUri);
+				Device.Wait(() => blob.ExistsAsync().Result);
 				using var png = SKBitmap.Decode(await blob.OpenReadAsync());
 				Assert.Equal((width, height), (png.Width, png.Height));
 			}

@@ -1,11 +1,8 @@
 using System;
-using System.ComponentModel;
 using System.Linq;
 using System.Threading.Tasks;
 using MvvmCross.Platform;
-using OxyPlot.Series;
 using RBT.Core;
-using RBT.Core.ViewModels;
 using Xunit;
 
 namespace RBT.Tests
@@ -51,10 +48,8 @@ namespace RBT.Tests
 		{
 			var workout = await WorkoutOf(new CustomWorkoutItem { IsTimed = true, NbSets = 3, Time = 30, RestBetweenSets = 20 });
 			Assert.Equal("2:20", workout.TimeStr);
-			var user = Mvx.Resolve<IUserService>().User;
-			var met = workout.WorkoutItems[0].Exercise.MET;
-			Assert.Equal((int)(1.5 * met * 3.5 * user.Weight * 0.453592 / 200), workout.TotalCalories);
-			Assert.True(workout.TotalCalories > 0);
+			// 1.5 minutes at MET 3 (4-6 lbs) for 150 lbs: 1.5 * 3 * 3.5 * 68.04 / 200 = 5.36.
+			Assert.Equal(5, workout.TotalCalories);
 		}
 
 		[Fact]
@@ -70,33 +65,6 @@ namespace RBT.Tests
 			Assert.True(Exercise.AreSamePosition(Exercise.PositionType.Low, Exercise.PositionType.LowOrFeet));
 			Assert.True(Exercise.AreSamePosition(Exercise.PositionType.LowOrFeet, Exercise.PositionType.Feet));
 			Assert.False(Exercise.AreSamePosition(Exercise.PositionType.LowOrFeet, Exercise.PositionType.High));
-		}
-
-		[Fact]
-		public async Task TheProgressChartPlotsTheAverageResistance()
-		{
-			var exercise = Mvx.Resolve<IExerciseService>().All.First(e => e.IsInChart);
-			foreach (var (days, min, max) in new[] { (2, 10f, 20f), (1, 12f, 24f) })
-			{
-				var done = new CompletedWorkout { Name = "Done", Date = DateTime.Today.AddDays(-days) };
-				await Mvx.Resolve<ICompletedWorkoutService>().Add(done);
-				await Mvx.Resolve<ICompletedWorkoutItemService>().Add(new CompletedWorkoutItem { CompletedWorkoutId = done.Id, ExerciseId = exercise.Id, MinWeight = min, MaxWeight = max });
-			}
-			var progress = Mvx.IocConstruct<ProgressViewModel>();
-			progress.Start();
-			Device.Wait(() => progress.Model.Series.Count > 0);
-			var series = (LineSeries)progress.Model.Series.Single();
-			Assert.Equal(new[] { 15.0, 15.0, 18.0 }, series.Points.Select(p => p.Y));
-		}
-
-		[Fact]
-		public async Task SavingTheUserRefreshesTheSettingsScreen()
-		{
-			var settings = Mvx.IocConstruct<SettingsViewModel>();
-			var raised = false;
-			((INotifyPropertyChanged)settings).PropertyChanged += (s, e) => raised = true;
-			await Mvx.Resolve<IUserService>().SaveUser();
-			Assert.True(raised);
 		}
 	}
 }

@@ -243,9 +243,12 @@ namespace RBT.Tests
 			var screen = Host.Screen();
 			Assert.Contains("MainView \"Custom workouts\"", screen);
 			Assert.Contains("btnSign Button \"Sign out\"", screen);
+			var signedIn = Mvx.Resolve<IUserService>().UserId;
 			Host.Tap("btnSign");
 			Assert.Contains("btnSign Button \"Sign in\"", Host.Screen());
 			Assert.False(Mvx.Resolve<IUserService>().IsSignedIn);
+			Assert.NotEqual(signedIn, Mvx.Resolve<IUserService>().UserId);
+			Assert.Equal(5, Mvx.Resolve<IBandService>().All.Count);
 		}
 
 		[Fact]

@@ -85,16 +85,6 @@ namespace RBT.Tests
 		}
 
 		[Fact]
-		public async Task LogoutStartsAFreshUser()
-		{
-			Device.Start();
-			var firstUser = Users.UserId;
-			await Users.Logout();
-			Assert.NotEqual(firstUser, Users.UserId);
-			Assert.Equal(5, Mvx.Resolve<IBandService>().All.Count);
-		}
-
-		[Fact]
 		public void ALegacyDatabaseIsMigratedAndItsTablesDropped()
 		{
 			var home = Device.NewFolder();

@@ -102,13 +102,12 @@ namespace RBT.Core.Legacy
 						// A single Read call is relied on to fill the whole buffer.
 						var bytes = new byte[smallStream.Length];
 						smallStream.Read (bytes, 0, bytes.Length);
-						newEx.SmallImageUrl = await UploadImage (newEx.Id + "_a.png", bytes);
+						await UploadImage (newEx.Id + "_a.png", bytes);
 
 						var bigStream = fileService.OpenRead (exercise.BigImageUrl);
 						bytes = new byte[bigStream.Length];
 						bigStream.Read (bytes, 0, bytes.Length);
-						newEx.BigImageUrl = await UploadImage (newEx.Id + "_b.png", bytes);
-						await exerciseService.Update (newEx);
+						await UploadImage (newEx.Id + "_b.png", bytes);
 					}
 
 					// Throws on a duplicate legacy id, which aborts the whole transfer.
@@ -250,10 +249,10 @@ namespace RBT.Core.Legacy
 		}
 
 		/// <summary>
-		/// Uploads bytes into the "images" container under the given blob name and returns the blob's
-		/// address; any upload exception is swallowed, so a missing image does not fail the transfer.
+		/// Uploads bytes into the "images" container under the given blob name; any upload
+		/// exception is swallowed, so a missing image does not fail the transfer.
 		/// </summary>
-		private async Task<string> UploadImage (string id, byte[] bytes)
+		private async Task UploadImage (string id, byte[] bytes)
 		{
 			CloudBlobContainer container = CloudStorageAccount.Parse (System.Environment.GetEnvironmentVariable ("STORAGE_CONNECTION_STRING") ?? "DefaultEndpointsProtocol=https;AccountName=examplestorage;AccountKey=YOUR_STORAGE_ACCOUNT_KEY;BlobEndpoint=https://blob.storage.example/;TableEndpoint=https://table.storage.example/;QueueEndpoint=https://queue.storage.example/;FileEndpoint=https://file.storage.example/")
 				.CreateCloudBlobClient ()
@@ -264,7 +263,6 @@ namespace RBT.Core.Legacy
 			} catch (System.Exception) {
 
 			}
-			return container.GetBlockBlobReference (id).Uri.AbsoluteUri;
 		}
 	}
 }

@@ -186,9 +186,14 @@ namespace RBT.Core.ViewModels
 			//Delete old image in the cache
 			Mvx.Resolve<IMvxFileDownloadCache> ().Clear (Exercise.SmallImage); 
 
-			//Upload new image, then point the small image url at it
-			Exercise.SmallImageUrl = await UploadImage (Exercise.Id + "_a.png", image);
-			ExerciseService.Update (Exercise).Forget ();
+			//Upload new image
+			await UploadImage (Exercise.Id + "_a.png", image);
+
+			// Reset small image url for the new image to appear 
+			if (!String.IsNullOrEmpty (Exercise.SmallImageUrl)) {
+				Exercise.SmallImageUrl = "";
+				ExerciseService.Update (Exercise).Forget ();
+			}
 			//Raise all changed properties (because the images won't change for boolean change db update)
 			this.RaiseAllPropertiesChanged ();
 		}
@@ -198,13 +203,19 @@ namespace RBT.Core.ViewModels
 			//Delete old image in the cache
 			Mvx.Resolve<IMvxFileDownloadCache> ().Clear (Exercise.BigImage); 
 
-			Exercise.BigImageUrl = await UploadImage (Exercise.Id + "_b.png", image);
-			ExerciseService.Update (Exercise).Forget ();
+			await UploadImage (Exercise.Id + "_b.png", image);
+
+
+			// Reset big image url for the new image to appear 
+			if (!String.IsNullOrEmpty (Exercise.BigImageUrl)) {
+				Exercise.BigImageUrl = "";
+				ExerciseService.Update (Exercise).Forget ();
+			}
 			//Raise all changed properties (because the images won't change for boolean change db update)
 			this.RaiseAllPropertiesChanged ();
 		}
 
-		public async Task<string> UploadImage(string id, byte[] bytes)
+		public async Task UploadImage(string id, byte[] bytes)
 		{
 			//Warn the UI thread that image is loading
 			_isLoadingImage = true;
@@ -232,7 +243,6 @@ namespace RBT.Core.ViewModels
 
 			//Warn the UI thread that image is available
 			_isLoadingImage = false;
-			return container.GetBlockBlobReference(id).Uri.AbsoluteUri;
 		}
 		#endregion
 	}
