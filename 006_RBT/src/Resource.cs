@@ -72,7 +72,6 @@ namespace RBT.Wear
 			public const int Minus = 2131362156;
 			public const int Plus = 2131362157;
 			public const int QuickHint = 2131362158;
-			public const int QuickStarted = 2131362159;
 			public const int Reps = 2131362092;
 			public const int Rest = 2131362095;
 			public const int Sec = 2131362160;
