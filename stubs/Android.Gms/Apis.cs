@@ -1,4 +1,4 @@
-// Stand-in for Google Play services' Android.Gms.Common.Apis (GoogleApiClient, Api, Statuses, IResult): clients of the in-process Wearable hub.
+// Stand-in for Google Play services' Android.Gms.Common.Apis (GoogleApiClient, Api): clients of the in-process Wearable hub.
 using System.Collections.Generic;
 using Android.Content;
 using Android.Gms.Wearable;
@@ -13,33 +13,12 @@ namespace Android.Gms.Common.Apis
 		}
 	}
 
-	public class Statuses : Java.Lang.Object
-	{
-		public const int Success = 0;
-		public const int TargetNodeNotConnected = 4000;
-
-		public Statuses(int statusCode)
-		{
-			StatusCode = statusCode;
-		}
-
-		public int StatusCode { get; }
-
-		public bool IsSuccess => StatusCode == Success;
-	}
-
-	public interface IResult
-	{
-		Statuses Status { get; }
-	}
-
 	// One app's connection to Play services. Here only the Wearable API: a connected client is its app's node
 	// (LocalNodeId) on WearableMessageHub.
 	public class GoogleApiClient : Java.Lang.Object
 	{
 		internal readonly List<IConnectionCallbacks> Callbacks = new List<IConnectionCallbacks>();
 		internal readonly List<IMessageApiMessageListener> MessageListeners = new List<IMessageApiMessageListener>();
-		internal readonly List<INodeApiNodeListener> NodeListeners = new List<INodeApiNodeListener>();
 
 		GoogleApiClient(string localNodeId)
 		{
@@ -51,7 +30,7 @@ namespace Android.Gms.Common.Apis
 
 		public bool IsConnected { get; internal set; }
 
-		// Joins the hub; OnConnected follows (posted), and the other nodes' node listeners hear of this node if it was not connected.
+		// Joins the hub; OnConnected follows (posted).
 		public void Connect() => WearableMessageHub.Connect(this);
 
 		// Leaves the hub; its listeners stay registered for a later Connect but hear nothing meanwhile.
@@ -60,7 +39,6 @@ namespace Android.Gms.Common.Apis
 		public interface IConnectionCallbacks
 		{
 			void OnConnected(Bundle connectionHint);
-			void OnConnectionSuspended(int cause);
 		}
 
 		public class Builder : Java.Lang.Object

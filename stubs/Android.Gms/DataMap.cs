@@ -28,8 +28,6 @@ namespace Android.Gms.Wearable
 
 		public bool ContainsKey(string key) => _map.ContainsKey(key);
 
-		public ICollection<string> KeySet() => _map.Keys;
-
 		// Count, then per entry: key, type (0 null, 1 long, 2 double, 3 string, 4 bytes), value.
 		public byte[] ToByteArray()
 		{

@@ -157,7 +157,7 @@ namespace AndroidHost
 			public UiLoop Ui;
 			public Launcher Launcher;
 			public Host Phone;
-			public int SeenErrors, Toasts, Vibrations, Sounds;
+			public int SeenErrors, Vibrations, Sounds;
 		}
 
 		readonly Shared _s;
@@ -181,9 +181,6 @@ namespace AndroidHost
 
 		// The watch app's driver (null without wear).
 		public Host Watch { get; private set; }
-
-		// This app's top activity.
-		public Activity Activity => _launcher.Top;
 
 		// HOME = dataDir (default .device); registers the apps' Resource classes (phone: <output>/Resources, watch:
 		// <output>/WearResources) and launches the phone app's launcher activity, with wear the watch app's too.
@@ -494,9 +491,6 @@ namespace AndroidHost
 		// Types into the top dialog's (or the screen's) only text field.
 		public void Text(string value) => Do(() => SetText(null, value));
 
-		// Types into the text field with that id name.
-		public void Text(string idName, string value) => Do(() => SetText(idName, idName + " " + value));
-
 		void SetText(string first, string line)
 		{
 			var scope = Scope();
@@ -513,7 +507,7 @@ namespace AndroidHost
 			fields[0].Text = line;
 		}
 
-		// Toggles a check box or switch.
+		// Toggles a check box.
 		public void Check(string idName) => Do(() =>
 		{
 			if (Find(Scope(), idName) is not CompoundButton c)

@@ -21,20 +21,18 @@ namespace AndroidHost
 {
 	public sealed partial class Host
 	{
-		// The phone's screen (and the watch's), then the toast, vibration and sound since the last Screen().
+		// The phone's screen (and the watch's), then the vibration and sound since the last Screen().
 		public string Screen() => Call(() =>
 		{
 			var sb = new StringBuilder();
 			_s.Phone.Render(sb);
 			_s.Phone.Watch?.Render(sb);
 			var vibrator = (Vibrator)Application.Context.GetSystemService(Context.VibratorService);
-			if (Toast.ShownCount != _s.Toasts)
-				sb.AppendLine("toast: " + Q(Toast.LastText));
 			if (vibrator.Count != _s.Vibrations)
 				sb.AppendLine($"vibrated {vibrator.LastDuration} ms");
 			if (MediaPlayer.PlayCount != _s.Sounds)
 				sb.AppendLine("sound: " + MediaPlayer.LastPlayed);
-			(_s.Toasts, _s.Vibrations, _s.Sounds) = (Toast.ShownCount, vibrator.Count, MediaPlayer.PlayCount);
+			(_s.Vibrations, _s.Sounds) = (vibrator.Count, MediaPlayer.PlayCount);
 			return sb.ToString();
 		}, TimeSpan.Zero);
 
@@ -130,7 +128,7 @@ namespace AndroidHost
 					parts.Add(c.Checked ? "[x]" : "[ ]");
 					break;
 				case ImageView i when id != null:
-					parts.Add(i.ImageUri?.ToString() ?? (i.ImageBitmap != null ? $"bitmap {i.ImageBitmap.Width}x{i.ImageBitmap.Height}" : i.ImageResourceId != 0 ? "@" + IdName(i.ImageResourceId) : "empty"));
+					parts.Add(i.ImageResourceId != 0 ? "@" + IdName(i.ImageResourceId) : "empty");
 					break;
 				case ProgressBar p:
 					parts.Add($"{p.Progress}/{p.Max}");

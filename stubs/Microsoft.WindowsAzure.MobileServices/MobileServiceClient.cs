@@ -25,8 +25,6 @@ namespace Microsoft.WindowsAzure.MobileServices
 
 	public interface IMobileServiceClient
 	{
-		MobileServiceUser CurrentUser { get; set; }
-
 		Task<MobileServiceUser> LoginAsync(MobileServiceAuthenticationProvider provider);
 
 		Task LogoutAsync();

@@ -5,9 +5,7 @@ using System.Linq;
 using System.Reflection;
 using System.Threading;
 using Android.Content;
-using Android.Content.PM;
 using Android.OS;
-using Android.Runtime;
 using Android.Views;
 using Android.Widget;
 
@@ -17,7 +15,6 @@ namespace Android.App
 	{
 		Canceled = 0,
 		Ok = -1,
-		FirstUser = 1,
 	}
 
 	[AttributeUsage(AttributeTargets.Class)]
@@ -28,7 +25,6 @@ namespace Android.App
 		public string Icon { get; set; }
 		public string Theme { get; set; }
 		public string Name { get; set; }
-		public ConfigChanges ConfigurationChanges { get; set; }
 	}
 
 	public class Application : Context
@@ -36,10 +32,6 @@ namespace Android.App
 		static Context _context;
 
 		public Application()
-		{
-		}
-
-		protected Application(IntPtr javaReference, JniHandleOwnership transfer)
 		{
 		}
 
@@ -56,10 +48,6 @@ namespace Android.App
 
 		// The top activity, kept by the launcher.
 		public static Activity CurrentActivity { get; set; }
-
-		public virtual void OnCreate()
-		{
-		}
 
 		// Each app (assembly) is its own application, named by its package, as apps run in their own processes.
 		static readonly Dictionary<string, Application> Apps = new Dictionary<string, Application>();
@@ -172,18 +160,6 @@ namespace Android.App
 				Application.CurrentActivity = n;
 			n.MoveTo(state);
 		}
-
-		// The device's back key: cancels the top dialog, else ends the action mode, else OnBackPressed on the top activity.
-		public virtual void Back()
-		{
-			var dialog = Dialog.OpenDialogs.LastOrDefault();
-			if (dialog != null)
-				dialog.OnBackPressed();
-			else if (Top?.CurrentActionMode != null)
-				Top.CurrentActionMode.Finish();
-			else
-				Top?.OnBackPressed();
-		}
 	}
 
 	public class Activity : Context
@@ -205,10 +181,6 @@ namespace Android.App
 		{
 		}
 
-		protected Activity(IntPtr javaReference, JniHandleOwnership transfer)
-		{
-		}
-
 		public Intent Intent { get; set; }
 
 		public Application Application => (Application)Application.Context;
@@ -218,8 +190,6 @@ namespace Android.App
 		public override string PackageName => ApplicationContext.PackageName;
 
 		public bool IsFinishing { get; internal set; }
-
-		public bool IsDestroyed => State < 0;
 
 		public ActionMode CurrentActionMode { get; internal set; }
 
@@ -348,8 +318,6 @@ namespace Android.App
 				Application.Post(action);
 		}
 
-		public void SetResult(Result resultCode) => SetResult(resultCode, null);
-
 		public void SetResult(Result resultCode, Intent data)
 		{
 			ResultCode = resultCode;
@@ -359,10 +327,6 @@ namespace Android.App
 		public virtual void Finish() => Application.ActivityLauncher.FinishActivity(this);
 
 		public void StartActivityForResult(Intent intent, int requestCode) => Application.ActivityLauncher.LaunchActivity(this, intent, requestCode);
-
-		public void StartActivityForResult(Type activityType, int requestCode) => StartActivityForResult(new Intent(this, activityType), requestCode);
-
-		public void Recreate() => (Application.ActivityLauncher as DefaultActivityLauncher)?.Recreate(this);
 
 		internal void DispatchResult(int requestCode, Result resultCode, Intent data) => OnActivityResult(requestCode, resultCode, data);
 

@@ -2,14 +2,12 @@
 using System;
 using System.Globalization;
 using System.IO;
-using System.Linq;
 using System.Text;
 using System.Text.RegularExpressions;
 using System.Xml.Linq;
 using Android.App;
 using Android.Content.Res;
 using Android.Graphics;
-using Android.Graphics.Drawables;
 using Android.Hardware;
 using Android.OS;
 using Android.Runtime;
@@ -29,10 +27,6 @@ namespace Android.Content
 		{
 		}
 
-		protected Context(IntPtr javaReference, JniHandleOwnership transfer)
-		{
-		}
-
 		public virtual string PackageName => ResourceIdManager.Package;
 
 		public virtual Resources Resources => Resources.Instance;
@@ -40,8 +34,6 @@ namespace Android.Content
 		public virtual Context ApplicationContext => Application.Context;
 
 		public virtual ContentResolver ContentResolver => ContentResolver.Instance;
-
-		public Looper MainLooper => Looper.MainLooper;
 
 		public string GetString(int resId) => Resources.GetString(resId);
 
@@ -92,12 +84,6 @@ namespace Android.Content
 
 		public Bundle Extras { get; private set; }
 
-		public Intent SetClass(Context packageContext, Type type)
-		{
-			ActivityType = type;
-			return this;
-		}
-
 		public Intent SetAction(string action)
 		{
 			Action = action;
@@ -107,12 +93,6 @@ namespace Android.Content
 		public Intent SetType(string type)
 		{
 			Type = type;
-			return this;
-		}
-
-		public Intent SetData(Android.Net.Uri data)
-		{
-			Data = data;
 			return this;
 		}
 
@@ -126,27 +106,9 @@ namespace Android.Content
 
 		public Intent PutExtra(string name, int value) => Put(b => b.PutInt(name, value));
 
-		public Intent PutExtra(string name, long value) => Put(b => b.PutLong(name, value));
-
-		public Intent PutExtra(string name, bool value) => Put(b => b.PutBoolean(name, value));
-
 		public Intent PutExtra(string name, Bundle value) => Put(b => b.PutBundle(name, value));
 
-		public Intent PutExtras(Bundle extras) => Put(b => b.PutAll(extras));
-
-		public bool HasExtra(string name) => Extras?.ContainsKey(name) == true;
-
-		public string GetStringExtra(string name) => Extras?.GetString(name);
-
-		public int GetIntExtra(string name, int defaultValue) => Extras?.GetInt(name, defaultValue) ?? defaultValue;
-
-		public long GetLongExtra(string name, long defaultValue) => Extras?.GetLong(name, defaultValue) ?? defaultValue;
-
-		public bool GetBooleanExtra(string name, bool defaultValue) => Extras?.GetBoolean(name, defaultValue) ?? defaultValue;
-
 		public Bundle GetBundleExtra(string name) => Extras?.GetBundle(name);
-
-		public Java.Lang.Object GetParcelableExtra(string name) => Extras?.Get(name);
 
 		// An ACTION_CHOOSER intent holding the target under ExtraIntent and the title under ExtraTitle.
 		public static Intent CreateChooser(Intent target, string title)
@@ -167,15 +129,12 @@ namespace Android.Content
 
 	public interface IDialogInterface
 	{
-		void Cancel();
-		void Dismiss();
 	}
 
 	public enum DialogButtonType
 	{
 		Positive = -1,
 		Negative = -2,
-		Neutral = -3,
 	}
 
 	public class DialogClickEventArgs : EventArgs
@@ -189,14 +148,11 @@ namespace Android.Content
 	}
 }
 
+// The project imports this namespace.
 namespace Android.Content.PM
 {
-	[Flags]
-	public enum ConfigChanges
+	internal static class NamespacePlaceholder
 	{
-		KeyboardHidden = 32,
-		Orientation = 128,
-		ScreenSize = 1024,
 	}
 }
 
@@ -204,10 +160,7 @@ namespace Android.Content.Res
 {
 	public enum Orientation
 	{
-		Undefined = 0,
 		Portrait = 1,
-		Landscape = 2,
-		Square = 3,
 	}
 
 	public class Configuration : Java.Lang.Object
@@ -237,8 +190,6 @@ namespace Android.Content.Res
 
 		public string GetString(int id) => Unescape(Value(id, "string"));
 
-		public string[] GetStringArray(int id) => ResourceIdManager.GetValue(id, "array")?.Elements().Select(e => Unescape(e.Value.Trim())).ToArray() ?? throw new NotFoundException($"no array 0x{id:x}");
-
 		public Color GetColor(int id)
 		{
 			var v = Value(id, "color");
@@ -246,8 +197,6 @@ namespace Android.Content.Res
 		}
 
 		public int GetDimensionPixelSize(int id) => (int)Math.Round(double.Parse(Regex.Match(Value(id, "dimen"), @"-?[\d.]+").Value, CultureInfo.InvariantCulture));
-
-		public Drawable GetDrawable(int id) => new Drawable { ResourceId = id };
 
 		// name may be "type/name" or "package:type/name"; 0 when unknown or when defPackage is "android".
 		public int GetIdentifier(string name, string defType, string defPackage)
@@ -296,8 +245,6 @@ namespace Android.Net
 		public static Uri Parse(string uriString) => new Uri(uriString);
 
 		System.Uri Parsed => System.Uri.TryCreate(_s, UriKind.Absolute, out var u) ? u : null;
-
-		public string Scheme => Parsed?.Scheme;
 
 		public string Path => Parsed is System.Uri u ? (u.IsFile ? u.LocalPath : System.Uri.UnescapeDataString(u.AbsolutePath)) : _s;
 

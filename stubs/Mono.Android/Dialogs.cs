@@ -1,7 +1,6 @@
 // Stand-in for Mono.Android's Android.App dialogs (Dialog, AlertDialog with its Builder) and the framework dialog fragments.
 using System;
 using System.Collections.Generic;
-using System.Linq;
 using Android.Content;
 using Android.OS;
 using Android.Views;
@@ -16,10 +15,6 @@ namespace Android.App
 		public Dialog(Context context)
 		{
 			Context = context;
-		}
-
-		public Dialog(Context context, int themeResId) : this(context)
-		{
 		}
 
 		// The dialogs shown and not yet dismissed, oldest first.
@@ -43,21 +38,9 @@ namespace Android.App
 
 		public void SetTitle(string title) => Title = title;
 
-		public void SetTitle(int titleId) => Title = Context.GetString(titleId);
-
 		public void SetCancelable(bool flag) => Cancelable = flag;
 
-		public void SetCanceledOnTouchOutside(bool cancel)
-		{
-		}
-
 		public void SetContentView(View view) => ContentView = view;
-
-		public void SetContentView(int layoutResID) => ContentView = LayoutInflater.From(Context).Inflate(layoutResID, null);
-
-		public View FindViewById(int id) => ContentView?.FindViewById(id);
-
-		public T FindViewById<T>(int id) where T : View => (T)FindViewById(id);
 
 		public virtual void Show()
 		{
@@ -154,12 +137,6 @@ namespace Android.App
 				_context = context;
 			}
 
-			public Builder(Context context, int themeResId) : this(context)
-			{
-			}
-
-			public Context Context => _context;
-
 			Builder Set(Action a)
 			{
 				a();
@@ -168,15 +145,9 @@ namespace Android.App
 
 			public Builder SetTitle(string title) => Set(() => Title = title);
 
-			public Builder SetTitle(int titleId) => SetTitle(_context.GetString(titleId));
-
 			public Builder SetMessage(string message) => Set(() => Message = message);
 
-			public Builder SetMessage(int messageId) => SetMessage(_context.GetString(messageId));
-
 			public Builder SetView(View view) => Set(() => View = view);
-
-			public Builder SetView(int layoutResId) => SetView(LayoutInflater.From(_context).Inflate(layoutResId, null));
 
 			public Builder SetCancelable(bool cancelable) => Set(() => IsCancelable = cancelable);
 
@@ -191,8 +162,6 @@ namespace Android.App
 			public Builder SetPositiveButton(string text, EventHandler<DialogClickEventArgs> handler) => Button(DialogButtonType.Positive, text, handler);
 
 			public Builder SetNegativeButton(string text, EventHandler<DialogClickEventArgs> handler) => Button(DialogButtonType.Negative, text, handler);
-
-			public Builder SetNeutralButton(string text, EventHandler<DialogClickEventArgs> handler) => Button(DialogButtonType.Neutral, text, handler);
 
 			public AlertDialog Create()
 			{
@@ -223,8 +192,6 @@ namespace Android.App
 
 		public override int Count => _items.Length;
 
-		public override Java.Lang.Object GetItem(int position) => _items[position];
-
 		public override long GetItemId(int position) => position;
 
 		public override View GetView(int position, View convertView, ViewGroup parent) => new TextView(_context) { Text = _items[position] };
@@ -235,10 +202,6 @@ namespace Android.App
 	{
 		public Activity Activity { get; internal set; }
 
-		public Bundle Arguments { get; set; }
-
-		public string Tag { get; internal set; }
-
 		public FragmentManager FragmentManager { get; internal set; }
 
 		public virtual void OnCreate(Bundle savedInstanceState)
@@ -246,10 +209,6 @@ namespace Android.App
 		}
 
 		public virtual View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState) => null;
-
-		public virtual void OnSaveInstanceState(Bundle outState)
-		{
-		}
 
 		public virtual void OnDestroy()
 		{
@@ -276,7 +235,7 @@ namespace Android.App
 
 		public void Show(FragmentManager manager, string tag)
 		{
-			(Activity, FragmentManager, Tag) = (manager.Activity, manager, tag);
+			(Activity, FragmentManager) = (manager.Activity, manager);
 			manager.Added.Add(this);
 			OnCreate(null);
 			var d = Dialog = OnCreateDialog(null);
@@ -302,7 +261,5 @@ namespace Android.App
 		}
 
 		internal Activity Activity { get; }
-
-		public Fragment FindFragmentByTag(string tag) => Added.LastOrDefault(f => f.Tag == tag);
 	}
 }

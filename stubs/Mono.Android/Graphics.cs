@@ -25,14 +25,6 @@ namespace Android.Graphics
 			_argb = (a & 255) << 24 | (r & 255) << 16 | (g & 255) << 8 | (b & 255);
 		}
 
-		public byte A => (byte)(_argb >> 24);
-
-		public byte R => (byte)(_argb >> 16);
-
-		public byte G => (byte)(_argb >> 8);
-
-		public byte B => (byte)_argb;
-
 		public int ToArgb() => _argb;
 
 		public static Color Black => new Color(0, 0, 0);
@@ -64,12 +56,6 @@ namespace Android.Graphics
 			};
 		}
 
-		public static implicit operator int(Color color) => color._argb;
-
-		public static bool operator ==(Color a, Color b) => a._argb == b._argb;
-
-		public static bool operator !=(Color a, Color b) => a._argb != b._argb;
-
 		public bool Equals(Color other) => _argb == other._argb;
 
 		public override bool Equals(object obj) => obj is Color c && Equals(c);
@@ -82,7 +68,6 @@ namespace Android.Graphics
 	[Flags]
 	public enum PaintFlags
 	{
-		AntiAlias = 1,
 		UnderlineText = 8,
 		StrikeThruText = 16,
 	}
@@ -97,14 +82,11 @@ namespace Android.Graphics
 			}
 
 			public static Mode SrcAtop { get; } = new Mode("SRC_ATOP");
-
-			public static Mode SrcIn { get; } = new Mode("SRC_IN");
 		}
 	}
 
 	public class Rect : Java.Lang.Object
 	{
-		public int Left, Top, Right, Bottom;
 	}
 
 	public sealed class Bitmap : Java.Lang.Object
@@ -142,10 +124,6 @@ namespace Android.Graphics
 			}
 
 			public static CompressFormat Png { get; } = new CompressFormat(SKEncodedImageFormat.Png);
-
-			public static CompressFormat Jpeg { get; } = new CompressFormat(SKEncodedImageFormat.Jpeg);
-
-			public static CompressFormat Webp { get; } = new CompressFormat(SKEncodedImageFormat.Webp);
 		}
 	}
 
@@ -156,10 +134,6 @@ namespace Android.Graphics
 
 		public static Bitmap DecodeStream(Stream stream, Rect outPadding, Options opts) => Wrap(SKBitmap.Decode(stream));
 
-		public static Bitmap DecodeByteArray(byte[] data, int offset, int length) => Wrap(SKBitmap.Decode(new MemoryStream(data, offset, length)));
-
-		public static Bitmap DecodeFile(string pathName) => Wrap(SKBitmap.Decode(pathName));
-
 		public class Options : Java.Lang.Object
 		{
 			public bool InPurgeable { get; set; }
@@ -169,10 +143,9 @@ namespace Android.Graphics
 
 namespace Android.Graphics.Drawables
 {
-	// A placeholder: the resource it came from, if any.
+	// A placeholder.
 	public class Drawable : Java.Lang.Object
 	{
-		public int ResourceId { get; internal set; }
 	}
 
 	public class ColorDrawable : Drawable

@@ -6,7 +6,6 @@ using System.Reflection;
 using System.Xml.Linq;
 using Android.App;
 using Android.Content;
-using Android.OS;
 using Android.Runtime;
 using Android.Util;
 using Android.Widget;
@@ -175,7 +174,7 @@ namespace Android.Views
 		{
 		}
 
-		// <menu><item android:id android:title android:icon app:showAsAction android:orderInCategory .../><group>...</group></menu>
+		// <menu><item android:id android:title android:orderInCategory .../><group>...</group></menu>
 		public void Inflate(int menuRes, IMenu menu)
 		{
 			var file = ResourceIdManager.FindFile(menuRes) ?? throw new InflateException($"no menu file for 0x{menuRes:x}");
@@ -192,22 +191,10 @@ namespace Android.Views
 		static void Item(XElement e, int group, IMenu menu)
 		{
 			var item = menu.Add(group, ResourceIdManager.ResolveReference(A(e, "id")), int.TryParse(A(e, "orderInCategory"), out var o) ? o : 0, Res.Text(A(e, "title")));
-			item.SetIcon(ResourceIdManager.ResolveReference(A(e, "icon")));
 			item.SetCheckable(A(e, "checkable") == "true");
 			item.SetChecked(A(e, "checked") == "true");
 			item.SetVisible(A(e, "visible") != "false");
 			item.SetEnabled(A(e, "enabled") != "false");
-			var show = ShowAsAction.Never;
-			foreach (var s in (A(e, "showAsAction") ?? "").Split('|'))
-				show |= s switch
-				{
-					"ifRoom" => ShowAsAction.IfRoom,
-					"always" => ShowAsAction.Always,
-					"withText" => ShowAsAction.WithText,
-					"collapseActionView" => ShowAsAction.CollapseActionView,
-					_ => ShowAsAction.Never,
-				};
-			item.SetShowAsAction(show);
 		}
 	}
 
@@ -216,9 +203,6 @@ namespace Android.Views
 	{
 		Never = 0,
 		IfRoom = 1,
-		Always = 2,
-		WithText = 4,
-		CollapseActionView = 8,
 	}
 
 	public enum MenuPerformFlags
@@ -228,25 +212,19 @@ namespace Android.Views
 
 	public interface IMenu
 	{
-		IMenuItem Add(string title);
 		IMenuItem Add(int groupId, int itemId, int order, string title);
 		IMenuItem FindItem(int id);
 		IMenuItem GetItem(int index);
 		int Size();
-		void Clear();
-		void RemoveItem(int id);
-		// Acts on the item as a tap on it would (the owner's handler: activity, toolbar, action mode, navigation view).
+		// Acts on the item as a tap on it would (the owner's handler: activity, action mode, navigation view).
 		bool PerformIdentifierAction(int id, MenuPerformFlags flags);
 	}
 
 	public interface IMenuItem
 	{
 		int ItemId { get; }
-		int GroupId { get; }
 		int Order { get; }
 		Java.Lang.ICharSequence TitleFormatted { get; }
-		int IconId { get; }
-		ShowAsAction ShowAsAction { get; }
 		bool IsCheckable { get; }
 		bool IsChecked { get; }
 		bool IsVisible { get; }
@@ -270,11 +248,9 @@ namespace Android.Views
 			_onSelected = onSelected;
 		}
 
-		public IMenuItem Add(string title) => Add(0, 0, 0, title);
-
 		public IMenuItem Add(int groupId, int itemId, int order, string title)
 		{
-			var item = new Item(groupId, itemId, order, title);
+			var item = new Item(itemId, order, title);
 			var i = _items.FindIndex(x => x.Order > order);
 			_items.Insert(i < 0 ? _items.Count : i, item);
 			return item;
@@ -286,34 +262,22 @@ namespace Android.Views
 
 		public int Size() => _items.Count;
 
-		public void Clear() => _items.Clear();
-
-		public void RemoveItem(int id) => _items.RemoveAll(x => x.ItemId == id);
-
 		public bool PerformIdentifierAction(int id, MenuPerformFlags flags) => FindItem(id) is IMenuItem item && item.IsEnabled && _onSelected(item);
-
-		internal static IMenuItem Home() => new Item(0, Android.Resource.Id.Home, 0, "Home");
 
 		sealed class Item : Java.Lang.Object, IMenuItem
 		{
 			string _title;
 
-			public Item(int groupId, int itemId, int order, string title)
+			public Item(int itemId, int order, string title)
 			{
-				(GroupId, ItemId, Order, _title) = (groupId, itemId, order, title);
+				(ItemId, Order, _title) = (itemId, order, title);
 			}
 
 			public int ItemId { get; }
 
-			public int GroupId { get; }
-
 			public int Order { get; }
 
 			public Java.Lang.ICharSequence TitleFormatted => new Java.Lang.String(_title);
-
-			public int IconId { get; private set; }
-
-			public ShowAsAction ShowAsAction { get; private set; }
 
 			public bool IsCheckable { get; private set; }
 
@@ -331,7 +295,7 @@ namespace Android.Views
 
 			public IMenuItem SetTitle(string title) => Set(() => _title = title);
 
-			public IMenuItem SetIcon(int iconRes) => Set(() => IconId = iconRes);
+			public IMenuItem SetIcon(int iconRes) => this;
 
 			public IMenuItem SetCheckable(bool checkable) => Set(() => IsCheckable = checkable);
 
@@ -341,7 +305,9 @@ namespace Android.Views
 
 			public IMenuItem SetEnabled(bool enabled) => Set(() => IsEnabled = enabled);
 
-			public void SetShowAsAction(ShowAsAction actionEnum) => ShowAsAction = actionEnum;
+			public void SetShowAsAction(ShowAsAction actionEnum)
+			{
+			}
 
 			public override string ToString() => _title;
 		}
@@ -367,12 +333,6 @@ namespace Android.Views
 
 		public string Title { get; set; }
 
-		public string Subtitle { get; set; }
-
-		public Java.Lang.Object Tag { get; set; }
-
-		public void Invalidate() => _callback.OnPrepareActionMode(this, Menu);
-
 		public void Finish()
 		{
 			if (_finished)
@@ -395,25 +355,9 @@ namespace Android.Views
 
 namespace Android.Views.InputMethods
 {
-	public enum HideSoftInputFlags
-	{
-		None = 0,
-		ImplicitOnly = 1,
-	}
-
-	public enum ShowFlags
-	{
-		Implicit = 1,
-		Forced = 2,
-	}
-
 	// There is no soft keyboard; the calls succeed.
 	public class InputMethodManager : Java.Lang.Object
 	{
 		internal static readonly InputMethodManager Instance = new InputMethodManager();
-
-		public bool HideSoftInputFromWindow(IBinder windowToken, HideSoftInputFlags flags) => true;
-
-		public bool ShowSoftInput(View view, ShowFlags flags) => true;
 	}
 }

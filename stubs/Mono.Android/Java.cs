@@ -12,12 +12,6 @@ namespace Java.Lang
 		{
 		}
 
-		public Object(IntPtr handle, Android.Runtime.JniHandleOwnership transfer)
-		{
-		}
-
-		public IntPtr Handle => _disposed ? IntPtr.Zero : (IntPtr)1;
-
 		public void Dispose()
 		{
 			if (_disposed)
@@ -40,16 +34,10 @@ namespace Java.Lang
 		public static implicit operator Object(int value) => new Object { Value = value };
 
 		public static implicit operator Object(string value) => value == null ? null : new String(value);
-
-		public static explicit operator int(Object value) => (int)value.Value;
-
-		public static explicit operator string(Object value) => value?.ToString();
 	}
 
 	public interface ICharSequence
 	{
-		int Length();
-		char CharAt(int index);
 	}
 
 	public sealed class String : Object, ICharSequence
@@ -58,9 +46,5 @@ namespace Java.Lang
 		{
 			Value = value ?? "";
 		}
-
-		public int Length() => ((string)Value).Length;
-
-		public char CharAt(int index) => ((string)Value)[index];
 	}
 }

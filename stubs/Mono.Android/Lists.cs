@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Android.Content;
 using Android.Database;
-using Android.Runtime;
 using Android.Util;
 using Android.Views;
 
@@ -15,10 +14,6 @@ namespace Android.Database
 		public virtual void OnChanged()
 		{
 		}
-
-		public virtual void OnInvalidated()
-		{
-		}
 	}
 }
 
@@ -27,12 +22,7 @@ namespace Android.Widget
 	public interface IAdapter
 	{
 		int Count { get; }
-		bool HasStableIds { get; }
-		bool IsEmpty { get; }
-		int ViewTypeCount { get; }
-		Java.Lang.Object GetItem(int position);
 		long GetItemId(int position);
-		int GetItemViewType(int position);
 		View GetView(int position, View convertView, ViewGroup parent);
 		void RegisterDataSetObserver(DataSetObserver observer);
 		void UnregisterDataSetObserver(DataSetObserver observer);
@@ -40,32 +30,19 @@ namespace Android.Widget
 
 	public interface IListAdapter : IAdapter
 	{
-		bool AreAllItemsEnabled();
-		bool IsEnabled(int position);
-	}
-
-	public interface ISpinnerAdapter : IAdapter
-	{
-		View GetDropDownView(int position, View convertView, ViewGroup parent);
 	}
 
 	public interface IExpandableListAdapter
 	{
 		int GroupCount { get; }
-		bool HasStableIds { get; }
 		int GetChildrenCount(int groupPosition);
-		Java.Lang.Object GetGroup(int groupPosition);
-		Java.Lang.Object GetChild(int groupPosition, int childPosition);
-		long GetGroupId(int groupPosition);
-		long GetChildId(int groupPosition, int childPosition);
 		View GetGroupView(int groupPosition, bool isExpanded, View convertView, ViewGroup parent);
 		View GetChildView(int groupPosition, int childPosition, bool isLastChild, View convertView, ViewGroup parent);
-		bool IsChildSelectable(int groupPosition, int childPosition);
 		void RegisterDataSetObserver(DataSetObserver observer);
 		void UnregisterDataSetObserver(DataSetObserver observer);
 	}
 
-	public abstract class BaseAdapter : Java.Lang.Object, IListAdapter, ISpinnerAdapter
+	public abstract class BaseAdapter : Java.Lang.Object, IListAdapter
 	{
 		readonly List<DataSetObserver> _observers = new List<DataSetObserver>();
 
@@ -73,64 +50,11 @@ namespace Android.Widget
 		{
 		}
 
-		protected BaseAdapter(IntPtr javaReference, JniHandleOwnership transfer)
-		{
-		}
-
 		public abstract int Count { get; }
-
-		public abstract Java.Lang.Object GetItem(int position);
 
 		public abstract long GetItemId(int position);
 
 		public abstract View GetView(int position, View convertView, ViewGroup parent);
-
-		public virtual View GetDropDownView(int position, View convertView, ViewGroup parent) => GetView(position, convertView, parent);
-
-		public virtual bool HasStableIds => false;
-
-		public virtual bool IsEmpty => Count == 0;
-
-		public virtual int ViewTypeCount => 1;
-
-		public virtual int GetItemViewType(int position) => 0;
-
-		public virtual bool AreAllItemsEnabled() => true;
-
-		public virtual bool IsEnabled(int position) => true;
-
-		public virtual void RegisterDataSetObserver(DataSetObserver observer) => _observers.Add(observer);
-
-		public virtual void UnregisterDataSetObserver(DataSetObserver observer) => _observers.Remove(observer);
-
-		public virtual void NotifyDataSetChanged() => _observers.ToList().ForEach(o => o.OnChanged());
-
-		public virtual void NotifyDataSetInvalidated() => _observers.ToList().ForEach(o => o.OnInvalidated());
-	}
-
-	public abstract class BaseExpandableListAdapter : Java.Lang.Object, IExpandableListAdapter
-	{
-		readonly List<DataSetObserver> _observers = new List<DataSetObserver>();
-
-		public abstract int GroupCount { get; }
-
-		public abstract bool HasStableIds { get; }
-
-		public abstract int GetChildrenCount(int groupPosition);
-
-		public abstract Java.Lang.Object GetGroup(int groupPosition);
-
-		public abstract Java.Lang.Object GetChild(int groupPosition, int childPosition);
-
-		public abstract long GetGroupId(int groupPosition);
-
-		public abstract long GetChildId(int groupPosition, int childPosition);
-
-		public abstract View GetGroupView(int groupPosition, bool isExpanded, View convertView, ViewGroup parent);
-
-		public abstract View GetChildView(int groupPosition, int childPosition, bool isLastChild, View convertView, ViewGroup parent);
-
-		public abstract bool IsChildSelectable(int groupPosition, int childPosition);
 
 		public virtual void RegisterDataSetObserver(DataSetObserver observer) => _observers.Add(observer);
 
@@ -141,9 +65,7 @@ namespace Android.Widget
 
 	public enum ChoiceMode
 	{
-		None = 0,
 		Single = 1,
-		Multiple = 2,
 		MultipleModal = 3,
 	}
 
@@ -159,8 +81,6 @@ namespace Android.Widget
 			}
 
 			public override void OnChanged() => _view.Populate();
-
-			public override void OnInvalidated() => _view.Populate();
 		}
 
 		internal readonly DataSetObserver DataObserver;
@@ -178,15 +98,11 @@ namespace Android.Widget
 
 		public int Count => RawAdapter?.Count ?? 0;
 
-		public Java.Lang.Object GetItemAtPosition(int position) => RawAdapter?.GetItem(position);
-
 		public long GetItemIdAtPosition(int position) => RawAdapter?.GetItemId(position) ?? -1;
 
 		public event EventHandler<ItemClickEventArgs> ItemClick;
 
 		public event EventHandler<ItemLongClickEventArgs> ItemLongClick;
-
-		public event EventHandler<ItemSelectedEventArgs> ItemSelected;
 
 		// A tap on row position (view is that row).
 		public virtual bool PerformItemClick(View view, int position, long id)
@@ -206,8 +122,6 @@ namespace Android.Widget
 			ItemLongClick(this, e);
 			return e.Handled;
 		}
-
-		internal void RaiseItemSelected(View view, int position) => ItemSelected?.Invoke(this, new ItemSelectedEventArgs(this, view, position, GetItemIdAtPosition(position)));
 
 		internal void SetRawAdapter(IAdapter adapter)
 		{
@@ -250,13 +164,6 @@ namespace Android.Widget
 
 			public bool Handled { get; set; }
 		}
-
-		public class ItemSelectedEventArgs : ItemClickEventArgs
-		{
-			public ItemSelectedEventArgs(AdapterView parent, View view, int position, long id) : base(parent, view, position, id)
-			{
-			}
-		}
 	}
 
 	// Its children are all the rows (GetChildAt(position)); checked rows are Activated.
@@ -272,10 +179,6 @@ namespace Android.Widget
 		{
 		}
 
-		public ListView(Context context, IAttributeSet attrs, int defStyleAttr) : base(context, attrs)
-		{
-		}
-
 		public IListAdapter Adapter
 		{
 			get => RawAdapter as IListAdapter;
@@ -283,12 +186,6 @@ namespace Android.Widget
 		}
 
 		public ChoiceMode ChoiceMode { get; set; }
-
-		public int CheckedItemCount => _checked.Count;
-
-		public int CheckedItemPosition => _checked.Count == 1 ? _checked.First() : -1;
-
-		public bool IsItemChecked(int position) => _checked.Contains(position);
 
 		public void SetItemChecked(int position, bool value)
 		{
@@ -337,10 +234,6 @@ namespace Android.Widget
 		readonly List<long> _flat = new List<long>();
 		IExpandableListAdapter _adapter;
 
-		public ExpandableListView(Context context) : base(context)
-		{
-		}
-
 		public ExpandableListView(Context context, IAttributeSet attrs) : base(context, attrs)
 		{
 		}
@@ -362,8 +255,6 @@ namespace Android.Widget
 		public bool IsGroupExpanded(int groupPosition) => _expanded.Contains(groupPosition);
 
 		public bool ExpandGroup(int groupPosition) => Expand(groupPosition, true);
-
-		public bool CollapseGroup(int groupPosition) => Expand(groupPosition, false);
 
 		bool Expand(int group, bool expand)
 		{
@@ -457,52 +348,6 @@ namespace Android.Widget
 			}
 
 			public int ChildPosition { get; }
-		}
-	}
-
-	// Its one child is the selected row; the first row is selected (ItemSelected) when the data arrives.
-	public class Spinner : AdapterView
-	{
-		public Spinner(Context context) : base(context)
-		{
-		}
-
-		public Spinner(Context context, IAttributeSet attrs) : base(context, attrs)
-		{
-		}
-
-		public ISpinnerAdapter Adapter
-		{
-			get => RawAdapter as ISpinnerAdapter;
-			set => SetRawAdapter(value);
-		}
-
-		public string Prompt { get; set; }
-
-		public int SelectedItemPosition { get; private set; } = -1;
-
-		public Java.Lang.Object SelectedItem => SelectedItemPosition >= 0 ? GetItemAtPosition(SelectedItemPosition) : null;
-
-		public void SetSelection(int position)
-		{
-			if (position == SelectedItemPosition || position < 0 || position >= Count)
-				return;
-			SelectedItemPosition = position;
-			Populate();
-			RaiseItemSelected(GetChildAt(0), position);
-		}
-
-		internal override void Populate()
-		{
-			RemoveAllViews();
-			SelectedItemPosition = Math.Min(SelectedItemPosition, Count - 1);
-			if (SelectedItemPosition < 0 && Count > 0)
-			{
-				SetSelection(0);
-				return;
-			}
-			if (SelectedItemPosition >= 0)
-				AddRow(RawAdapter.GetView(SelectedItemPosition, null, this));
 		}
 	}
 }

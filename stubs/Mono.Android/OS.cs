@@ -1,9 +1,7 @@
-// Stand-in for Mono.Android's Android.OS (Bundle, Handler, Looper, Vibrator), Android.Hardware (sensors fed by the host) and Android.Media (a player that records what it played).
+// Stand-in for Mono.Android's Android.OS (Bundle, Handler, Vibrator), Android.Hardware (sensors fed by the host) and Android.Media (a player that records what it played).
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Threading;
-using System.Threading.Tasks;
 using Android.App;
 using Android.Content;
 
@@ -17,90 +15,39 @@ namespace Android.OS
 		{
 		}
 
-		public Bundle(Bundle b)
-		{
-			PutAll(b);
-		}
-
-		public void PutAll(Bundle bundle)
-		{
-			if (bundle != null)
-				foreach (var kv in bundle._map)
-					_map[kv.Key] = kv.Value;
-		}
-
 		T Get<T>(string key, T defaultValue) => _map.TryGetValue(key, out var v) && v is T t ? t : defaultValue;
-
-		public bool IsEmpty => _map.Count == 0;
-
-		public int Size() => _map.Count;
 
 		public bool ContainsKey(string key) => _map.ContainsKey(key);
 
 		public ICollection<string> KeySet() => _map.Keys.ToList();
 
-		public void Remove(string key) => _map.Remove(key);
-
-		public void Clear() => _map.Clear();
-
-		public Java.Lang.Object Get(string key) => _map.TryGetValue(key, out var v) ? v as Java.Lang.Object ?? new Java.Lang.Object { Value = v } : null;
-
 		public void PutString(string key, string value) => _map[key] = value;
 
 		public string GetString(string key) => Get<string>(key, null);
-
-		public string GetString(string key, string defaultValue) => Get(key, defaultValue);
 
 		public void PutInt(string key, int value) => _map[key] = value;
 
 		public int GetInt(string key) => Get(key, 0);
 
-		public int GetInt(string key, int defaultValue) => Get(key, defaultValue);
-
 		public void PutLong(string key, long value) => _map[key] = value;
 
 		public long GetLong(string key) => Get(key, 0L);
-
-		public long GetLong(string key, long defaultValue) => Get(key, defaultValue);
 
 		public void PutBoolean(string key, bool value) => _map[key] = value;
 
 		public bool GetBoolean(string key) => Get(key, false);
 
-		public bool GetBoolean(string key, bool defaultValue) => Get(key, defaultValue);
-
 		public void PutBundle(string key, Bundle value) => _map[key] = value;
 
 		public Bundle GetBundle(string key) => Get<Bundle>(key, null);
 
-		public void PutStringArrayList(string key, IList<string> value) => _map[key] = value?.ToList();
-
-		public IList<string> GetStringArrayList(string key) => Get<List<string>>(key, null);
-
 		internal void PutObject(string key, object value) => _map[key] = value;
 	}
 
-	public interface IBinder
-	{
-	}
-
-	public sealed class Looper : Java.Lang.Object
-	{
-		public static Looper MainLooper { get; } = new Looper();
-
-		public static Looper MyLooper() => MainLooper;
-	}
-
-	// Posts through Application.SynchronizationContext when set, else runs inline (delayed ones on a timer thread).
+	// Posts through Application.SynchronizationContext when set, else runs inline.
 	public class Handler : Java.Lang.Object
 	{
-		CancellationTokenSource _cts = new CancellationTokenSource();
-
 		public Handler()
-		{
-		}
-
-		public Handler(Looper looper)
 		{
 		}
 
@@ -109,31 +56,12 @@ namespace Android.OS
 			Application.Post(action);
 			return true;
 		}
-
-		public bool PostDelayed(Action action, long delayMillis)
-		{
-			var token = _cts.Token;
-			Task.Delay(TimeSpan.FromMilliseconds(delayMillis), token).ContinueWith(t => Application.Post(() =>
-			{
-				if (!token.IsCancellationRequested)
-					action();
-			}), token, TaskContinuationOptions.NotOnCanceled, TaskScheduler.Default);
-			return true;
-		}
-
-		public void RemoveCallbacksAndMessages(Java.Lang.Object token)
-		{
-			_cts.Cancel();
-			_cts = new CancellationTokenSource();
-		}
 	}
 
 	// Records the vibrations asked for.
 	public class Vibrator : Java.Lang.Object
 	{
 		internal static readonly Vibrator Instance = new Vibrator();
-
-		public bool HasVibrator => true;
 
 		public long LastDuration { get; private set; }
 
@@ -144,12 +72,6 @@ namespace Android.OS
 			LastDuration = milliseconds;
 			Count++;
 		}
-
-		public void Vibrate(long[] pattern, int repeat) => Vibrate(pattern.Where((p, i) => i % 2 == 1).Sum());
-
-		public void Cancel()
-		{
-		}
 	}
 }
 
@@ -158,22 +80,15 @@ namespace Android.Hardware
 	public enum SensorType
 	{
 		Accelerometer = 1,
-		Gyroscope = 4,
 	}
 
 	public enum SensorDelay
 	{
-		Fastest = 0,
 		Game = 1,
-		Ui = 2,
-		Normal = 3,
 	}
 
 	public enum SensorStatus
 	{
-		Unreliable = 0,
-		AccuracyLow = 1,
-		AccuracyMedium = 2,
 		AccuracyHigh = 3,
 	}
 
@@ -185,8 +100,6 @@ namespace Android.Hardware
 		}
 
 		public SensorType Type { get; }
-
-		public string Name => Type.ToString();
 	}
 
 	public sealed class SensorEvent : Java.Lang.Object
@@ -202,7 +115,6 @@ namespace Android.Hardware
 
 	public interface ISensorEventListener
 	{
-		void OnAccuracyChanged(Sensor sensor, SensorStatus accuracy);
 		void OnSensorChanged(SensorEvent e);
 	}
 
@@ -283,8 +195,6 @@ namespace Android.Media
 				Completion?.Invoke(this, EventArgs.Empty);
 			});
 		}
-
-		public void Stop() => IsPlaying = false;
 
 		public void Release() => IsPlaying = false;
 	}

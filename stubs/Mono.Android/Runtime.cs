@@ -21,10 +21,6 @@ namespace Android.Runtime
 
 	public enum JniHandleOwnership
 	{
-		DoNotTransfer = 0,
-		TransferLocalRef = 1,
-		TransferGlobalRef = 2,
-		DoNotRegister = 16,
 	}
 
 	// Ids resolve to (kind, name) through the nested classes of every registered Resource class;
@@ -183,7 +179,6 @@ namespace Android
 		{
 			public const int Content = 16908290;
 			public const int Home = 16908332;
-			public const int List = 16908298;
 		}
 	}
 }

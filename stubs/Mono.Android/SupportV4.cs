@@ -5,9 +5,7 @@ using System.Linq;
 using Android.App;
 using Android.Content;
 using Android.Content.Res;
-using Android.Graphics.Drawables;
 using Android.OS;
-using Android.Runtime;
 using Android.Util;
 using Android.Views;
 
@@ -22,10 +20,6 @@ namespace Android.Support.V4.App
 		internal Bundle Saved;
 
 		public Fragment()
-		{
-		}
-
-		protected Fragment(IntPtr javaReference, JniHandleOwnership transfer)
 		{
 		}
 
@@ -52,8 +46,6 @@ namespace Android.Support.V4.App
 
 		public bool IsVisible => IsAdded && !IsHidden && View != null;
 
-		public bool IsResumed => State == 4;
-
 		public bool HasOptionsMenu { get; private set; }
 
 		public void SetHasOptionsMenu(bool hasMenu)
@@ -62,10 +54,6 @@ namespace Android.Support.V4.App
 			if (IsAdded)
 				Activity?.InvalidateOptionsMenu();
 		}
-
-		public string GetString(int resId) => Resources.GetString(resId);
-
-		public void StartActivity(Intent intent) => Activity.StartActivity(intent);
 
 		// The result comes back to this fragment's OnActivityResult.
 		public void StartActivityForResult(Intent intent, int requestCode) => Activity.StartActivityFromFragment(this, intent, requestCode);
@@ -120,10 +108,6 @@ namespace Android.Support.V4.App
 		{
 		}
 
-		public virtual void OnHiddenChanged(bool hidden)
-		{
-		}
-
 		public virtual void OnActivityResult(int requestCode, int resultCode, Intent data)
 		{
 		}
@@ -155,10 +139,6 @@ namespace Android.Support.V4.App
 		bool _viewDestroyed, _dismissed;
 
 		public DialogFragment()
-		{
-		}
-
-		protected DialogFragment(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer)
 		{
 		}
 
@@ -195,8 +175,6 @@ namespace Android.Support.V4.App
 			FragmentManager?.BeginTransaction().Remove(this).Commit();
 		}
 
-		public void DismissAllowingStateLoss() => Dismiss();
-
 		internal override View CreateView(LayoutInflater inflater, ViewGroup container, Bundle saved)
 		{
 			if (!ShowsDialog)
@@ -230,10 +208,6 @@ namespace Android.Support.V4.App
 		int _who;
 
 		public FragmentActivity()
-		{
-		}
-
-		protected FragmentActivity(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer)
 		{
 		}
 
@@ -318,14 +292,12 @@ namespace Android.Support.V4.App
 
 		public interface IBackStackEntry
 		{
-			int Id { get; }
 			string Name { get; }
 		}
 
-		// Cmd: 1 add, 2 remove, 3 show, 4 hide.
+		// Cmd: 1 add, 2 remove.
 		sealed class Entry : Java.Lang.Object, IBackStackEntry
 		{
-			public int Id { get; set; }
 			public string Name { get; set; }
 			public List<(int Cmd, Fragment F)> Ops = new List<(int, Fragment)>();
 		}
@@ -343,12 +315,6 @@ namespace Android.Support.V4.App
 		public Fragment FindFragmentByTag(string tag) => tag == null ? null : _added.LastOrDefault(f => f.Tag == tag) ?? _active.LastOrDefault(f => f.Tag == tag);
 
 		public FragmentTransaction BeginTransaction() => new FragmentTransaction(this);
-
-		public bool ExecutePendingTransactions() => false;
-
-		public void PopBackStack() => PopBackStackImmediate();
-
-		public void PopBackStack(string name, int flags) => PopBackStackImmediate(name, flags);
 
 		public bool PopBackStackImmediate() => Pop(_stack.Count - 1);
 
@@ -403,7 +369,7 @@ namespace Android.Support.V4.App
 
 		void Execute(FragmentTransaction t)
 		{
-			var entry = new Entry { Id = _stack.Count, Name = t.StackName };
+			var entry = new Entry { Name = t.StackName };
 			if (t.AddToStack)
 				_stack.Add(entry);
 			var removed = new List<Fragment>();
@@ -448,13 +414,6 @@ namespace Android.Support.V4.App
 				f.IsAdded = false;
 				removed.Add(f);
 				Move(f, Math.Min(_state, 1));
-			}
-			else if (cmd >= 3 && f.IsHidden != (cmd == 4))
-			{
-				f.IsHidden = cmd == 4;
-				if (f.View != null)
-					f.View.Visibility = f.IsHidden ? ViewStates.Gone : ViewStates.Visible;
-				f.OnHiddenChanged(f.IsHidden);
 			}
 		}
 
@@ -578,7 +537,7 @@ namespace Android.Support.V4.App
 			}
 			for (var j = 0; j < b.GetInt("bn"); j++)
 			{
-				var e = new Entry { Id = j, Name = b.GetString("bm" + j) };
+				var e = new Entry { Name = b.GetString("bm" + j) };
 				foreach (var op in b.GetString("bo" + j).Split(',', StringSplitOptions.RemoveEmptyEntries).Select(x => x.Split(':')))
 					e.Ops.Add((int.Parse(op[0]), _active[int.Parse(op[1])]));
 				_stack.Add(e);
@@ -589,7 +548,7 @@ namespace Android.Support.V4.App
 	public class FragmentTransaction : Java.Lang.Object
 	{
 		readonly FragmentManager _fm;
-		// Cmd: 0 replace, 1 add, 2 remove, 3 show, 4 hide.
+		// Cmd: 0 replace, 1 add, 2 remove.
 		internal readonly List<(int Cmd, int Container, Fragment F, string Tag)> Ops = new List<(int, int, Fragment, string)>();
 		internal bool AddToStack;
 		internal string StackName;
@@ -605,21 +564,11 @@ namespace Android.Support.V4.App
 			return this;
 		}
 
-		public FragmentTransaction Add(int containerViewId, Fragment fragment) => Op(1, containerViewId, fragment, null);
-
-		public FragmentTransaction Add(int containerViewId, Fragment fragment, string tag) => Op(1, containerViewId, fragment, tag);
-
 		public FragmentTransaction Add(Fragment fragment, string tag) => Op(1, 0, fragment, tag);
-
-		public FragmentTransaction Replace(int containerViewId, Fragment fragment) => Op(0, containerViewId, fragment, null);
 
 		public FragmentTransaction Replace(int containerViewId, Fragment fragment, string tag) => Op(0, containerViewId, fragment, tag);
 
 		public FragmentTransaction Remove(Fragment fragment) => Op(2, fragment.Id, fragment, null);
-
-		public FragmentTransaction Show(Fragment fragment) => Op(3, fragment.Id, fragment, null);
-
-		public FragmentTransaction Hide(Fragment fragment) => Op(4, fragment.Id, fragment, null);
 
 		public FragmentTransaction AddToBackStack(string name)
 		{
@@ -628,15 +577,9 @@ namespace Android.Support.V4.App
 			return this;
 		}
 
-		public FragmentTransaction SetCustomAnimations(int enter, int exit) => this;
-
 		public FragmentTransaction SetCustomAnimations(int enter, int exit, int popEnter, int popExit) => this;
 
 		public int Commit() => _fm.Commit(this);
-
-		public int CommitAllowingStateLoss() => Commit();
-
-		public void CommitNow() => Commit();
 	}
 }
 
@@ -645,8 +588,6 @@ namespace Android.Support.V4.Content
 	public class ContextCompat : Java.Lang.Object
 	{
 		public static int GetColor(Context context, int id) => context.Resources.GetColor(id).ToArgb();
-
-		public static Drawable GetDrawable(Context context, int id) => context.Resources.GetDrawable(id);
 	}
 }
 
@@ -655,7 +596,6 @@ namespace Android.Support.V4.View
 	public static class GravityCompat
 	{
 		public const int Start = 8388611;
-		public const int End = 8388613;
 	}
 }
 
@@ -665,10 +605,6 @@ namespace Android.Support.V4.Widget
 	public class DrawerLayout : ViewGroup
 	{
 		bool _open;
-
-		public DrawerLayout(Context context) : base(context)
-		{
-		}
 
 		public DrawerLayout(Context context, IAttributeSet attrs) : base(context, attrs)
 		{
@@ -680,15 +616,7 @@ namespace Android.Support.V4.Widget
 
 		public bool IsDrawerOpen(int gravity) => _open;
 
-		public bool IsDrawerOpen(Android.Views.View drawer) => _open;
-
 		public void OpenDrawer(int gravity) => Set(true);
-
-		public void OpenDrawer(Android.Views.View drawer) => Set(true);
-
-		public void CloseDrawer(int gravity) => Set(false);
-
-		public void CloseDrawer(Android.Views.View drawer) => Set(false);
 
 		public void CloseDrawers() => Set(false);
 

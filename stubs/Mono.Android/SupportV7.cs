@@ -22,28 +22,20 @@ namespace Android.Support.V7.App
 		{
 		}
 
-		protected AppCompatActivity(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer)
-		{
-		}
-
 		public ActionBar SupportActionBar => _bar ??= new ActionBar(null, Title);
 
-		// The toolbar shows the title; its navigation button selects the Home item (Android.Resource.Id.Home).
+		// The toolbar shows the title.
 		public void SetSupportActionBar(Toolbar toolbar)
 		{
 			_bar = new ActionBar(toolbar, Title);
-			if (toolbar != null)
-				toolbar.NavigationHandler = () => OnMenuItemSelected(0, MenuImpl.Home());
 			InvalidateOptionsMenu();
 		}
-
-		public void SupportInvalidateOptionsMenu() => InvalidateOptionsMenu();
 	}
 
 	public class ActionBar : Java.Lang.Object
 	{
 		readonly Toolbar _toolbar;
-		string _title, _subtitle;
+		string _title;
 
 		internal ActionBar(Toolbar toolbar, string title)
 		{
@@ -66,32 +58,10 @@ namespace Android.Support.V7.App
 			}
 		}
 
-		public string Subtitle
-		{
-			get => _toolbar != null ? _toolbar.Subtitle : _subtitle;
-			set
-			{
-				if (_toolbar != null)
-					_toolbar.Subtitle = value;
-				else
-					_subtitle = value;
-			}
-		}
-
 		// Whether the up arrow shows.
 		public bool DisplayHomeAsUp { get; private set; }
 
-		public bool IsShowing { get; private set; } = true;
-
 		public void SetDisplayHomeAsUpEnabled(bool showHomeAsUp) => DisplayHomeAsUp = showHomeAsUp;
-
-		public void SetHomeButtonEnabled(bool enabled)
-		{
-		}
-
-		public void Show() => IsShowing = true;
-
-		public void Hide() => IsShowing = false;
 	}
 
 	public class AppCompatDialogFragment : DialogFragment
@@ -99,38 +69,22 @@ namespace Android.Support.V7.App
 		public AppCompatDialogFragment()
 		{
 		}
-
-		protected AppCompatDialogFragment(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer)
-		{
-		}
 	}
 
-	// Opens/closes the drawer from the toolbar's navigation button or the Home item while DrawerIndicatorEnabled;
-	// otherwise the navigation button raises ToolbarNavigationClick.
+	// Opens/closes the drawer from the Home item while DrawerIndicatorEnabled.
 	public class ActionBarDrawerToggle : Java.Lang.Object
 	{
 		readonly DrawerLayout _drawer;
 
-		public ActionBarDrawerToggle(Android.App.Activity activity, DrawerLayout drawerLayout, int openDrawerContentDescRes, int closeDrawerContentDescRes) : this(activity, drawerLayout, null, openDrawerContentDescRes, closeDrawerContentDescRes)
-		{
-		}
-
 		public ActionBarDrawerToggle(Android.App.Activity activity, DrawerLayout drawerLayout, Toolbar toolbar, int openDrawerContentDescRes, int closeDrawerContentDescRes)
 		{
 			_drawer = drawerLayout;
-			if (toolbar != null)
-				toolbar.NavigationHandler = () =>
-				{
-					if (DrawerIndicatorEnabled)
-						Toggle();
-					else
-						ToolbarNavigationClick?.Invoke(this, EventArgs.Empty);
-				};
 		}
 
 		public bool DrawerIndicatorEnabled { get; set; } = true;
 
-		public event EventHandler ToolbarNavigationClick;
+		// Never raised: the toolbar has no navigation button to tap here.
+		public event EventHandler ToolbarNavigationClick { add { } remove { } }
 
 		public void SyncState()
 		{
@@ -158,68 +112,18 @@ namespace Android.Support.V7.Widget
 {
 	public class Toolbar : ViewGroup
 	{
-		IMenu _menu;
-		internal Action NavigationHandler;
-
-		public Toolbar(Context context) : base(context)
-		{
-		}
-
 		public Toolbar(Context context, IAttributeSet attrs) : base(context, attrs)
 		{
 			Title = Content.Res.Resources.Text(attrs.GetAttributeValue(null, "title"));
 		}
 
 		public string Title { get; set; }
-
-		public string Subtitle { get; set; }
-
-		// Its own menu (not the activity's options menu); items raise MenuItemClick.
-		public IMenu Menu => _menu ??= new MenuImpl(Context, i =>
-		{
-			var e = new MenuItemClickEventArgs(true, i);
-			MenuItemClick?.Invoke(this, e);
-			return MenuItemClick != null && e.Handled;
-		});
-
-		public void InflateMenu(int resId) => new MenuInflater(Context).Inflate(resId, Menu);
-
-		public event EventHandler<MenuItemClickEventArgs> MenuItemClick;
-
-		public event EventHandler NavigationClick;
-
-		// A tap on the navigation (hamburger / up) button.
-		public void PerformNavigationClick()
-		{
-			if (NavigationClick != null)
-				NavigationClick(this, EventArgs.Empty);
-			else
-				NavigationHandler?.Invoke();
-		}
-
-		public class MenuItemClickEventArgs : EventArgs
-		{
-			public MenuItemClickEventArgs(bool handled, IMenuItem item)
-			{
-				(Handled, Item) = (handled, item);
-			}
-
-			public bool Handled { get; set; }
-
-			public IMenuItem Item { get; }
-		}
 	}
 
 	// Every item is made at once (OnCreateViewHolder + OnBindViewHolder per position); again on each Notify.
 	public class RecyclerView : ViewGroup
 	{
-		readonly List<OnScrollListener> _scrollListeners = new List<OnScrollListener>();
 		Adapter _adapter;
-		LayoutManager _layout;
-
-		public RecyclerView(Context context) : base(context)
-		{
-		}
 
 		public RecyclerView(Context context, IAttributeSet attrs) : base(context, attrs)
 		{
@@ -245,18 +149,11 @@ namespace Android.Support.V7.Widget
 			Populate();
 		}
 
-		public LayoutManager GetLayoutManager() => _layout;
-
 		public virtual void SetLayoutManager(LayoutManager layout)
 		{
-			_layout = layout;
 			if (layout != null)
 				layout.Owner = this;
 		}
-
-		public void AddOnScrollListener(OnScrollListener listener) => _scrollListeners.Add(listener);
-
-		public void RemoveOnScrollListener(OnScrollListener listener) => _scrollListeners.Remove(listener);
 
 		internal void Populate()
 		{
@@ -284,10 +181,6 @@ namespace Android.Support.V7.Widget
 			{
 			}
 
-			protected Adapter(IntPtr javaReference, JniHandleOwnership transfer)
-			{
-			}
-
 			public abstract int ItemCount { get; }
 
 			public abstract ViewHolder OnCreateViewHolder(ViewGroup parent, int viewType);
@@ -296,15 +189,7 @@ namespace Android.Support.V7.Widget
 
 			public virtual int GetItemViewType(int position) => 0;
 
-			public virtual long GetItemId(int position) => -1;
-
 			public void NotifyDataSetChanged() => Owner?.Populate();
-
-			public void NotifyItemChanged(int position) => Owner?.Populate();
-
-			public void NotifyItemInserted(int position) => Owner?.Populate();
-
-			public void NotifyItemRemoved(int position) => Owner?.Populate();
 		}
 
 		public abstract class ViewHolder : Java.Lang.Object
@@ -314,15 +199,9 @@ namespace Android.Support.V7.Widget
 				ItemView = itemView;
 			}
 
-			protected ViewHolder(IntPtr javaReference, JniHandleOwnership transfer)
-			{
-			}
-
 			public View ItemView { get; }
 
 			public int AdapterPosition { get; internal set; } = -1;
-
-			public int LayoutPosition => AdapterPosition;
 		}
 
 		public abstract class LayoutManager : Java.Lang.Object
@@ -337,10 +216,6 @@ namespace Android.Support.V7.Widget
 			public virtual void OnScrolled(RecyclerView recyclerView, int dx, int dy)
 			{
 			}
-
-			public virtual void OnScrollStateChanged(RecyclerView recyclerView, int newState)
-			{
-			}
 		}
 	}
 
@@ -352,8 +227,6 @@ namespace Android.Support.V7.Widget
 		}
 
 		public int FindFirstVisibleItemPosition() => ItemCount > 0 ? 0 : -1;
-
-		public int FindLastVisibleItemPosition() => ItemCount - 1;
 	}
 }
 
@@ -365,10 +238,6 @@ namespace Android.Support.Design.Widget
 		readonly List<View> _headers = new List<View>();
 		IOnNavigationItemSelectedListener _listener;
 		IMenu _menu;
-
-		public NavigationView(Context context) : base(context)
-		{
-		}
 
 		public NavigationView(Context context, IAttributeSet attrs) : base(context, attrs)
 		{
@@ -382,8 +251,6 @@ namespace Android.Support.Design.Widget
 
 		// Its items go to the listener's OnNavigationItemSelected.
 		public IMenu Menu => _menu ??= new MenuImpl(Context, i => _listener?.OnNavigationItemSelected(i) ?? false);
-
-		public int HeaderCount => _headers.Count;
 
 		public View GetHeaderView(int index) => index < _headers.Count ? _headers[index] : null;
 
@@ -412,10 +279,6 @@ namespace Android.Support.Wearable.Views
 	[Register("android.support.wearable.view.WearableListView")]
 	public class WearableListView : RecyclerView
 	{
-		public WearableListView(Context context) : base(context)
-		{
-		}
-
 		public WearableListView(Context context, IAttributeSet attrs) : base(context, attrs)
 		{
 		}

@@ -7,9 +7,6 @@ namespace Android.Util
 	// namespaceUri null matches an attribute of that local name in any namespace.
 	public interface IAttributeSet
 	{
-		int AttributeCount { get; }
-		string GetAttributeName(int index);
-		string GetAttributeValue(int index);
 		string GetAttributeValue(string namespaceUri, string name);
 		int GetAttributeResourceValue(string namespaceUri, string attribute, int defaultValue);
 		bool GetAttributeBooleanValue(string namespaceUri, string attribute, bool defaultValue);
@@ -24,12 +21,6 @@ namespace Android.Util
 		{
 			_attrs = element.Attributes().Where(a => !a.IsNamespaceDeclaration).ToArray();
 		}
-
-		public int AttributeCount => _attrs.Length;
-
-		public string GetAttributeName(int index) => _attrs[index].Name.LocalName;
-
-		public string GetAttributeValue(int index) => _attrs[index].Value;
 
 		public string GetAttributeValue(string namespaceUri, string name) => _attrs.FirstOrDefault(a => a.Name.LocalName == name && (namespaceUri == null || a.Name.NamespaceName == namespaceUri))?.Value;
 

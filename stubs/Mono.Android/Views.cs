@@ -3,12 +3,9 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text.RegularExpressions;
-using Android.App;
 using Android.Content;
-using Android.Content.Res;
 using Android.Graphics;
 using Android.Graphics.Drawables;
-using Android.OS;
 using Android.Runtime;
 using Android.Util;
 
@@ -32,7 +29,6 @@ namespace Android.Views
 	{
 		internal const string Ns = "http://schemas.android.com/apk/res/android";
 		public const int NoId = -1;
-		Dictionary<int, Java.Lang.Object> _tags;
 		bool _enabled = true;
 
 		public View(Context context)
@@ -52,8 +48,6 @@ namespace Android.Views
 		}
 
 		public Context Context { get; }
-
-		public Resources Resources => Context?.Resources;
 
 		public int Id { get; set; } = NoId;
 
@@ -76,8 +70,6 @@ namespace Android.Views
 		public ViewGroup.LayoutParams LayoutParameters { get; set; }
 
 		public Drawable Background { get; set; }
-
-		public IBinder WindowToken => null;
 
 		// Visible here and in every parent.
 		public bool IsShown => Visibility == ViewStates.Visible && (Parent == null || Parent.IsShown);
@@ -114,13 +106,7 @@ namespace Android.Views
 			return e.Handled;
 		}
 
-		public void SetTag(int key, Java.Lang.Object tag) => (_tags ??= new Dictionary<int, Java.Lang.Object>())[key] = tag;
-
-		public Java.Lang.Object GetTag(int key) => _tags != null && _tags.TryGetValue(key, out var t) ? t : null;
-
 		public void SetBackgroundColor(Color color) => Background = new ColorDrawable(color);
-
-		public void SetBackgroundResource(int resid) => Background = new Drawable { ResourceId = resid };
 
 		public void RequestLayout()
 		{
@@ -129,16 +115,6 @@ namespace Android.Views
 		public void ClearFocus()
 		{
 		}
-
-		public bool Post(Action action)
-		{
-			Application.Post(action);
-			return true;
-		}
-
-		public bool PostDelayed(Action action, long delayMillis) => new Handler().PostDelayed(action, delayMillis);
-
-		public ActionMode StartActionMode(ActionMode.ICallback callback) => (Context as Activity)?.StartActionMode(callback);
 
 		public View FindViewById(int id) => Find(id);
 
@@ -202,19 +178,11 @@ namespace Android.Views
 			_children.Insert(index < 0 ? _children.Count : index, child);
 		}
 
-		public virtual void AddView(View child, LayoutParams @params)
-		{
-			child.LayoutParameters = @params;
-			AddView(child, -1);
-		}
-
 		public virtual void RemoveView(View view)
 		{
 			if (_children.Remove(view))
 				view.Parent = null;
 		}
-
-		public void RemoveViewAt(int index) => RemoveView(_children[index]);
 
 		public virtual void RemoveAllViews()
 		{
@@ -227,8 +195,6 @@ namespace Android.Views
 
 		public class LayoutParams : Java.Lang.Object
 		{
-			public const int MatchParent = -1;
-			public const int FillParent = -1;
 			public const int WrapContent = -2;
 
 			public LayoutParams(int width, int height)

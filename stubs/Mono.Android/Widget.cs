@@ -1,9 +1,8 @@
-// Stand-in for Mono.Android's Android.Widget views (text, buttons, images, pickers, layouts, Toast) and Android.Text's text events, in memory.
+// Stand-in for Mono.Android's Android.Widget views (text, buttons, images, pickers, layouts) and Android.Text's text events, in memory.
 using System;
 using System.Collections.Generic;
 using Android.Content;
 using Android.Graphics;
-using Android.Graphics.Drawables;
 using Android.Runtime;
 using Android.Text;
 using Android.Util;
@@ -81,12 +80,6 @@ namespace Android.Widget
 			}
 		}
 
-		public Java.Lang.ICharSequence TextFormatted
-		{
-			get => new Java.Lang.String(_text);
-			set => Text = value?.ToString();
-		}
-
 		public string Hint { get; set; }
 
 		public PaintFlags PaintFlags { get; set; }
@@ -122,13 +115,8 @@ namespace Android.Widget
 		}
 	}
 
-	// PerformCompletion picks ListSelection as a tap on that suggestion would.
 	public class AutoCompleteTextView : EditText
 	{
-		public AutoCompleteTextView(Context context) : base(context)
-		{
-		}
-
 		public AutoCompleteTextView(Context context, IAttributeSet attrs) : base(context, attrs)
 		{
 		}
@@ -138,19 +126,6 @@ namespace Android.Widget
 		}
 
 		public IListAdapter Adapter { get; set; }
-
-		public int ListSelection { get; set; } = -1;
-
-		public event EventHandler<AdapterView.ItemClickEventArgs> ItemClick;
-
-		public void PerformCompletion()
-		{
-			var i = ListSelection;
-			if (Adapter == null || i < 0 || i >= Adapter.Count)
-				return;
-			Text = Adapter.GetItem(i)?.ToString();
-			ItemClick?.Invoke(this, new AdapterView.ItemClickEventArgs(null, null, i, Adapter.GetItemId(i)));
-		}
 	}
 
 	public class Button : TextView
@@ -168,10 +143,6 @@ namespace Android.Widget
 	public abstract class CompoundButton : Button
 	{
 		bool _checked;
-
-		protected CompoundButton(Context context) : base(context)
-		{
-		}
 
 		protected CompoundButton(Context context, IAttributeSet attrs) : base(context, attrs)
 		{
@@ -221,27 +192,12 @@ namespace Android.Widget
 
 	public class CheckBox : CompoundButton
 	{
-		public CheckBox(Context context) : base(context)
-		{
-		}
-
 		public CheckBox(Context context, IAttributeSet attrs) : base(context, attrs)
 		{
 		}
 	}
 
-	public class Switch : CompoundButton
-	{
-		public Switch(Context context) : base(context)
-		{
-		}
-
-		public Switch(Context context, IAttributeSet attrs) : base(context, attrs)
-		{
-		}
-	}
-
-	// Holds the last image set: a resource id, a bitmap, a uri or a drawable (setting one clears the others).
+	// Holds the last image resource set.
 	public class ImageView : View
 	{
 		public ImageView(Context context) : base(context)
@@ -258,29 +214,13 @@ namespace Android.Widget
 
 		public int ImageResourceId { get; private set; }
 
-		public Bitmap ImageBitmap { get; private set; }
-
-		public Android.Net.Uri ImageUri { get; private set; }
-
-		public Drawable Drawable { get; private set; }
-
 		public Color? ColorFilterColor { get; private set; }
 
-		void Set(int id = 0, Bitmap bm = null, Android.Net.Uri uri = null, Drawable d = null) => (ImageResourceId, ImageBitmap, ImageUri, Drawable) = (id, bm, uri, d);
-
-		public void SetImageResource(int resId) => Set(id: resId);
-
-		public void SetImageBitmap(Bitmap bm) => Set(bm: bm);
-
-		public void SetImageURI(Android.Net.Uri uri) => Set(uri: uri);
-
-		public void SetImageDrawable(Drawable drawable) => Set(d: drawable);
+		public void SetImageResource(int resId) => ImageResourceId = resId;
 
 		public void SetColorFilter(Color color) => ColorFilterColor = color;
 
 		public void SetColorFilter(Color color, PorterDuff.Mode mode) => ColorFilterColor = color;
-
-		public void ClearColorFilter() => ColorFilterColor = null;
 
 		internal override void InitAttrs(IAttributeSet a)
 		{
@@ -292,10 +232,6 @@ namespace Android.Widget
 	public class ProgressBar : View
 	{
 		int _progress;
-
-		public ProgressBar(Context context) : base(context)
-		{
-		}
 
 		public ProgressBar(Context context, IAttributeSet attrs) : base(context, attrs)
 		{
@@ -331,43 +267,10 @@ namespace Android.Widget
 		}
 	}
 
-	public class SeekBar : ProgressBar
-	{
-		public SeekBar(Context context) : base(context)
-		{
-		}
-
-		public SeekBar(Context context, IAttributeSet attrs) : base(context, attrs)
-		{
-		}
-
-		public event EventHandler<ProgressChangedEventArgs> ProgressChanged;
-
-		internal override void Changed(bool fromUser) => ProgressChanged?.Invoke(this, new ProgressChangedEventArgs(this, Progress, fromUser));
-
-		public class ProgressChangedEventArgs : EventArgs
-		{
-			public ProgressChangedEventArgs(SeekBar seekBar, int progress, bool fromUser)
-			{
-				(SeekBar, Progress, FromUser) = (seekBar, progress, fromUser);
-			}
-
-			public SeekBar SeekBar { get; }
-
-			public int Progress { get; }
-
-			public bool FromUser { get; }
-		}
-	}
-
 	// Rating in [0, NumStars], rounded to StepSize (Progress follows, Max = NumStars); RatingBarChange fires on a change.
 	public class RatingBar : ProgressBar
 	{
 		float _rating;
-
-		public RatingBar(Context context) : base(context)
-		{
-		}
 
 		public RatingBar(Context context, IAttributeSet attrs) : base(context, attrs)
 		{
@@ -457,28 +360,6 @@ namespace Android.Widget
 		}
 	}
 
-	public class RelativeLayout : ViewGroup
-	{
-		public RelativeLayout(Context context) : base(context)
-		{
-		}
-
-		public RelativeLayout(Context context, IAttributeSet attrs) : base(context, attrs)
-		{
-		}
-	}
-
-	public class ScrollView : FrameLayout
-	{
-		public ScrollView(Context context) : base(context)
-		{
-		}
-
-		public ScrollView(Context context, IAttributeSet attrs) : base(context, attrs)
-		{
-		}
-	}
-
 	// Value stays within [MinValue, MaxValue]; ValueChanged fires on a change.
 	public class NumberPicker : LinearLayout
 	{
@@ -486,10 +367,6 @@ namespace Android.Widget
 		string[] _displayed;
 
 		public NumberPicker(Context context) : base(context)
-		{
-		}
-
-		public NumberPicker(Context context, IAttributeSet attrs) : base(context, attrs)
 		{
 		}
 
@@ -547,39 +424,6 @@ namespace Android.Widget
 			public int OldVal { get; }
 
 			public int NewVal { get; }
-		}
-	}
-
-	public enum ToastLength
-	{
-		Short = 0,
-		Long = 1,
-	}
-
-	// Shows nothing; records the last text shown.
-	public class Toast : Java.Lang.Object
-	{
-		Toast(string text)
-		{
-			Text = text;
-		}
-
-		public static string LastText { get; private set; }
-
-		public static int ShownCount { get; private set; }
-
-		public string Text { get; private set; }
-
-		public static Toast MakeText(Context context, string text, ToastLength duration) => new Toast(text);
-
-		public static Toast MakeText(Context context, int resId, ToastLength duration) => new Toast(context.GetString(resId));
-
-		public void SetText(string s) => Text = s;
-
-		public void Show()
-		{
-			LastText = Text;
-			ShownCount++;
 		}
 	}
 }

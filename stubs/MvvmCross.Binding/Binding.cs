@@ -42,17 +42,6 @@ namespace MvvmCross.Binding
 	{
 		private static readonly string[] Options = { "Converter", "ConverterParameter", "Mode", "FallbackValue" };
 
-		// Parses MvxBind text and registers one binding per clause in the context (for the platform inflater).
-		public static IList<IMvxUpdateableBinding> Bind(IMvxBindingContext context, object target, string bindingText)
-		{
-			var bindings = new List<IMvxUpdateableBinding>();
-			foreach (var description in Parse(bindingText))
-			{
-				bindings.Add(Bind(context, target, description));
-			}
-			return bindings;
-		}
-
 		public static IMvxUpdateableBinding Bind(IMvxBindingContext context, object target, MvxBindingDescription description)
 		{
 			var binding = new MvxFullBinding(target, description);

@@ -13,7 +13,6 @@ namespace MvvmCross.Binding.BindingContext
 	public interface IMvxBindingContext
 	{
 		object DataContext { get; set; }
-		event EventHandler DataContextChanged;
 		void RegisterBinding(IMvxUpdateableBinding binding);
 		void ClearAllBindings();
 	}
@@ -29,8 +28,6 @@ namespace MvvmCross.Binding.BindingContext
 			_dataContext = dataContext;
 		}
 
-		public event EventHandler DataContextChanged;
-
 		public object DataContext
 		{
 			get { return _dataContext; }
@@ -45,7 +42,6 @@ namespace MvvmCross.Binding.BindingContext
 				{
 					binding.DataContext = value;
 				}
-				DataContextChanged?.Invoke(this, EventArgs.Empty);
 			}
 		}
 
@@ -148,18 +144,6 @@ namespace MvvmCross.Binding.BindingContext
 		{
 			_description.ConverterName = converterName;
 			_description.ConverterParameter = converterParameter;
-			return this;
-		}
-
-		public MvxFluentBindingDescription<TTarget, TSource> TwoWay()
-		{
-			_description.Mode = MvxBindingMode.TwoWay;
-			return this;
-		}
-
-		public MvxFluentBindingDescription<TTarget, TSource> OneWay()
-		{
-			_description.Mode = MvxBindingMode.OneWay;
 			return this;
 		}
 

@@ -6,7 +6,6 @@ using System.Reflection;
 using Android.App;
 using Android.Content;
 using Android.OS;
-using Android.Runtime;
 using Fragment = Android.Support.V4.App.Fragment;
 using FragmentTransaction = Android.Support.V4.App.FragmentTransaction;
 using Android.Support.V7.App;
@@ -29,11 +28,6 @@ namespace MvvmCross.Droid.Support.V7.AppCompat
 	public class MvxAppCompatActivity : AppCompatActivity, IMvxBindingContextOwner
 	{
 		public MvxAppCompatActivity()
-		{
-			BindingContext = new MvxBindingContext();
-		}
-
-		protected MvxAppCompatActivity(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer)
 		{
 			BindingContext = new MvxBindingContext();
 		}

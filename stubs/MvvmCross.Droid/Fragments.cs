@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using Android.OS;
-using Android.Runtime;
 using Android.Support.V4.App;
 using MvvmCross.Binding.BindingContext;
 using MvvmCross.Core.ViewModels;
@@ -36,7 +35,6 @@ namespace MvvmCross.Droid.Shared.Fragments
 {
 	public interface IMvxFragmentView : IMvxBindingContextOwner
 	{
-		object DataContext { get; set; }
 		IMvxViewModel ViewModel { get; set; }
 	}
 
@@ -215,11 +213,6 @@ namespace MvvmCross.Droid.Support.V4
 	public class MvxFragment : Fragment, IMvxFragmentView
 	{
 		public MvxFragment()
-		{
-			BindingContext = new MvxBindingContext();
-		}
-
-		protected MvxFragment(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer)
 		{
 			BindingContext = new MvxBindingContext();
 		}

@@ -18,22 +18,6 @@ using AndroidRecyclerView = Android.Support.V7.Widget.RecyclerView;
 
 namespace MvvmCross.Binding.Droid.Views
 {
-	// A .NET object handed to Android (adapter items).
-	public class MvxJavaContainer : Java.Lang.Object
-	{
-		public MvxJavaContainer(object value)
-		{
-			Object = value;
-		}
-
-		public object Object { get; private set; }
-
-		public override string ToString()
-		{
-			return Object?.ToString();
-		}
-	}
-
 	// Rows are ItemTemplateId inflated with the item as DataContext (a TextView with the item's text without a template).
 	public class MvxAdapter : BaseAdapter
 	{
@@ -72,11 +56,6 @@ namespace MvvmCross.Binding.Droid.Views
 		public object GetRawItem(int position)
 		{
 			return position < 0 ? null : _itemsSource is IList list ? (position < list.Count ? list[position] : null) : _itemsSource?.Cast<object>().ElementAtOrDefault(position);
-		}
-
-		public override Java.Lang.Object GetItem(int position)
-		{
-			return new MvxJavaContainer(GetRawItem(position));
 		}
 
 		public override long GetItemId(int position)
@@ -164,26 +143,6 @@ namespace MvvmCross.Binding.Droid.Views
 			return Children(GetRawItem(groupPosition)).Count;
 		}
 
-		public Java.Lang.Object GetGroup(int groupPosition)
-		{
-			return GetItem(groupPosition);
-		}
-
-		public Java.Lang.Object GetChild(int groupPosition, int childPosition)
-		{
-			return new MvxJavaContainer(GetRawChild(groupPosition, childPosition));
-		}
-
-		public long GetGroupId(int groupPosition)
-		{
-			return groupPosition;
-		}
-
-		public long GetChildId(int groupPosition, int childPosition)
-		{
-			return childPosition;
-		}
-
 		public View GetGroupView(int groupPosition, bool isExpanded, View convertView, ViewGroup parent)
 		{
 			return CreateRow(ExpandableListView.GetPackedPositionForGroup(groupPosition), GroupTemplateId, GetRawItem(groupPosition), parent);
@@ -192,11 +151,6 @@ namespace MvvmCross.Binding.Droid.Views
 		public View GetChildView(int groupPosition, int childPosition, bool isLastChild, View convertView, ViewGroup parent)
 		{
 			return CreateRow(ExpandableListView.GetPackedPositionForChild(groupPosition, childPosition), ItemTemplateId, GetRawChild(groupPosition, childPosition), parent);
-		}
-
-		public bool IsChildSelectable(int groupPosition, int childPosition)
-		{
-			return true;
 		}
 	}
 
@@ -262,12 +216,6 @@ namespace MvvmCross.Binding.Droid.Views
 		{
 			get { return MvxAdapter?.ItemsSource; }
 			set { MvxAdapter.ItemsSource = value; }
-		}
-
-		public int ItemTemplateId
-		{
-			get { return MvxAdapter.ItemTemplateId; }
-			set { MvxAdapter.ItemTemplateId = value; }
 		}
 
 		public new ICommand ItemClick { get; set; }
@@ -346,23 +294,16 @@ namespace MvvmCross.Binding.Droid.Views
 		}
 	}
 
-	// Picking a suggestion calls OnItemClick, which sets SelectedObject.
+	// OnItemClick (a picked suggestion) sets SelectedObject.
 	public class MvxAutoCompleteTextView : AutoCompleteTextView
 	{
 		public MvxAutoCompleteTextView(Context context, IAttributeSet attrs) : base(context, attrs)
 		{
 			Adapter = new MvxFilteringAdapter(context) { ItemTemplateId = MvxAndroidBindings.TemplateId(attrs, "MvxItemTemplate") };
-			ItemClick += (s, e) => OnItemClick(e.Position);
 		}
 
 		protected MvxAutoCompleteTextView(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer)
 		{
-		}
-
-		public IEnumerable ItemsSource
-		{
-			get { return (Adapter as MvxAdapter)?.ItemsSource; }
-			set { ((MvxAdapter)Adapter).ItemsSource = value; }
 		}
 
 		public object SelectedObject { get; private set; }
@@ -383,9 +324,6 @@ namespace MvvmCross.Droid.Support.V7.RecyclerView
 
 	public interface IMvxRecyclerAdapter
 	{
-		IEnumerable ItemsSource { get; set; }
-		int ItemTemplateId { get; set; }
-		ICommand ItemClick { get; set; }
 	}
 
 	// Each holder's view is ItemTemplateId inflated in its own binding context; a tap runs ItemClick with the item.
@@ -462,10 +400,6 @@ namespace MvvmCross.Droid.Support.V7.RecyclerView
 		{
 		}
 
-		public MvxRecyclerView(Context context, IAttributeSet attrs) : this(context, attrs, 0)
-		{
-		}
-
 		public MvxRecyclerView(Context context, IAttributeSet attrs, int defStyle) : base(context, attrs, defStyle)
 		{
 			SetLayoutManager(new Android.Support.V7.Widget.LinearLayoutManager(context));
@@ -475,18 +409,6 @@ namespace MvvmCross.Droid.Support.V7.RecyclerView
 		public new IMvxRecyclerAdapter Adapter
 		{
 			get { return GetAdapter() as IMvxRecyclerAdapter; }
-		}
-
-		public IEnumerable ItemsSource
-		{
-			get { return Adapter?.ItemsSource; }
-			set { Adapter.ItemsSource = value; }
-		}
-
-		public ICommand ItemClick
-		{
-			get { return Adapter?.ItemClick; }
-			set { Adapter.ItemClick = value; }
 		}
 	}
 }

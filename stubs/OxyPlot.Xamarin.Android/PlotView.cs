@@ -9,10 +9,6 @@ namespace OxyPlot.Xamarin.Android
 {
 	public class PlotView : View
 	{
-		public PlotView(Context context) : base(context)
-		{
-		}
-
 		public PlotView(Context context, IAttributeSet attrs) : base(context, attrs)
 		{
 		}

@@ -9,10 +9,6 @@ namespace RadialProgress
 {
 	public class RadialProgressView : View
 	{
-		public RadialProgressView(Context context) : base(context)
-		{
-		}
-
 		public RadialProgressView(Context context, IAttributeSet attrs) : base(context, attrs)
 		{
 		}

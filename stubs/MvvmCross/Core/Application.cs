@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using System.Reflection;
-using MvvmCross.Core.Views;
 using MvvmCross.Platform;
 using MvvmCross.Platform.Plugins;
 
@@ -14,19 +13,6 @@ namespace MvvmCross.Core.ViewModels
 	{
 		void LoadPlugins(IMvxPluginManager pluginManager);
 		void Initialize();
-	}
-
-	public interface IMvxAppStart
-	{
-		void Start(object hint = null);
-	}
-
-	public class MvxAppStart<TViewModel> : IMvxAppStart where TViewModel : IMvxViewModel
-	{
-		public void Start(object hint = null)
-		{
-			Mvx.Resolve<IMvxViewDispatcher>().ShowViewModel(new MvxViewModelRequest<TViewModel>());
-		}
 	}
 
 	public abstract class MvxApplication : IMvxApplication
@@ -45,9 +31,9 @@ namespace MvvmCross.Core.ViewModels
 			return GetType().Assembly.GetTypes().Where(t => t.IsClass && t.IsVisible && !t.IsAbstract && !t.ContainsGenericParameters && t.GetConstructors().Length > 0);
 		}
 
+		// Nothing to register: the launcher activity shows its view model itself.
 		protected void RegisterAppStart<TViewModel>() where TViewModel : IMvxViewModel
 		{
-			Mvx.RegisterSingleton<IMvxAppStart>(new MvxAppStart<TViewModel>());
 		}
 	}
 

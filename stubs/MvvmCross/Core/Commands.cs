@@ -6,19 +6,13 @@ namespace MvvmCross.Core.ViewModels
 {
 	public interface IMvxCommand : ICommand
 	{
-		void RaiseCanExecuteChanged();
 		void Execute();
-		bool CanExecute();
 	}
 
 	public abstract class MvxCommandBase : IMvxCommand
 	{
-		public event EventHandler CanExecuteChanged;
-
-		public bool CanExecute()
-		{
-			return true;
-		}
+		// Never raised: a command is always executable.
+		public event EventHandler CanExecuteChanged { add { } remove { } }
 
 		public bool CanExecute(object parameter)
 		{
@@ -31,11 +25,6 @@ namespace MvvmCross.Core.ViewModels
 		}
 
 		public abstract void Execute(object parameter);
-
-		public void RaiseCanExecuteChanged()
-		{
-			CanExecuteChanged?.Invoke(this, EventArgs.Empty);
-		}
 	}
 
 	public class MvxCommand : MvxCommandBase

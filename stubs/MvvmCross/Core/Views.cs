@@ -14,27 +14,4 @@ namespace MvvmCross.Core.Views
 		void Show(MvxViewModelRequest request);
 		void ChangePresentation(MvxPresentationHint hint);
 	}
-
-	// Forwards synchronously, on the caller's thread, to the presenter.
-	public class MvxViewDispatcher : IMvxViewDispatcher
-	{
-		private readonly IMvxViewPresenter _presenter;
-
-		public MvxViewDispatcher(IMvxViewPresenter presenter)
-		{
-			_presenter = presenter;
-		}
-
-		public bool ShowViewModel(MvxViewModelRequest request)
-		{
-			_presenter.Show(request);
-			return true;
-		}
-
-		public bool ChangePresentation(MvxPresentationHint hint)
-		{
-			_presenter.ChangePresentation(hint);
-			return true;
-		}
-	}
 }

@@ -44,28 +44,6 @@ namespace MvvmCross.Platform
 			Container.Register(typeof(T), () => instance);
 		}
 
-		public static void RegisterSingleton<T>(Func<T> constructor) where T : class
-		{
-			Container.Register(typeof(T), MvxSimpleIoCContainer.Lazy(constructor));
-		}
-
-		public static void LazyConstructAndRegisterSingleton<TInterface, TType>() where TInterface : class where TType : class, TInterface
-		{
-			var container = Container;
-			container.Register(typeof(TInterface), MvxSimpleIoCContainer.Lazy(() => container.IocConstruct(typeof(TType))));
-		}
-
-		public static void RegisterType<TFrom, TTo>() where TFrom : class where TTo : class, TFrom
-		{
-			var container = Container;
-			container.Register(typeof(TFrom), () => container.IocConstruct(typeof(TTo)));
-		}
-
-		public static void RegisterType<T>(Func<T> constructor) where T : class
-		{
-			Container.Register(typeof(T), constructor);
-		}
-
 		public static T IocConstruct<T>() where T : class
 		{
 			return (T)Container.IocConstruct(typeof(T));

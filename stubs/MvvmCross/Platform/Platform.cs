@@ -1,5 +1,4 @@
 // Stand-in for MvvmCross 4 MvvmCross.Platform.Platform: JSON converter and trace contracts.
-using System;
 
 namespace MvvmCross.Platform.Platform
 {
@@ -11,15 +10,11 @@ namespace MvvmCross.Platform.Platform
 
 	public enum MvxTraceLevel
 	{
-		Diagnostic,
-		Warning,
 		Error
 	}
 
 	public interface IMvxTrace
 	{
-		void Trace(MvxTraceLevel level, string tag, Func<string> message);
 		void Trace(MvxTraceLevel level, string tag, string message);
-		void Trace(MvxTraceLevel level, string tag, string message, params object[] args);
 	}
 }

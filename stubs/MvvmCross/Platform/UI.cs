@@ -14,18 +14,12 @@ namespace MvvmCross.Platform.UI
 		}
 
 		public int ARGB { get; set; }
-		public int A { get { return (ARGB >> 24) & 0xFF; } }
-		public int R { get { return (ARGB >> 16) & 0xFF; } }
-		public int G { get { return (ARGB >> 8) & 0xFF; } }
-		public int B { get { return ARGB & 0xFF; } }
 	}
 
 	public static class MvxColors
 	{
 		public static readonly MvxColor Black = new MvxColor(0, 0, 0);
 		public static readonly MvxColor Red = new MvxColor(255, 0, 0);
-		public static readonly MvxColor White = new MvxColor(255, 255, 255);
-		public static readonly MvxColor Transparent = new MvxColor(0, 0, 0, 0);
 	}
 
 	public enum MvxVisibility

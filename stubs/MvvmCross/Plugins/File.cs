@@ -1,8 +1,6 @@
 // Stand-in for the MvvmCross 4 File plugin: IMvxFileStore on a base folder (the device folder, HOME).
 using System;
-using System.Collections.Generic;
 using System.IO;
-using System.Linq;
 using MvvmCross.Platform;
 using MvvmCross.Platform.Plugins;
 
@@ -14,10 +12,7 @@ namespace MvvmCross.Plugins.File
 		bool TryReadTextFile(string path, out string contents);
 		void EnsureFolderExists(string folderPath);
 		void WriteFile(string path, string contents);
-		void WriteFile(string path, IEnumerable<byte> contents);
 		Stream OpenRead(string path);
-		bool Exists(string path);
-		void DeleteFile(string path);
 	}
 
 	// Relative paths resolve under BasePath; absolute paths are used as they are.
@@ -63,26 +58,11 @@ namespace MvvmCross.Plugins.File
 			System.IO.File.WriteAllText(FullPath(path), contents);
 		}
 
-		public void WriteFile(string path, IEnumerable<byte> contents)
-		{
-			System.IO.File.WriteAllBytes(FullPath(path), contents.ToArray());
-		}
-
 		// Null when the file does not exist.
 		public Stream OpenRead(string path)
 		{
 			var fullPath = FullPath(path);
 			return System.IO.File.Exists(fullPath) ? System.IO.File.OpenRead(fullPath) : null;
-		}
-
-		public bool Exists(string path)
-		{
-			return System.IO.File.Exists(FullPath(path));
-		}
-
-		public void DeleteFile(string path)
-		{
-			System.IO.File.Delete(FullPath(path));
 		}
 	}
 

@@ -23,8 +23,7 @@ namespace MvvmCross.Plugins.Messenger
 
 	public enum MvxReference
 	{
-		Weak,
-		Strong
+		Weak
 	}
 
 	public sealed class MvxSubscriptionToken : IDisposable
@@ -45,7 +44,6 @@ namespace MvvmCross.Plugins.Messenger
 	public interface IMvxMessenger
 	{
 		MvxSubscriptionToken Subscribe<TMessage>(Action<TMessage> deliveryAction, MvxReference reference = MvxReference.Weak, string tag = null) where TMessage : MvxMessage;
-		void Unsubscribe<TMessage>(MvxSubscriptionToken subscriptionToken) where TMessage : MvxMessage;
 		void Publish<TMessage>(TMessage message) where TMessage : MvxMessage;
 	}
 
