@@ -187,6 +187,9 @@ namespace RBT.Tests
 			H.Rotate();
 			Assert.Matches("Set [12] of 3", H.Screen());
 			Device.Wait(() => Title == Strings.WorkoutFinished);
+			H.Rotate();
+			Assert.Contains("You worked out for 0:", H.Screen());
+			Assert.Equal("Run", Assert.Single(Mvx.Resolve<ICompletedWorkoutService>().All).Name);
 		}
 
 		[Fact]

@@ -258,7 +258,7 @@ namespace RBT.Core.ViewModels
 
             if (!_workoutService.WorkoutStarted && _workoutService.CurrentWorkout.CurrentWorkoutItem == null)
                 StartNextExercise();
-            else
+            else if (_workoutService.CurrentWorkout.CurrentWorkoutItem != null)
                 NbSets = _workoutService.CurrentWorkout.CurrentWorkoutItem.NbSets;
             if (_updateTask == null)
                 _updateTask = Task.Run(() =>
