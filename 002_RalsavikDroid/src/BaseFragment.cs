@@ -65,6 +65,13 @@ namespace Ralsavik.Droid
 			ViewModel?.Stop();
 		}
 
+		// A screen restored under another one is started with its view model but never resumed, so it stops here.
+		public override void OnDestroy()
+		{
+			base.OnDestroy();
+			ViewModel?.Stop();
+		}
+
 		// The toolbar follows the view model's Title (the workout's running time).
 		void TitleChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
 		{

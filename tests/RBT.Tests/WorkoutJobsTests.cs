@@ -190,6 +190,14 @@ namespace RBT.Tests
 			H.Rotate();
 			Assert.Contains("You worked out for 0:", H.Screen());
 			Assert.Equal("Run", Assert.Single(Mvx.Resolve<ICompletedWorkoutService>().All).Name);
+			H.Tap("btnEnd");
+			H.Row("listview", 1);
+			H.Tap("btnGo");
+			Device.Wait(() => H.Screen().Contains("Set 1 of 2"));
+			H.Wait(2);
+			Assert.Matches("^0:0[0-3]$", Title);
+			H.Menu("End");
+			H.Tap("btnEnd");
 		}
 
 		[Fact]
