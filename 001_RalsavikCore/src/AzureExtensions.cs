@@ -32,6 +32,9 @@ namespace Ralsavik.Core
 					// with 2500 rows and a buffer of 1000 this takes three pages.
 					var items = await q.Skip(r.Count).Take(bufferSize).ToListAsync();
 					r.AddRange(items);
+					// Rows removed since the count was read leave a page empty: nothing more to page.
+					if (items.Count == 0)
+						break;
 				}
 				while(r.Count < tc);
 			}

@@ -117,9 +117,9 @@ namespace Ralsavik.Core
 			var query = Table.CreateQuery();
 			query.Parameters["AzureToken"] = token;
 			var queryName = $"AzureToken{token}";
-			// Query names are cut to 50 characters; tokens sharing the same first characters get
-			// the same name.
-			if (queryName.Length > 50) queryName = queryName.Substring(0, 50);
+			// Query names are cut to their last 50 characters, keeping the token's end, as the user
+			// pulls keep the user id's end.
+			if (queryName.Length > 50) queryName = queryName.Substring(queryName.Length - 50, 50);
 			await Table.PullAsync(queryName, query);
 
 			var user = await Table.FirstOrDefault(e => e.AzureToken == token);

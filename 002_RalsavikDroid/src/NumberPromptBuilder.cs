@@ -20,7 +20,7 @@ namespace Ralsavik.Droid
                 int size = (int)Math.Round((config.MaxFloatValue - config.MinFloatValue) / config.FloatStep);
                 picker.MinValue = 0;
                 picker.MaxValue = size;
-                picker.Value = (int)Math.Round(config.FloatValue / config.FloatStep) - 1;
+                picker.Value = (int)Math.Round((config.FloatValue - config.MinFloatValue) / config.FloatStep);
                 var values = Enumerable.Repeat(config.MinFloatValue, size + 1)
                                        .Select((tr, ti) => (tr + ti * config.FloatStep).ToString("#.#")).ToArray();
                 picker.SetDisplayedValues(values);
@@ -43,7 +43,7 @@ namespace Ralsavik.Droid
                 {
                     if (config.IsFloat)
                     {
-                        config.OnAction?.Invoke(new NumberPromptResult(false, picker.Value));
+                        config.OnAction?.Invoke(new NumberPromptResult(false, picker.Value * config.FloatStep + config.MinFloatValue));
                     }
                     else
                     {

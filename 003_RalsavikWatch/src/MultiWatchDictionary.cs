@@ -99,8 +99,8 @@ namespace Ralsavik.Watch
         public void SendData(string path)
         {
             // Watches added to the list after this dictionary was built have no dictionary at
-            // their index, so the loop would run past the end of _dictionnaries.
-            for (var i = 0; i < _watches.Count; i++)
+            // their index, so only the watches it was built for are sent to.
+            for (var i = 0; i < _dictionnaries.Count; i++)
             {
                 _watches[i].SendData(path, _dictionnaries[i]);
             }
@@ -108,7 +108,7 @@ namespace Ralsavik.Watch
 
         public void SendData()
         {
-            for (var i = 0; i < _watches.Count; i++)
+            for (var i = 0; i < _dictionnaries.Count; i++)
             {
                 _watches[i].SendData(_dictionnaries[i]);
             }

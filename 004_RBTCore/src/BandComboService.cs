@@ -84,6 +84,8 @@ namespace RBT.Core
         /// <returns></returns>
         public BandCombination GetClosestBandCombination(float MinWeight, float MaxWeight)
         {
+            if (_bandCombinations.Count == 0)
+                return null;
             return _bandCombinations[GetClosestBandCombinationIdx(MinWeight, MaxWeight)];
         }
 

@@ -105,12 +105,9 @@ namespace RBT.Core
 			{
 				// The MET estimate uses the midpoint of the load range.
 				double weight = (MinWeight + MaxWeight) / 2.0;
-				if (Mvx.GetSingleton<IUserService> ().User.CurrentUnitSystem == RBT.Core.UnitSystem.Metric) {
-					weight *= 0.453592;
-				}
 				// MET runs from 3 to 12, because the load factor is clamped to 1..4. For example,
-				// loads 30 and 50 give a midpoint of 40, so 40/10 = 4 and MET is 12. In metric, 40
-				// × 0.453592 ≈ 18.1, giving about 5.4.
+				// loads 30 and 50 give a midpoint of 40, so 40/10 = 4 and MET is 12. Loads are
+				// stored in pounds, so the unit shown does not change it.
 				return BaseMET * Math.Min(4, Math.Max(1, weight / 10));
             }
 		}

@@ -106,17 +106,23 @@ namespace RBT.Core
 			if (wait)
 			{
 				UserDialogs.Instance.ShowLoading (Strings.Loading);
-				await Mvx.Resolve<IBandService>().Reload(pull);
-				await Mvx.Resolve<IExerciseService>().Reload(pull);
-				await Mvx.Resolve<ICustomWorkoutItemService>().Reload(pull);
-				await Mvx.Resolve<ICustomWorkoutService>().Reload(pull);
-				await Mvx.Resolve<ICompletedWorkoutItemService>().Reload(pull);
-				await Mvx.Resolve<ICompletedWorkoutService>().Reload(pull);
-				// A pull that leaves no exercises recreates the defaults.
-				if (pull && Mvx.Resolve<IExerciseService>().All.Count == 0) {
-					await Mvx.Resolve<IExerciseService>().Setup();
+				try
+				{
+					await Mvx.Resolve<IBandService>().Reload(pull);
+					await Mvx.Resolve<IExerciseService>().Reload(pull);
+					await Mvx.Resolve<ICustomWorkoutItemService>().Reload(pull);
+					await Mvx.Resolve<ICustomWorkoutService>().Reload(pull);
+					await Mvx.Resolve<ICompletedWorkoutItemService>().Reload(pull);
+					await Mvx.Resolve<ICompletedWorkoutService>().Reload(pull);
+					// A pull that leaves no exercises recreates the defaults.
+					if (pull && Mvx.Resolve<IExerciseService>().All.Count == 0) {
+						await Mvx.Resolve<IExerciseService>().Setup();
+					}
 				}
-				UserDialogs.Instance.HideLoading ();
+				finally
+				{
+					UserDialogs.Instance.HideLoading ();
+				}
 			}
 			else
 			{

@@ -60,6 +60,9 @@ namespace RBT.Core
 			{
 				UpdateUserPebble();
 			}
+			// Settings from the watch wait for a loaded user, as UpdateUserPebble does.
+			if (UserService.User == null)
+				return;
 			var needUpdate = false;
 			message = e.Data.Long(PebbleConstant.Shoulders);
 			if (message != null)

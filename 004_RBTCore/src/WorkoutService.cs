@@ -175,9 +175,9 @@ namespace RBT.Core
             {
                 var savedId = state.Data[this.GetType().Name + "CustomId"];
                 // The saved Id is looked up among loaded custom workouts; if none matches,
-                // CurrentWorkout becomes null and the next line throws.
+                // CurrentWorkout becomes null and there is no progress to restore.
                 this.CurrentWorkout = MvvmCross.Platform.Mvx.Resolve<ICustomWorkoutService>().All.FirstOrDefault(c => c.Id == savedId);
-                this.CurrentWorkout.ReloadFromBundle(state);
+                this.CurrentWorkout?.ReloadFromBundle(state);
             }
             else if (state.Data.ContainsKey(this.GetType().Name + "Quick"))
             {

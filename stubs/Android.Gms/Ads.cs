@@ -61,6 +61,10 @@ namespace Android.Gms.Ads
 		public void Pause()
 		{
 		}
+
+		public void Destroy()
+		{
+		}
 	}
 
 	// An interstitial that never loads: LoadAd reports ErrorCodeNoFill to the listener (posted), so Show is never reached.

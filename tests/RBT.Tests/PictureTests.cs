@@ -47,6 +47,18 @@ namespace RBT.Tests
 				using var png = SKBitmap.Decode(await blob.OpenReadAsync());
 				Assert.Equal((width, height), (png.Width, png.Height));
 			}
+
+			// A failed upload keeps a starter exercise's hosted picture.
+			host.Back();
+			host.Row("expandableListView", "1.1");
+			var starter = host.Get(() => Mvx.Resolve<IExerciseService>().Current);
+			var hosted = starter.SmallImageUrl;
+			Environment.SetEnvironmentVariable("STORAGE_CONNECTION_STRING", "DefaultEndpointsProtocol=http;AccountName=devstoreaccount1;AccountKey=d3Jvbmc=;BlobEndpoint=http://127.0.0.1:10000/devstoreaccount1;");
+			host.Tap("btnSelectThumb");
+			host.Picture(file);
+			Environment.SetEnvironmentVariable("STORAGE_CONNECTION_STRING", "UseDevelopmentStorage=true");
+			Assert.Equal(hosted, starter.SmallImageUrl);
+			Assert.Equal(hosted, ((TextView)host.Find("smallImage")).Text);
 		}
 	}
 }

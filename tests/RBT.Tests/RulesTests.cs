@@ -44,12 +44,26 @@ namespace RBT.Tests
 		}
 
 		[Fact]
+		public async Task WithoutBandsThereIsNoClosestCombination()
+		{
+			var bands = Mvx.Resolve<IBandService>();
+			foreach (var band in bands.All.ToList())
+				await bands.Delete(band);
+			Assert.Null(Mvx.Resolve<IBandComboService>().GetClosestBandCombination(5, 7));
+		}
+
+		[Fact]
 		public async Task ACustomWorkoutAddsSetsRestsAndTheLeadInToItsTimeAndCountsCalories()
 		{
 			var workout = await WorkoutOf(new CustomWorkoutItem { IsTimed = true, NbSets = 3, Time = 30, RestBetweenSets = 20 });
 			Assert.Equal("2:20", workout.TimeStr);
 			// 1.5 minutes at MET 3 (4-6 lbs) for 150 lbs: 1.5 * 3 * 3.5 * 68.04 / 200 = 5.36.
 			Assert.Equal(5, workout.TotalCalories);
+			// At 20-30 lbs, MET 7.5 gives 13, whichever unit is shown.
+			var exercise = workout.WorkoutItems[0].Exercise;
+			(exercise.MinWeight, exercise.MaxWeight) = (20, 30);
+			Mvx.Resolve<IUserService>().User.CurrentUnitSystem = UnitSystem.Metric;
+			Assert.Equal(13, workout.TotalCalories);
 		}
 
 		[Fact]

@@ -135,6 +135,18 @@ namespace RBT.Tests
 			var text = ((TextView)host.Find("textview")).Text;
 			Assert.StartsWith("You worked out for", text);
 			Assert.Contains($"endText TextView \"{text}\"", Screens()[1]);
+			host.Tap("btnEnd");
+
+			// After a workout's last set, the screen restored under the end screen takes the watch's press.
+			var workout = new CustomWorkout { Name = "Short" };
+			host.Get(() => Mvx.Resolve<ICustomWorkoutService>().Add(workout)).Wait();
+			host.Get(() => workout.AddCustomWorkoutItem(new CustomWorkoutItem { ExerciseId = Mvx.Resolve<IExerciseService>().All[0].Id, IsTimed = true, NbSets = 1, Time = 1 })).Wait();
+			host.Row("listview", 1);
+			host.Tap("btnGo");
+			Device.Wait(() => host.Screen().Contains("\"Workout finished\""), 30);
+			host.Rotate();
+			host.Watch.Tap("select");
+			Assert.Contains("You worked out for 0:01", Screens()[1]);
 		}
 	}
 }

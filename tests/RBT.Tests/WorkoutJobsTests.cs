@@ -103,6 +103,8 @@ namespace RBT.Tests
 			H.Dialog("Yes");
 			Assert.Null(Stored("Legs"));
 			Assert.Equal("Custom workouts", Title);
+			H.Rotate();
+			Assert.Equal("Custom workouts", Title);
 		}
 
 		[Fact]

@@ -23,7 +23,7 @@ namespace RBT.Core.Legacy
 		public async Task<bool> TransferData ()
 		{
 			var factory = Mvx.Resolve<IMvxSqliteConnectionFactory> ();
-			var _connection = factory.GetConnection (new SqLiteConfig ("collect.sql"));
+			using var _connection = factory.GetConnection (new SqLiteConfig ("collect.sql"));
 
 			try {
 				var bands = _connection.Table<Band> ().ToList ();
@@ -81,10 +81,9 @@ namespace RBT.Core.Legacy
 						newEx.NameFr = exercise.UserName;
 						newEx.NameEn = exercise.UserName;
 					} else {
-						// Built-in exercises take both names from the same resource, so they match
-						// the current UI language.
-						newEx.NameFr = Strings.ResourceManager.GetString (exercise.ResName);
-						newEx.NameEn = Strings.ResourceManager.GetString (exercise.ResName);
+						// Built-in exercises take each name from the resource of its language.
+						newEx.NameFr = Strings.ResourceManager.GetString (exercise.ResName, new System.Globalization.CultureInfo ("fr"));
+						newEx.NameEn = Strings.ResourceManager.GetString (exercise.ResName, new System.Globalization.CultureInfo ("en"));
 						newEx.SmallImageUrl = "https://blob.storage.example/images/" + exercise.ResName + "_a.png";
 						newEx.BigImageUrl = "https://blob.storage.example/images/" + exercise.ResName + "_b.png";
 					}
@@ -98,13 +97,13 @@ namespace RBT.Core.Legacy
 					if (string.IsNullOrEmpty (exercise.ResName)) {
 						// Images
 						var fileService = Mvx.Resolve<IMvxFileStore> ();
-						var smallStream = fileService.OpenRead (exercise.SmallImageUrl);
+						using var smallStream = fileService.OpenRead (exercise.SmallImageUrl);
 						// A single Read call is relied on to fill the whole buffer.
 						var bytes = new byte[smallStream.Length];
 						smallStream.Read (bytes, 0, bytes.Length);
 						await UploadImage (newEx.Id + "_a.png", bytes);
 
-						var bigStream = fileService.OpenRead (exercise.BigImageUrl);
+						using var bigStream = fileService.OpenRead (exercise.BigImageUrl);
 						bytes = new byte[bigStream.Length];
 						bigStream.Read (bytes, 0, bytes.Length);
 						await UploadImage (newEx.Id + "_b.png", bytes);

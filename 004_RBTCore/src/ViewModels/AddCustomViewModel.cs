@@ -51,7 +51,7 @@ namespace RBT.Core.ViewModels
 
                 CustomWorkoutService.Add(WorkoutService.CustomWorkout, true);
             }
-            _items = WorkoutService.CustomWorkout.WorkoutItems;
+            Items = WorkoutService.CustomWorkout.WorkoutItems;
         }
 
         private void OnCustomWorkoutChanged()

@@ -187,10 +187,10 @@ namespace RBT.Core.ViewModels
 			Mvx.Resolve<IMvxFileDownloadCache> ().Clear (Exercise.SmallImage); 
 
 			//Upload new image
-			await UploadImage (Exercise.Id + "_a.png", image);
+			var uploaded = await UploadImage (Exercise.Id + "_a.png", image);
 
-			// Reset small image url for the new image to appear 
-			if (!String.IsNullOrEmpty (Exercise.SmallImageUrl)) {
+			// Reset small image url for the new image to appear, once it is stored
+			if (uploaded && !String.IsNullOrEmpty (Exercise.SmallImageUrl)) {
 				Exercise.SmallImageUrl = "";
 				ExerciseService.Update (Exercise).Forget ();
 			}
@@ -203,11 +203,11 @@ namespace RBT.Core.ViewModels
 			//Delete old image in the cache
 			Mvx.Resolve<IMvxFileDownloadCache> ().Clear (Exercise.BigImage); 
 
-			await UploadImage (Exercise.Id + "_b.png", image);
+			var uploaded = await UploadImage (Exercise.Id + "_b.png", image);
 
 
-			// Reset big image url for the new image to appear 
-			if (!String.IsNullOrEmpty (Exercise.BigImageUrl)) {
+			// Reset big image url for the new image to appear, once it is stored
+			if (uploaded && !String.IsNullOrEmpty (Exercise.BigImageUrl)) {
 				Exercise.BigImageUrl = "";
 				ExerciseService.Update (Exercise).Forget ();
 			}
@@ -215,7 +215,7 @@ namespace RBT.Core.ViewModels
 			this.RaiseAllPropertiesChanged ();
 		}
 
-		public async Task UploadImage(string id, byte[] bytes)
+		public async Task<bool> UploadImage(string id, byte[] bytes)
 		{
 			//Warn the UI thread that image is loading
 			_isLoadingImage = true;
@@ -227,6 +227,7 @@ namespace RBT.Core.ViewModels
 			CloudBlobClient blobclient = cloudStorageAccount.CreateCloudBlobClient();
 			var container = blobclient.GetContainerReference("images");
 
+			var uploaded = false;
 			try {
 				CloudBlockBlob blockBlob = container.GetBlockBlobReference(id);
 
@@ -237,12 +238,14 @@ namespace RBT.Core.ViewModels
 					memStream.Position = 0;
 					await blockBlob.UploadFromStreamAsync (memStream);
 				}
+				uploaded = true;
 			} catch(Exception) {
-				//ignore
+				//a failed upload keeps the old image address
 			}
 
 			//Warn the UI thread that image is available
 			_isLoadingImage = false;
+			return uploaded;
 		}
 		#endregion
 	}

@@ -181,14 +181,15 @@ namespace RBT.Core.ViewModels
 
         void DoWorkoutPageSelected(int page)
         {
+            // The month shown before the page changed, as the setter below moves CurrentMonth.
+            DateTime tempCalDate = CurrentMonth;
             CurrentWorkout = page;
 
             // Steps the calendar month one at a time until the workout falls inside the displayed
             // grid, which spans from the Sunday before the 1st to the Saturday after the last day;
             // e.g. a workout on 30 March can stay visible in an April grid starting Sunday 29
             // March.
-            DateTime tempCalDate = CurrentMonth;
-            while (!Workouts[CurrentWorkout].Date.IsSameMonth(CurrentMonth))
+            while (!Workouts[CurrentWorkout].Date.IsSameMonth(tempCalDate))
             {
                 var firstOfMonth = new DateTime(tempCalDate.Year, tempCalDate.Month, 1);
                 var lastOfMonth = firstOfMonth.AddDays(DateTime.DaysInMonth(firstOfMonth.Year, firstOfMonth.Month) - 1);

@@ -126,12 +126,16 @@ namespace RBT.Core.ViewModels
 
         void Refresh()
         {
-            // ProgressVisible doubles as the busy flag that stops overlapping refreshes.
-            if (ProgressVisible)
-                return;
+            // ProgressVisible doubles as the busy flag that stops overlapping refreshes; it is
+            // checked and set under a lock, so two refreshes on pool threads cannot both pass.
+            lock (_DataPoints)
+            {
+                if (ProgressVisible)
+                    return;
+                ProgressVisible = true;
+            }
             try
             {
-                ProgressVisible = true;
                 var charExos = ExerciseService.All.Where(exo => exo.IsInChart);
 
                 List<string> idsToCharts = new List<string>();

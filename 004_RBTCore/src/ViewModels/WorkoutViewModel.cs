@@ -35,7 +35,7 @@ namespace RBT.Core.ViewModels
                 // TotalTime is in milliseconds; 125000 ms gives "2:05", with whole minutes and the
                 // seconds padded to two digits.
                 var min = (int)(_workoutService.TotalTime / 60000D);
-                var sec = (_workoutService.TotalTime / 1000D % 60).ToString(("00"));
+                var sec = ((int)(_workoutService.TotalTime / 1000D % 60)).ToString(("00"));
                 return min + ":" + sec;
             }
         }
@@ -621,6 +621,9 @@ namespace RBT.Core.ViewModels
         public IMvxCommand RadialProgressClick =>
             new MvxCommand(() =>
             {
+                // Once no item is left the workout is over, and a tap changes nothing.
+                if (_workoutService.CurrentWorkout.CurrentWorkoutItem == null)
+                    return;
                 // For a counted exercise, a tap ends the current side, set or exercise. In every
                 // other phase the tap toggles pause.
                 if (!_workoutService.IsRest && _workoutService.WorkoutStarted && !_workoutService.CurrentWorkout.CurrentWorkoutItem.IsTimed)

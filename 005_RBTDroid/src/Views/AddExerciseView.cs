@@ -86,7 +86,7 @@ namespace RBT.Droid.Views
         /// </summary>
         byte[] GetImage(Android.Net.Uri uri, int width, int height)
         {
-            var stream = Activity.ContentResolver.OpenInputStream(uri);
+            using var stream = Activity.ContentResolver.OpenInputStream(uri);
             var options = new BitmapFactory.Options { InPurgeable = true };
 
             var original = BitmapFactory.DecodeStream(stream, null, options);

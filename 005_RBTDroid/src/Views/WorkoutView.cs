@@ -103,7 +103,7 @@ namespace RBT.Droid.Views
 
         /// <summary>
         /// CalMenuItem is assigned only in OnCreateOptionsMenu, so the menu must exist before a
-        /// value is read or written.
+        /// value is read; a value bound before then is skipped, and the next tick writes it.
         /// </summary>
         public string Calories
         {
@@ -114,7 +114,7 @@ namespace RBT.Droid.Views
 
             set
             {
-                CalMenuItem.SetTitle(value);
+                CalMenuItem?.SetTitle(value);
             }
         }
 
@@ -132,6 +132,14 @@ namespace RBT.Droid.Views
 
             if (_Ad != null)
                 _Ad.Pause();
+        }
+
+        public override void OnDestroyView()
+        {
+            base.OnDestroyView();
+
+            if (_Ad != null)
+                _Ad.Destroy();
         }
 
         public override void OnCreateOptionsMenu(IMenu menu, MenuInflater inflater)
