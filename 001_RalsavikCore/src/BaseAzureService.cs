@@ -23,7 +23,7 @@ namespace Ralsavik.Core
             // SQLite provider must be initialized before any local store is opened.
             Batteries.Init();
             // Turns the bare file name into a platform path before the client or store uses it.
-            DatabasePath = Mvx.Resolve<IAzureSpecificService>().CreateFolder(DatabasePath);
+            DatabasePath = Mvx.Resolve<IAzureSpecificService>().CreateFile(DatabasePath);
 
             Client = new MobileServiceClient(ApplicationURL);
         }
@@ -49,7 +49,7 @@ namespace Ralsavik.Core
             return Client.GetSyncTable<T>();
         }
 
-        protected abstract void InitLocalStoreAsync(MobileServiceSQLiteStore store);
+        protected abstract void InitLocalStore(MobileServiceSQLiteStore store);
         protected abstract Task InternalRestoreData();
 
 
@@ -80,7 +80,7 @@ namespace Ralsavik.Core
 				if (!Client.SyncContext.IsInitialized)
 				{
 					var store = new MobileServiceSQLiteStore(DatabasePath);
-					this.InitLocalStoreAsync(store);
+					this.InitLocalStore(store);
 					await Client.SyncContext.InitializeAsync(store);
 				}
 				await this.InternalRestoreData();

@@ -15,10 +15,10 @@ namespace Ralsavik.Core
         Task Logout(IMobileServiceClient client);
 
         /// <summary>
-        /// Returns a string path for the folder, which a caller can use as the location of the
-        /// local store.
+        /// Returns a string path for the file, created empty if missing, which a caller can use as
+        /// the location of the local store.
         /// </summary>
-        string CreateFolder(string path);
+        string CreateFile(string path);
 
         void Init();
 

@@ -9,7 +9,7 @@ namespace Ralsavik.Core
 		/// Shared counter; every new item takes the next id, so ids are unique only within one
 		/// process run.
 		/// </summary>
-		static int CurItemId = 0;
+		static int NextItemId = 0;
 
 		public string Name {
 			get;
@@ -60,7 +60,7 @@ namespace Ralsavik.Core
 			Name = name;
 			this.ResourceName = image;
 			Command = command;
-			ItemId = CurItemId++;
+			ItemId = NextItemId++;
 			ShowAsAction = showAsAction;
 		}
 

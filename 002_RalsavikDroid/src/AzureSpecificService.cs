@@ -22,13 +22,12 @@ namespace Ralsavik.Droid
             await client.LogoutAsync();
         }
 
-        public string CreateFolder(string path)
+        public string CreateFile(string path)
         {
 		    // Resolves against the app's Personal folder; a rooted path argument would make
 		    // Path.Combine ignore that folder.
 		    path = Path.Combine (System.Environment.GetFolderPath (System.Environment.SpecialFolder.Personal), path);
-		    // Despite the name, this creates an empty file, not a directory; an existing file is
-		    // left untouched. Dispose releases the handle File.Create opens.
+		    // An existing file is left untouched. Dispose releases the handle File.Create opens.
 		    if(!File.Exists(path))
 		    {
 				File.Create(path).Dispose();

@@ -17,7 +17,7 @@ namespace RBT.Core
 		}
 
 		// Run synchronous code on service start-up.
-		protected override void InitLocalStoreAsync(MobileServiceSQLiteStore store)
+		protected override void InitLocalStore(MobileServiceSQLiteStore store)
 		{
 			// Every synced model needs a table defined here before the local store is used.
 			store.DefineTable<User>();
