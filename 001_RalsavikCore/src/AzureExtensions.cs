@@ -15,36 +15,34 @@ namespace Ralsavik.Core
 		/// Reads the total count first, then pages with Skip/Take until that many rows are held;
 		/// with a total of zero it returns an empty list without paging.
 		/// </summary>
-		public static async Task<List<T>> LoadAllAsync<T>(this IMobileServiceTableQuery<T> table, int bufferSize = 1000)
+		public static async Task<List<T>> LoadAllAsync<T>(this IMobileServiceTableQuery<T> query, int bufferSize = 1000)
 		{
-			List<T> r;
+			var countedQuery = query.IncludeTotalCount();
+			var result = await countedQuery.ToEnumerableAsync();
+			var totalCount = ((IQueryResultEnumerable<T>)result).TotalCount;
 
-			var q = table.IncludeTotalCount();
-			var e = await q.ToEnumerableAsync();
-			var tc = ((IQueryResultEnumerable<T>)e).TotalCount;
-
-			r = new List<T>();
-			if (tc > 0)
+			var rows = new List<T>();
+			if (totalCount > 0)
 			{
 				do
 				{
 					// Skip uses the rows held so far, so each page starts where the last ended;
 					// with 2500 rows and a buffer of 1000 this takes three pages.
-					var items = await q.Skip(r.Count).Take(bufferSize).ToListAsync();
-					r.AddRange(items);
+					var items = await countedQuery.Skip(rows.Count).Take(bufferSize).ToListAsync();
+					rows.AddRange(items);
 					// Rows removed since the count was read leave a page empty: nothing more to page.
 					if (items.Count == 0)
 						break;
 				}
-				while(r.Count < tc);
+				while(rows.Count < totalCount);
 			}
 
-			return r;
+			return rows;
 		}
 
-		public static async Task<T> FirstOrDefault<T>(this IMobileServiceTableQuery<T> table)
+		public static async Task<T> FirstOrDefault<T>(this IMobileServiceTableQuery<T> query)
 		{
-			return (await table.ToEnumerableAsync()).FirstOrDefault();
+			return (await query.ToEnumerableAsync()).FirstOrDefault();
 		}
 
         public static async Task<T> FirstOrDefault<T>(this IMobileServiceSyncTable<T> table, Expression<Func<T,bool>> predicate)
@@ -64,9 +62,9 @@ namespace Ralsavik.Core
         public async static Task PullUserAsync<T>(this IMobileServiceSyncTable<T> table, string userId)
         {
 
-            var q = table.CreateQuery();
+            var query = table.CreateQuery();
 
-            q.Parameters.Add("userId", userId);
+            query.Parameters.Add("userId", userId);
 
             var name = typeof(T).Name + userId;
             // Query names are cut to their last 50 characters, keeping the user id end; two long
@@ -75,7 +73,7 @@ namespace Ralsavik.Core
             {
                 name = name.Substring(name.Length - 50, 50);
             }
-            await table.PullAsync(name, q);
+            await table.PullAsync(name, query);
         }
 
 		public async static Task<List<T>> AllForUser<T>(this IMobileServiceSyncTable<T> table, string userId) where T : BasePrivateModel
