@@ -32,9 +32,7 @@ namespace Ralsavik.Core
 
 				// The list is swapped in only after sorting, so readers never see a partly sorted
 				// list; any failure leaves the previous list in place.
-				var sorted = Sort(await Table.All());
-
-				Items = sorted;
+				Items = Sort(await Table.All());
                
 				Messenger.Publish<ModelChangedMsg<TModel>>(new ModelChangedMsg<TModel>());
             }

@@ -46,11 +46,7 @@ namespace Ralsavik.Core
                 {
                     await Table.PullUserAsync(UserService.UserId);
                 }
-                List<TModel> models;
-                models = (await Table.AllForUser(UserService.UserId));
-
-
-                Items = Sort(models);
+                Items = Sort(await Table.AllForUser(UserService.UserId));
                 // A restored current id is applied once a reload finds it; it stays pending until
                 // the item shows up.
                 if (!String.IsNullOrEmpty(savedId))

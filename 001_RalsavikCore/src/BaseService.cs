@@ -28,16 +28,14 @@ namespace Ralsavik.Core
 
         protected void Subscribe<TMessage>(Action<TMessage> action) where TMessage : MvxMessage
         {
-	        var token = Messenger.Subscribe(action);
             // Tokens are kept so the subscriptions stay alive for the service's lifetime.
-            Tokens.Add(token);
+            Tokens.Add(Messenger.Subscribe(action));
         }
 
         protected void SubscribeModel<TModel>(Action action) where TModel : BaseModel
         {
             // Fires for any change of that model type; the message itself is ignored.
-            var token = Messenger.Subscribe(delegate(ModelChangedMsg<TModel> msg) { action.Invoke();});
-            Tokens.Add(token);
+            Tokens.Add(Messenger.Subscribe((ModelChangedMsg<TModel> msg) => { action.Invoke(); }));
         }
 
 

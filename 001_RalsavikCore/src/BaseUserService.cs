@@ -89,7 +89,7 @@ namespace Ralsavik.Core
 			Messenger.Publish<ModelChangedMsg<TModel>>(new ModelChangedMsg<TModel>());
 			// The push is not awaited, so the local update and the message come first and push
 			// errors do not reach the caller.
-			TaskExtensions.Forget(AzureService.PushAsync());
+			AzureService.PushAsync().Forget();
 		}
 
 		public async Task Logout()
@@ -139,7 +139,7 @@ namespace Ralsavik.Core
 				await Table.UpdateAsync(_currentUser);
 				SetUserId(_currentUser.Id);
 				Messenger.Publish<ModelChangedMsg<TModel>>(new ModelChangedMsg<TModel>());
-				TaskExtensions.Forget(AzureService.PushAsync());
+				AzureService.PushAsync().Forget();
 			}
 		}
 
