@@ -61,7 +61,7 @@ namespace Ralsavik.Droid
 			}
 		}
 
-		protected override FragmentCacheConfiguration BuildFragmentCacheConfiguration()
+		public override IFragmentCacheConfiguration BuildFragmentCacheConfiguration()
 		{
 			var configuration = new FragmentCacheConfigurationCustomFragmentInfo();
 			BuildFragmentsInfo((ActivityFragmentCacheInfoFactory)configuration.MvxCachedFragmentInfoFactory);

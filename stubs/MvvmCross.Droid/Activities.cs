@@ -107,14 +107,14 @@ namespace MvvmCross.Droid.Support.V7.AppCompat
 	public class MvxCachingFragmentCompatActivity<TViewModel> : MvxAppCompatActivity<TViewModel>, IMvxFragmentHost where TViewModel : class, IMvxViewModel
 	{
 		private const string CacheKey = "__mvxFragmentCacheInfo";
-		private FragmentCacheConfiguration _cache;
+		private IFragmentCacheConfiguration _cache;
 
-		public FragmentCacheConfiguration FragmentCacheConfiguration
+		public IFragmentCacheConfiguration FragmentCacheConfiguration
 		{
 			get { return _cache ?? (_cache = BuildFragmentCacheConfiguration()); }
 		}
 
-		protected virtual FragmentCacheConfiguration BuildFragmentCacheConfiguration()
+		public virtual IFragmentCacheConfiguration BuildFragmentCacheConfiguration()
 		{
 			return new DefaultFragmentCacheConfiguration();
 		}

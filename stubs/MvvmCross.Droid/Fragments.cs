@@ -117,33 +117,49 @@ namespace MvvmCross.Droid.Shared.Caching
 	}
 
 	// The fragment infos of one host activity, by tag; saved in its bundle through the factory's serializable form.
-	public abstract class FragmentCacheConfiguration
+	public interface IFragmentCacheConfiguration
+	{
+		internal Dictionary<string, IMvxCachedFragmentInfo> Infos { get; }
+		internal IMvxCachedFragmentInfo GetOrCreate(string tag, Type fragmentType, Type viewModelType, bool addToBackstack);
+		internal Bundle Save();
+		internal void Restore(Bundle bundle, FragmentManager fragmentManager);
+	}
+
+	public abstract class FragmentCacheConfiguration<TSerializableMvxCachedFragmentInfo> : IFragmentCacheConfiguration
+		where TSerializableMvxCachedFragmentInfo : SerializableMvxCachedFragmentInfo, new()
 	{
 		private static readonly MvxCachedFragmentInfoFactory DefaultFactory = new MvxCachedFragmentInfoFactory();
-		internal readonly Dictionary<string, IMvxCachedFragmentInfo> Infos = new Dictionary<string, IMvxCachedFragmentInfo>();
+		private readonly Dictionary<string, IMvxCachedFragmentInfo> _infos = new Dictionary<string, IMvxCachedFragmentInfo>();
+
+		protected FragmentCacheConfiguration()
+		{
+		}
 
 		public virtual MvxCachedFragmentInfoFactory MvxCachedFragmentInfoFactory
 		{
 			get { return DefaultFactory; }
 		}
 
-		internal abstract SerializableMvxCachedFragmentInfo NewSerializable();
+		Dictionary<string, IMvxCachedFragmentInfo> IFragmentCacheConfiguration.Infos
+		{
+			get { return _infos; }
+		}
 
-		internal IMvxCachedFragmentInfo GetOrCreate(string tag, Type fragmentType, Type viewModelType, bool addToBackstack)
+		IMvxCachedFragmentInfo IFragmentCacheConfiguration.GetOrCreate(string tag, Type fragmentType, Type viewModelType, bool addToBackstack)
 		{
 			IMvxCachedFragmentInfo info;
-			if (!Infos.TryGetValue(tag, out info))
+			if (!_infos.TryGetValue(tag, out info))
 			{
-				Infos[tag] = info = MvxCachedFragmentInfoFactory.CreateFragmentInfo(tag, fragmentType, viewModelType, true, addToBackstack);
+				_infos[tag] = info = MvxCachedFragmentInfoFactory.CreateFragmentInfo(tag, fragmentType, viewModelType, true, addToBackstack);
 			}
 			return info;
 		}
 
 		// One bundle per info holding its serializable form's bool, int, string and Type properties.
-		internal Bundle Save()
+		Bundle IFragmentCacheConfiguration.Save()
 		{
 			var bundle = new Bundle();
-			foreach (var info in Infos.Values)
+			foreach (var info in _infos.Values)
 			{
 				var serializable = MvxCachedFragmentInfoFactory.GetSerializableFragmentInfo(info);
 				var entry = new Bundle();
@@ -169,12 +185,12 @@ namespace MvvmCross.Droid.Shared.Caching
 		}
 
 		// Restores the infos and points them at the fragments Android recreated (found by tag).
-		internal void Restore(Bundle bundle, FragmentManager fragmentManager)
+		void IFragmentCacheConfiguration.Restore(Bundle bundle, FragmentManager fragmentManager)
 		{
 			foreach (var tag in bundle.KeySet())
 			{
 				var entry = bundle.GetBundle(tag);
-				var serializable = NewSerializable();
+				var serializable = new TSerializableMvxCachedFragmentInfo();
 				foreach (var property in serializable.GetType().GetProperties().Where(p => p.CanWrite && entry.ContainsKey(p.Name)))
 				{
 					var type = property.PropertyType;
@@ -183,21 +199,8 @@ namespace MvvmCross.Droid.Shared.Caching
 				}
 				var info = MvxCachedFragmentInfoFactory.ConvertSerializableFragmentInfo(serializable);
 				info.CachedFragment = fragmentManager.FindFragmentByTag(info.Tag) as IMvxFragmentView;
-				Infos[info.Tag] = info;
+				_infos[info.Tag] = info;
 			}
-		}
-	}
-
-	public abstract class FragmentCacheConfiguration<TSerializableMvxCachedFragmentInfo> : FragmentCacheConfiguration
-		where TSerializableMvxCachedFragmentInfo : SerializableMvxCachedFragmentInfo, new()
-	{
-		protected FragmentCacheConfiguration()
-		{
-		}
-
-		internal override SerializableMvxCachedFragmentInfo NewSerializable()
-		{
-			return new TSerializableMvxCachedFragmentInfo();
 		}
 	}
 
