@@ -49,9 +49,9 @@ namespace Ralsavik.Droid
         public override SerializableMvxCachedFragmentInfo GetSerializableFragmentInfo(IMvxCachedFragmentInfo objectToSerialize)
         {
             var baseFragmentInfo = base.GetSerializableFragmentInfo(objectToSerialize);
-            var my = objectToSerialize as CustomFragmentInfo;
+            var customFragmentInfo = objectToSerialize as CustomFragmentInfo;
             return new SerializableCustomFragmentInfo(baseFragmentInfo)
-            { IsRoot = my != null && my.IsRoot };
+            { IsRoot = customFragmentInfo != null && customFragmentInfo.IsRoot };
         }
 
         /// <summary>
@@ -65,7 +65,7 @@ namespace Ralsavik.Droid
         /// </param>
         public override IMvxCachedFragmentInfo ConvertSerializableFragmentInfo(SerializableMvxCachedFragmentInfo fromSerializableMvxCachedFragmentInfo)
         {
-            SerializableCustomFragmentInfo my = fromSerializableMvxCachedFragmentInfo as SerializableCustomFragmentInfo;
+            var serializableCustomFragmentInfo = fromSerializableMvxCachedFragmentInfo as SerializableCustomFragmentInfo;
 
             var baseFragmentInfo = base.ConvertSerializableFragmentInfo(fromSerializableMvxCachedFragmentInfo);
             var retFromSerializableMvxCachedFragmentInfo = new CustomFragmentInfo(
@@ -74,7 +74,7 @@ namespace Ralsavik.Droid
               baseFragmentInfo.ViewModelType,
               baseFragmentInfo.CacheFragment,
               baseFragmentInfo.AddToBackStack,
-              my != null && my.IsRoot);
+              serializableCustomFragmentInfo != null && serializableCustomFragmentInfo.IsRoot);
 
             retFromSerializableMvxCachedFragmentInfo.ContentId = baseFragmentInfo.ContentId;
             retFromSerializableMvxCachedFragmentInfo.CachedFragment = baseFragmentInfo.CachedFragment;

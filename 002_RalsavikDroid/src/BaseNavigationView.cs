@@ -40,17 +40,17 @@ namespace Ralsavik.Droid
 				// i++ runs after i is read for the id, so id and order match: the third item gets
 				// id 2, order 2.
 				var menuItem = navigationView.Menu.Add(item.Group, i, i++, item.Name);
-				var ImageId = Resources.GetIdentifier(item.ResourceName, "drawable", this.Context.PackageName);
-				menuItem.SetIcon(ImageId);
+				var iconId = Resources.GetIdentifier(item.ResourceName, "drawable", this.Context.PackageName);
+				menuItem.SetIcon(iconId);
 			}
 
 			// add padding statusbar
-			var resDrawer = Resources.GetIdentifier("top_bar", "id", this.Context.PackageName);
+			var topBarId = Resources.GetIdentifier("top_bar", "id", this.Context.PackageName);
 			// GetIdentifier returns 0 when the resource is missing, so layouts without top_bar
 			// skip the padding.
-			if (resDrawer != 0)
+			if (topBarId != 0)
 			{
-				var layout = (FrameLayout)navigationView.GetHeaderView(0).FindViewById<FrameLayout>(resDrawer);
+				var layout = navigationView.GetHeaderView(0).FindViewById<FrameLayout>(topBarId);
 				if (layout != null)
 				{
 					// Grows the header's top bar by the status bar height so drawer content clears

@@ -22,7 +22,7 @@ namespace Ralsavik.Droid
                 picker.MaxValue = size;
                 picker.Value = (int)Math.Round((config.FloatValue - config.MinFloatValue) / config.FloatStep);
                 var values = Enumerable.Repeat(config.MinFloatValue, size + 1)
-                                       .Select((tr, ti) => (tr + ti * config.FloatStep).ToString("#.#")).ToArray();
+                                       .Select((min, index) => (min + index * config.FloatStep).ToString("#.#")).ToArray();
                 picker.SetDisplayedValues(values);
             }
             else
