@@ -1,8 +1,8 @@
 namespace Ralsavik.Droid
 {
 	/// <summary>
-	/// The library's resource ids, written by hand (there is no aapt step): the names this library
-	/// uses, with the phone app's values (RBT.Droid.Resource), since both share one resource folder.
+	/// The library's resource ids: the names this library uses, with the phone app's values
+	/// (RBT.Droid.Resource), since both share one resource folder.
 	/// </summary>
 	public partial class Resource
 	{
