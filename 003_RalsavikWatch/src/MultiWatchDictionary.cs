@@ -66,33 +66,33 @@ namespace Ralsavik.Watch
 
         public void Add(int key, int value)
         {
-            foreach (var watch in _dictionnaries)
+            foreach (var dictionary in _dictionnaries)
             {
-                watch.Add(key, value);
+                dictionary.Add(key, value);
             }
         }
 
         public void Add(int key, short value)
         {
-            foreach (var watch in _dictionnaries)
+            foreach (var dictionary in _dictionnaries)
             {
-                watch.Add(key, value);
+                dictionary.Add(key, value);
             }
         }
 
         public void Add(int key, byte[] value)
         {
-            foreach (var watch in _dictionnaries)
+            foreach (var dictionary in _dictionnaries)
             {
-                watch.Add(key, value);
+                dictionary.Add(key, value);
             }
         }
 
         public void Add(int key, string value)
         {
-            foreach (var watch in _dictionnaries)
+            foreach (var dictionary in _dictionnaries)
             {
-                watch.Add(key, value);
+                dictionary.Add(key, value);
             }
         }
 
@@ -116,9 +116,9 @@ namespace Ralsavik.Watch
 
         public void Add(int key, double value)
         {
-            foreach (var watch in _dictionnaries)
+            foreach (var dictionary in _dictionnaries)
             {
-                watch.Add(key, value);
+                dictionary.Add(key, value);
             }
         }
     }

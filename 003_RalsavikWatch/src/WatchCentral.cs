@@ -65,9 +65,7 @@ namespace Ralsavik.Watch
             {
                 // Only a MultiWatchDictionary can be sent; any other type becomes null, the call
                 // throws, and the exception is caught.
-                var dico = (data as MultiWatchDictionary);
-
-                dico.SendData(path);
+                (data as MultiWatchDictionary).SendData(path);
 
             }
             catch (Exception)
@@ -79,8 +77,7 @@ namespace Ralsavik.Watch
         {
             try
             {
-                var dico = (data as MultiWatchDictionary);
-                dico.SendData();
+                (data as MultiWatchDictionary).SendData();
 
             }
             catch (Exception)
