@@ -35,8 +35,8 @@ namespace RBT.Core
 		}
 
 		private bool?[] _Increasing = new bool?[3];
-		public int change = 1;
-		private int lastChange;
+		public int directionChanges = 1;
+		private int samplesSinceChange;
 		private Queue<AccelData> dataQueue;
 
 		public event EventHandler<EventArgs> RepDone;
@@ -68,19 +68,19 @@ namespace RBT.Core
 
 			for (int i = 0; i < nbSamples; i++)
 			{
-				lastChange++;
+				samplesSinceChange++;
 				// Double values are scaled by 100 to share the Int16 range of the raw path; 0.5
 				// becomes 50.
-				var truc = bytes == null ? new AccelData((short)(data.Double(100 + i * 3) * 100), (short)(data.Double(101 + i * 3) * 100), (short)(data.Double(102 + i * 3) * 100)) : new AccelData(BitConverter.ToInt16(bytes, i*6), BitConverter.ToInt16(bytes, i*6+2), BitConverter.ToInt16(bytes, i*6+4));
+				var sample = bytes == null ? new AccelData((short)(data.Double(100 + i * 3) * 100), (short)(data.Double(101 + i * 3) * 100), (short)(data.Double(102 + i * 3) * 100)) : new AccelData(BitConverter.ToInt16(bytes, i*6), BitConverter.ToInt16(bytes, i*6+2), BitConverter.ToInt16(bytes, i*6+4));
 
 
-				sb.AppendLine(truc.X + ";" + truc.Y + ";" + truc.Z);
+				sb.AppendLine(sample.X + ";" + sample.Y + ";" + sample.Z);
 
 				// Each new sample is compared against the one 8 samples earlier, not its
 				// neighbour, to smooth small jitter.
 				if (dataQueue.Count < 8)
 				{
-					dataQueue.Enqueue(truc);
+					dataQueue.Enqueue(sample);
 				}
 				else
 				{
@@ -89,17 +89,17 @@ namespace RBT.Core
 					{
 
 						// Only swings over 400 units on an axis count as movement.
-						if(Math.Abs(truc[j] - lastData[j]) > 400 )
+						if(Math.Abs(sample[j] - lastData[j]) > 400 )
 						{
-							var increasing = (truc[j] - lastData[j]) > 0;
+							var increasing = (sample[j] - lastData[j]) > 0;
 							if(_Increasing[j] != increasing)
 							{
 								// At least 22 samples must pass between counted direction changes,
 								// so one motion cannot register twice.
-								if(lastChange >= 22)
+								if(samplesSinceChange >= 22)
 								{
 									ChangeDirection();
-									lastChange = 0;
+									samplesSinceChange = 0;
 								}
 
 								// Direction is still tracked when the change is too soon to count,
@@ -108,7 +108,7 @@ namespace RBT.Core
 							}
 						}
 					}
-					dataQueue.Enqueue(truc);
+					dataQueue.Enqueue(sample);
 				}
 			}
 
@@ -124,11 +124,11 @@ namespace RBT.Core
 		{
 			// Two direction changes make one repetition; starting at 1 means the first change
 			// after Clear already fires a rep.
-			change++;
-			if (change == 2)
+			directionChanges++;
+			if (directionChanges == 2)
 			{
 				RepDone?.Invoke(this, null);
-				change = 0;
+				directionChanges = 0;
 			}
 		}
 
@@ -137,13 +137,13 @@ namespace RBT.Core
 			dataQueue.Clear();
 			// Restores the starting state so a new set begins with one pending change, as in the
 			// constructor.
-			change = 1;
+			directionChanges = 1;
 			for (int i = 0; i < 3; i++)
 			{
 				_Increasing[i] = null;
 			}
 
-			lastChange = 0;
+			samplesSinceChange = 0;
 		}
 	}
 }

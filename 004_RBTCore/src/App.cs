@@ -40,9 +40,9 @@ namespace RBT.Core
 			var message = e.Data.Long (PebbleConstant.StartQuick);
 			if (message != null)
 			{
-				var workService = Mvx.Resolve<IWorkoutService> ();
-				workService.CurrentWorkout = new QuickWorkout ();
-				if (workService.PrepareWorkout ())
+				var workoutService = Mvx.Resolve<IWorkoutService> ();
+				workoutService.CurrentWorkout = new QuickWorkout ();
+				if (workoutService.PrepareWorkout ())
 				{
 					Mvx.Resolve<IMvxViewDispatcher> ().ShowViewModel (new MvxViewModelRequest<WorkoutViewModel> ());
 				}
@@ -52,10 +52,9 @@ namespace RBT.Core
 			// other values index CustomWorkoutService.All.
 			if (message != null && message != -1)
 			{
-				var workService = Mvx.Resolve<IWorkoutService> ();
-				var workoutService = Mvx.GetSingleton<ICustomWorkoutService> ();
-				workService.CurrentWorkout = workoutService.All[(int)message];
-				if (workService.PrepareWorkout ())
+				var workoutService = Mvx.Resolve<IWorkoutService> ();
+				workoutService.CurrentWorkout = Mvx.GetSingleton<ICustomWorkoutService> ().All[(int)message];
+				if (workoutService.PrepareWorkout ())
 				{
 					Mvx.Resolve<IMvxViewDispatcher> ().ShowViewModel (new MvxViewModelRequest<WorkoutViewModel> ());
 				}

@@ -16,7 +16,7 @@ namespace RBT.Core
         /// </summary>
         override protected List<Band> Sort(List<Band> models)
         {
-            return models.OrderBy(b => b.AverageWeight).ThenBy(b => b.MinWeight).ThenBy(b2 => b2.MaxWeight).ToList();
+            return models.OrderBy(b => b.AverageWeight).ThenBy(b => b.MinWeight).ThenBy(b => b.MaxWeight).ToList();
         }
 
         /// <summary>

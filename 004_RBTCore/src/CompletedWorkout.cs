@@ -44,7 +44,7 @@ namespace RBT.Core
                        (_workoutsForDate =
                            Mvx.GetSingleton<ICompletedWorkoutService>()
                                .All.Where(workout => workout.Date.IsSameDate(Date))
-                               .OrderBy(b => b.Date)
+                               .OrderBy(workout => workout.Date)
                                .ToList());
             }
         }
@@ -61,7 +61,7 @@ namespace RBT.Core
             {
                 return Mvx.GetSingleton<ICompletedWorkoutItemService>()
                     .All.Where(item => item.CompletedWorkoutId == Id)
-                    .OrderBy(b => b.Position)
+                    .OrderBy(item => item.Position)
                     .ToList();
             }
         }

@@ -25,7 +25,7 @@ namespace RBT.Core
 
         protected override List<CompletedWorkout> Sort(List<CompletedWorkout> models)
         {
-            return models.OrderBy(b => b.Date).ToList();
+            return models.OrderBy(w => w.Date).ToList();
         }
 
         public async Task Add(CompletedWorkout workout, List<CompletedWorkoutItem> items)

@@ -160,7 +160,7 @@ namespace RBT.Core
                 }
                 var nbSets = item.Position == _CurrentExerciseIdx ? SetDone : item.NbSets;
                 // Repetition items are estimated at 2 seconds per rep.
-                var time = (double)(item.IsTimed ? nbSets * item.Time : nbSets * item.NbReps * 2);
+                double time = item.IsTimed ? nbSets * item.Time : nbSets * item.NbReps * 2;
 
                 if (item.Position == _CurrentExerciseIdx)
                 {
@@ -173,11 +173,11 @@ namespace RBT.Core
                 calories += (time/60) * item.Exercise.MET;
             }
 
-            var user = Mvx.GetSingleton<IUserService>();
+            var userService = Mvx.GetSingleton<IUserService>();
             // MET formula: MET x 3.5 x weight in kg / 200 per minute; weight is in pounds and
             // 0.453592 converts it. Example: 10 min at MET 4 for 150 lb gives 40 x 3.5 x 68.04 /
             // 200 = 47.
-            calories *= 3.5 * user.User.Weight * 0.453592;
+            calories *= 3.5 * userService.User.Weight * 0.453592;
             calories /= 200;
 
             return (int) calories;
@@ -207,8 +207,8 @@ namespace RBT.Core
                     calories += (time/60) * item.Exercise.MET;
                 }
 
-                var user = Mvx.GetSingleton<IUserService>();
-                calories *= 3.5 * user.User.Weight * 0.453592;
+                var userService = Mvx.GetSingleton<IUserService>();
+                calories *= 3.5 * userService.User.Weight * 0.453592;
                 calories /= 200;
 
                 return (int) calories;

@@ -187,14 +187,14 @@ namespace RBT.Core
         public int GetCaloriesBurned(double CurTime, int SetDone)
         {
             double value = 0;
-            foreach (var workout in ExecExercisesList)
+            foreach (var item in ExecExercisesList)
             {
                 // Rep-based items count 2 seconds per rep; timed items use Time in seconds.
-                double exerciseTime = (workout.IsTimed ? workout.Time : workout.NbReps * 2);
-                value += (exerciseTime / 60.0) * workout.Exercise.MET;
+                double exerciseTime = (item.IsTimed ? item.Time : item.NbReps * 2);
+                value += (exerciseTime / 60.0) * item.Exercise.MET;
             }
             if (_CurrentWorkoutItem != null)
-                value += (((double)CurTime) / 60000) * _CurrentWorkoutItem.Exercise.MET;
+                value += (CurTime / 60000) * _CurrentWorkoutItem.Exercise.MET;
 
             var userService = Mvx.GetSingleton<IUserService>();
             // MET formula with weight in pounds converted to kg: kcal/min = MET × 3.5 × kg / 200.

@@ -23,15 +23,15 @@ namespace RBT.Core.Legacy
 		public async Task<bool> TransferData ()
 		{
 			var factory = Mvx.Resolve<IMvxSqliteConnectionFactory> ();
-			using var _connection = factory.GetConnection (new SqLiteConfig ("collect.sql"));
+			using var connection = factory.GetConnection (new SqLiteConfig ("collect.sql"));
 
 			try {
-				var bands = _connection.Table<Band> ().ToList ();
-				var exerciseTable = _connection.Table<Exercise> ();
-				var customItemTable = _connection.Table<CustomWorkoutItem> ();
-				var customWorkoutTable = _connection.Table<CustomWorkout> ();
-				var completedWorkoutsTable = _connection.Table<RBT.Core.Legacy.CompletedWorkout> ();
-				var completedItemsTable = _connection.Table<RBT.Core.Legacy.CompletedWorkoutItem> ();
+				var bands = connection.Table<Band> ().ToList ();
+				var exerciseTable = connection.Table<Exercise> ();
+				var customItemTable = connection.Table<CustomWorkoutItem> ();
+				var customWorkoutTable = connection.Table<CustomWorkout> ();
+				var completedWorkoutsTable = connection.Table<RBT.Core.Legacy.CompletedWorkout> ();
+				var completedItemsTable = connection.Table<RBT.Core.Legacy.CompletedWorkoutItem> ();
 
 				var userService = Mvx.Resolve<IUserService> ();
 				var bandService = Mvx.Resolve<IBandService> ();
@@ -188,12 +188,12 @@ namespace RBT.Core.Legacy
 				// Settings are copied before the drops; if this throws, the tables stay and false
 				// is returned.
 				TransferSettings ();
-				_connection.DropTable<Band> ();
-				_connection.DropTable<Exercise> ();
-				_connection.DropTable<CustomWorkoutItem> ();
-				_connection.DropTable<CustomWorkout> ();
-				_connection.DropTable<RBT.Core.Legacy.CompletedWorkout> ();
-				_connection.DropTable<RBT.Core.Legacy.CompletedWorkoutItem> ();
+				connection.DropTable<Band> ();
+				connection.DropTable<Exercise> ();
+				connection.DropTable<CustomWorkoutItem> ();
+				connection.DropTable<CustomWorkout> ();
+				connection.DropTable<RBT.Core.Legacy.CompletedWorkout> ();
+				connection.DropTable<RBT.Core.Legacy.CompletedWorkoutItem> ();
 			} catch (System.Exception) {
 				// The loading dialog is hidden on both the failure and success paths.
 				UserDialogs.Instance.HideLoading ();
@@ -251,14 +251,14 @@ namespace RBT.Core.Legacy
 		/// Uploads bytes into the "images" container under the given blob name; any upload
 		/// exception is swallowed, so a missing image does not fail the transfer.
 		/// </summary>
-		private async Task UploadImage (string id, byte[] bytes)
+		private async Task UploadImage (string blobName, byte[] bytes)
 		{
 			CloudBlobContainer container = CloudStorageAccount.Parse (System.Environment.GetEnvironmentVariable ("STORAGE_CONNECTION_STRING") ?? "DefaultEndpointsProtocol=https;AccountName=examplestorage;AccountKey=YOUR_STORAGE_ACCOUNT_KEY;BlobEndpoint=https://blob.storage.example/;TableEndpoint=https://table.storage.example/;QueueEndpoint=https://queue.storage.example/;FileEndpoint=https://file.storage.example/")
 				.CreateCloudBlobClient ()
 				.GetContainerReference ("images");
 
 			try {
-				await container.GetBlockBlobReference (id).UploadFromByteArrayAsync (bytes, 0, bytes.Length);
+				await container.GetBlockBlobReference (blobName).UploadFromByteArrayAsync (bytes, 0, bytes.Length);
 			} catch (System.Exception) {
 
 			}

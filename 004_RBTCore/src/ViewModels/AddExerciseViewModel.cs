@@ -215,7 +215,7 @@ namespace RBT.Core.ViewModels
 			this.RaiseAllPropertiesChanged ();
 		}
 
-		public async Task<bool> UploadImage(string id, byte[] bytes)
+		public async Task<bool> UploadImage(string blobName, byte[] bytes)
 		{
 			//Warn the UI thread that image is loading
 			_isLoadingImage = true;
@@ -229,7 +229,7 @@ namespace RBT.Core.ViewModels
 
 			var uploaded = false;
 			try {
-				CloudBlockBlob blockBlob = container.GetBlockBlobReference(id);
+				CloudBlockBlob blockBlob = container.GetBlockBlobReference(blobName);
 
 				// The old blob is removed before uploading under the same name.
 				await blockBlob.DeleteIfExistsAsync ();
