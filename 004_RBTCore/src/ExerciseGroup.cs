@@ -39,10 +39,10 @@ namespace RBT.Core
                 return groups;
             }
 
-            // The list is built once and cached for the process; groups are added from type 5 down
-            // to 0, so the UI order is the reverse of the enum order.
+            // The list is built once and cached for the process; groups are added from Shoulders
+            // down to Legs, so the UI order is the reverse of the enum order.
             groups = new List<ExerciseGroup>();
-            for (var type = 5; type >= 0; type--)
+            for (var type = (int)Exercise.ExerciseType.Shoulders; type >= (int)Exercise.ExerciseType.Legs; type--)
             {
                 groups.Add(new ExerciseGroup((Exercise.ExerciseType) type));
             }

@@ -53,13 +53,13 @@ namespace RBT.Core
 
             if (exercises != null)
             {
-                // Without a door anchor, only positions 0 and 1 qualify; without an ankle strap,
-                // exercises needing one are dropped. A rating of 0 or less always excludes an
+                // Without a door anchor, only positions LowOrFeet and Feet qualify; without an ankle
+                // strap, exercises needing one are dropped. A rating of 0 or less always excludes an
                 // exercise.
                 exercises = exercises.Where(e =>
                     e.Rating > 0 &&
                     e.IntType == (int)Type &&
-                    ((HasDoorAnchor || (e.IntPosition == 1 || e.IntPosition == 0)) && (HasAnkleStrap || !e.NeedsAnkleStrap)))
+                    ((HasDoorAnchor || (e.IntPosition == (int)Exercise.PositionType.Feet || e.IntPosition == (int)Exercise.PositionType.LowOrFeet)) && (HasAnkleStrap || !e.NeedsAnkleStrap)))
                     .ToList();
             }
 

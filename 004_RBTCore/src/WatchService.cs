@@ -26,8 +26,7 @@ namespace RBT.Core
 			// Any change to the user or custom workouts is pushed to the watch.
 			SubscribeModel<User>(UpdateUserPebble);
 			SubscribeModel<CustomWorkout>(UpdateCustomWorkoutsPebble);
-			var dict = WatchCentral.NewDictionnary();
-			WatchCentral.SendData("/StartApp", dict);
+			WatchCentral.SendData("/StartApp", WatchCentral.NewDictionnary());
 		}
 
 		public void UpdateCustomWorkoutsPebble()
