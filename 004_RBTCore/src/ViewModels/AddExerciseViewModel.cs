@@ -138,21 +138,21 @@ namespace RBT.Core.ViewModels
 			var config = new ActionSheetConfig () {
 				Title = "Select the muscle group this exercise targets"
 			};
-			// These indices are stored in IntType and used to index Exercise.ExerciseTypeResName,
+			// These types are stored in IntType and used to index Exercise.ExerciseTypeResName,
 			// so the order must match that table.
-			config.Add (Strings.Legs, () => { SelectMuscle (0); });
-			config.Add (Strings.Core, () => { SelectMuscle (1); });
-			config.Add (Strings.Back, () => { SelectMuscle (2); });
-			config.Add (Strings.Chest, () => { SelectMuscle (3); });
-			config.Add (Strings.Arms, () => { SelectMuscle (4); });
-			config.Add (Strings.Shoulders, () => { SelectMuscle (5); });
+			config.Add (Strings.Legs, () => { SelectMuscle (Exercise.ExerciseType.Legs); });
+			config.Add (Strings.Core, () => { SelectMuscle (Exercise.ExerciseType.Core); });
+			config.Add (Strings.Back, () => { SelectMuscle (Exercise.ExerciseType.Back); });
+			config.Add (Strings.Chest, () => { SelectMuscle (Exercise.ExerciseType.Chest); });
+			config.Add (Strings.Arms, () => { SelectMuscle (Exercise.ExerciseType.Arms); });
+			config.Add (Strings.Shoulders, () => { SelectMuscle (Exercise.ExerciseType.Shoulders); });
 
 			UserDialogs.Instance.ActionSheet (config);
 		}
 
-		void SelectMuscle(int muscle)
+		void SelectMuscle(Exercise.ExerciseType muscle)
 		{
-			Exercise.IntType = muscle;
+			Exercise.Type = muscle;
 			ExerciseService.Update (Exercise);
 		}
 
@@ -167,17 +167,17 @@ namespace RBT.Core.ViewModels
 			};
 			// Stored in IntPosition and used to index Exercise.ExercisePosResName; the order must
 			// match it.
-			config.Add (Strings.LowOrFeet, () => { SelectPosition (0); });
-			config.Add (Strings.Feet, () => { SelectPosition (1); });
-			config.Add (Strings.Low, () => { SelectPosition (2); });
-			config.Add (Strings.Medium, () => { SelectPosition (3); });
-			config.Add (Strings.High, () => { SelectPosition (4); });
+			config.Add (Strings.LowOrFeet, () => { SelectPosition (Exercise.PositionType.LowOrFeet); });
+			config.Add (Strings.Feet, () => { SelectPosition (Exercise.PositionType.Feet); });
+			config.Add (Strings.Low, () => { SelectPosition (Exercise.PositionType.Low); });
+			config.Add (Strings.Medium, () => { SelectPosition (Exercise.PositionType.Medium); });
+			config.Add (Strings.High, () => { SelectPosition (Exercise.PositionType.High); });
 			UserDialogs.Instance.ActionSheet (config);
 		}
 
-		void SelectPosition(int position)
+		void SelectPosition(Exercise.PositionType position)
 		{
-			Exercise.IntPosition = position;
+			Exercise.Position = position;
 			ExerciseService.Update (Exercise);
 		}
 
