@@ -42,7 +42,7 @@ namespace RBT.Core.ViewModels
 			AddMenuItem (Strings.Delete, "ic_delete_white_24dp", Delete, true);
 		}
 
-		void OnSelectedExerciseChanged(SelectedExerciseChangedMsg obj)
+		void OnSelectedExerciseChanged(SelectedExerciseChangedMsg msg)
 		{
 			// The index comes from the shared WorkoutService, so it must stay within the bounds of
 			// ExerciseService.All as set by the selection screen.
@@ -178,14 +178,14 @@ namespace RBT.Core.ViewModels
 				return;
 
 			//Save current settings for next custom workout item
-			User u = UserService.User;
+			User user = UserService.User;
 			// TimeToChangeSides is not compared or stored here, so its default comes only from the
 			// workout read in Start.
-			if (u.CustomIsTimed != WorkoutItem.IsTimed 
-				|| u.CustomNbSets != WorkoutItem.NbSets
-				|| u.CustomNbReps != WorkoutItem.NbReps
-				|| u.CustomTime != WorkoutItem.Time
-				|| u.CustomRestBetweenSets != WorkoutItem.RestBetweenSets) {
+			if (user.CustomIsTimed != WorkoutItem.IsTimed 
+				|| user.CustomNbSets != WorkoutItem.NbSets
+				|| user.CustomNbReps != WorkoutItem.NbReps
+				|| user.CustomTime != WorkoutItem.Time
+				|| user.CustomRestBetweenSets != WorkoutItem.RestBetweenSets) {
 				UserService.User.CustomIsTimed = WorkoutItem.IsTimed;
 				UserService.User.CustomNbSets = WorkoutItem.NbSets;
 				UserService.User.CustomNbReps = WorkoutItem.NbReps;

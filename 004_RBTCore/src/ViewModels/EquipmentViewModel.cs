@@ -81,9 +81,9 @@ namespace RBT.Core.ViewModels
                 return new MvxCommand<object>(item =>
                 {
                     // Items that are not band wrappers are ignored.
-                    if (item is BandViewModel)
+                    if (item is BandViewModel bandViewModel)
                     {
-                        DoEdit(item as BandViewModel);
+                        DoEdit(bandViewModel);
                     }
                 });
             }

@@ -97,16 +97,16 @@ namespace RBT.Core.ViewModels
                 // Walks from the current page toward the selected date, one step at a time,
                 // stopping at the first workout on that day; if none matches, CurrentWorkout is
                 // left as it was.
-                var incr = Workouts[CurrentWorkout].Date.IsSmallerDate(_SelectedDate) ? 1 : -1;
-                var w = CurrentWorkout + incr;
-                while (w < Workouts.Count && w >= 0)
+                var step = Workouts[CurrentWorkout].Date.IsSmallerDate(_SelectedDate) ? 1 : -1;
+                var index = CurrentWorkout + step;
+                while (index < Workouts.Count && index >= 0)
                 {
-                    if (Workouts[w].Date.IsSameDate(_SelectedDate))
+                    if (Workouts[index].Date.IsSameDate(_SelectedDate))
                     {
-                        CurrentWorkout = w;
+                        CurrentWorkout = index;
                         break;
                     }
-                    w = w + incr;
+                    index = index + step;
                 }
             }
         }
@@ -182,27 +182,27 @@ namespace RBT.Core.ViewModels
         void DoWorkoutPageSelected(int page)
         {
             // The month shown before the page changed, as the setter below moves CurrentMonth.
-            DateTime tempCalDate = CurrentMonth;
+            DateTime shownMonth = CurrentMonth;
             CurrentWorkout = page;
 
             // Steps the calendar month one at a time until the workout falls inside the displayed
             // grid, which spans from the Sunday before the 1st to the Saturday after the last day;
             // e.g. a workout on 30 March can stay visible in an April grid starting Sunday 29
             // March.
-            while (!Workouts[CurrentWorkout].Date.IsSameMonth(tempCalDate))
+            while (!Workouts[CurrentWorkout].Date.IsSameMonth(shownMonth))
             {
-                var firstOfMonth = new DateTime(tempCalDate.Year, tempCalDate.Month, 1);
+                var firstOfMonth = new DateTime(shownMonth.Year, shownMonth.Month, 1);
                 var lastOfMonth = firstOfMonth.AddDays(DateTime.DaysInMonth(firstOfMonth.Year, firstOfMonth.Month) - 1);
 
                 if (Workouts[page].Date.IsSmallerDate(firstOfMonth.AddDays((int)firstOfMonth.DayOfWeek * -1)))
-                    tempCalDate = tempCalDate.AddMonths(-1);
+                    shownMonth = shownMonth.AddMonths(-1);
                 else if (lastOfMonth.AddDays(6 - (int)lastOfMonth.DayOfWeek).IsSmallerDate(Workouts[page].Date))
-                    tempCalDate = tempCalDate.AddMonths(1);
+                    shownMonth = shownMonth.AddMonths(1);
                 else
                     break;
             }
 
-            CurrentMonth = tempCalDate;
+            CurrentMonth = shownMonth;
         }
 
         public IMvxCommand DeleteWorkout

@@ -18,8 +18,8 @@ namespace RBT.Core.ViewModels
 		{
 			UserService = Mvx.Resolve<IUserService> ();
 			ProEditionService = Mvx.Resolve<IProEditionService>();
-			// Resolved only so the watch service is created at startup; the variable is not used.
-			var watch = Mvx.Resolve<IWatchService>();
+			// Resolved only so the watch service is created at startup.
+			Mvx.Resolve<IWatchService>();
 
 			// Handler is attached before Verify so a result raised during verification is not
 			// missed.

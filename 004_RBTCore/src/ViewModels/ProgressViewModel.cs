@@ -84,7 +84,7 @@ namespace RBT.Core.ViewModels
                     // Series with fewer than two points would draw no line and are omitted.
                     if (_DataPoints.ContainsKey(exo.Id) && _DataPoints[exo.Id].Count >= 2)
                     {
-                        var series1 = new LineSeries
+                        var series = new LineSeries
                         {
                             Title = exo.Name,
                             StrokeThickness = 3,
@@ -92,8 +92,8 @@ namespace RBT.Core.ViewModels
                             MarkerStroke = OxyColors.White,
                             MarkerType = MarkerType.None,
                         };
-                        series1.Points.AddRange(_DataPoints[exo.Id]);
-                        model.Series.Add(series1);
+                        series.Points.AddRange(_DataPoints[exo.Id]);
+                        model.Series.Add(series);
                     }
                 }
 
@@ -146,7 +146,7 @@ namespace RBT.Core.ViewModels
                     _DataPoints.Add(exo.Id, new List<DataPoint>());
                 }
 
-                var items = CompletedWorkoutItemService.All.Where(exe => idsToCharts.Contains(exe.ExerciseId)).ToList().OrderBy(i => i.Workout.Date).ToList();
+                var items = CompletedWorkoutItemService.All.Where(item => idsToCharts.Contains(item.ExerciseId)).ToList().OrderBy(i => i.Workout.Date).ToList();
 
                 Dictionary<string, CompletedWorkoutItem> lastItems = new Dictionary<string, CompletedWorkoutItem>();
                 string lastWorkoutId = "";
@@ -180,9 +180,9 @@ namespace RBT.Core.ViewModels
                     }
 
                     if (previous != null)
-                        _DataPoints[item.ExerciseId].Add(new DataPoint(DateTimeAxis.ToDouble(CompletedWorkoutService.Get(previous.CompletedWorkoutId).Date), ((previous.MinWeight + previous.MaxWeight) / (float)2)));
+                        _DataPoints[item.ExerciseId].Add(new DataPoint(DateTimeAxis.ToDouble(CompletedWorkoutService.Get(previous.CompletedWorkoutId).Date), ((previous.MinWeight + previous.MaxWeight) / 2f)));
 
-                    _DataPoints[item.ExerciseId].Add(new DataPoint(DateTimeAxis.ToDouble(workout.Date), ((item.MinWeight + item.MaxWeight) / (float)2)));
+                    _DataPoints[item.ExerciseId].Add(new DataPoint(DateTimeAxis.ToDouble(workout.Date), ((item.MinWeight + item.MaxWeight) / 2f)));
                 }
 
                 // Exercises whose last items were skipped as unchanged get a closing point at
@@ -190,7 +190,7 @@ namespace RBT.Core.ViewModels
                 foreach (string id in isUnchanged.Keys)
                 {
                     if (isUnchanged[id])
-                        _DataPoints[id].Add(new DataPoint(DateTimeAxis.ToDouble(CompletedWorkoutService.Get(lastItems[id].CompletedWorkoutId).Date), ((lastItems[id].MinWeight + lastItems[id].MaxWeight) / (float)2)));
+                        _DataPoints[id].Add(new DataPoint(DateTimeAxis.ToDouble(CompletedWorkoutService.Get(lastItems[id].CompletedWorkoutId).Date), ((lastItems[id].MinWeight + lastItems[id].MaxWeight) / 2f)));
                 }
 
                 // Axis range comes from the first and last charted items after sorting by date;

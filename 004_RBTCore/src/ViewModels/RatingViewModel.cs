@@ -12,7 +12,7 @@ namespace RBT.Core.ViewModels
         public RatingViewModel()
         {
             ExerciseService = Mvx.Resolve<IExerciseService>();
-            _Exercises = new List<string>();
+            _ExerciseIds = new List<string>();
         }
 
         /// <summary>
@@ -26,8 +26,8 @@ namespace RBT.Core.ViewModels
 
             foreach (string id in exercises.Split(';'))
                 if (id.Length >= 1)
-                    _Exercises.Add(id);
-            Rating = ExerciseService.Get(_Exercises[0]).Rating;
+                    _ExerciseIds.Add(id);
+            Rating = ExerciseService.Get(_ExerciseIds[0]).Rating;
         }
 
         public IMvxCommand CloseCmd
@@ -35,7 +35,7 @@ namespace RBT.Core.ViewModels
             get { return new MvxCommand(DoClose); }
         }
 
-        readonly List<string> _Exercises;
+        readonly List<string> _ExerciseIds;
         int _Rating;
         public int Rating
         {
@@ -63,7 +63,7 @@ namespace RBT.Core.ViewModels
         void DoSave()
         {
             var exos = new List<Exercise>();
-            foreach (string id in _Exercises)
+            foreach (string id in _ExerciseIds)
             {
                 var exo = ExerciseService.Get(id);
                 exo.Rating = Rating;

@@ -43,10 +43,10 @@ namespace RBT.Core.ViewModels
 
         public IMvxCommand AddWorkoutCmd
         {
-            get { return new MvxCommand(DoAddWorkoutCmd); }
+            get { return new MvxCommand(DoAddWorkout); }
         }
 
-        void DoAddWorkoutCmd()
+        void DoAddWorkout()
         {
             // Clears the current workout so the add screen creates a new one.
             WorkoutService.CurrentWorkout = null;

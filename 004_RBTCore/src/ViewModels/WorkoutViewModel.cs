@@ -35,7 +35,7 @@ namespace RBT.Core.ViewModels
                 // TotalTime is in milliseconds; 125000 ms gives "2:05", with whole minutes and the
                 // seconds padded to two digits.
                 var min = (int)(_workoutService.TotalTime / 60000D);
-                var sec = ((int)(_workoutService.TotalTime / 1000D % 60)).ToString(("00"));
+                var sec = ((int)(_workoutService.TotalTime / 1000D % 60)).ToString("00");
                 return min + ":" + sec;
             }
         }
@@ -253,7 +253,7 @@ namespace RBT.Core.ViewModels
             // finished workout no longer counts reps or takes watch presses.
             AccelTreament.RepDone += AccelTreament_RepDone;
             if (_watchCentral != null)
-                _watchCentral.DataReceived += _pebble_DataReceiver_DataReceived;
+                _watchCentral.DataReceived += _watchCentral_DataReceived;
             await WaitForRestore();
 
             if (!_workoutService.WorkoutStarted && _workoutService.CurrentWorkout.CurrentWorkoutItem == null)
@@ -292,7 +292,7 @@ namespace RBT.Core.ViewModels
             base.Stop();
             AccelTreament.RepDone -= AccelTreament_RepDone;
             if (_watchCentral != null)
-                _watchCentral.DataReceived -= _pebble_DataReceiver_DataReceived;
+                _watchCentral.DataReceived -= _watchCentral_DataReceived;
         }
 
         //Events
@@ -345,7 +345,7 @@ namespace RBT.Core.ViewModels
             _watchCentral.SendData(dict);
         }
 
-        private void _pebble_DataReceiver_DataReceived(object sender, MvxPebbleDataReceivedArgs e)
+        private void _watchCentral_DataReceived(object sender, MvxPebbleDataReceivedArgs e)
         {
             // The watch's select button acts like a tap on the progress ring.
             if (e.Data.ButtonPressed() == PebbleConstants.Button.Select)
