@@ -37,14 +37,14 @@ namespace RBT.Droid.Views
 
         public override Android.Views.View OnCreateView(Android.Views.LayoutInflater inflater, Android.Views.ViewGroup container, Android.OS.Bundle savedInstanceState)
         {
-            var codeView = base.OnCreateView(inflater, container, savedInstanceState);
+            var view = base.OnCreateView(inflater, container, savedInstanceState);
 
-            codeView.FindViewById<LinearLayout>(Resource.Id.btnSelectThumb).Click += _imageView_Click;
-            codeView.FindViewById<LinearLayout>(Resource.Id.btnSelectImage).Click += _imageView2_Click;
-            return codeView;
+            view.FindViewById<LinearLayout>(Resource.Id.btnSelectThumb).Click += btnSelectThumb_Click;
+            view.FindViewById<LinearLayout>(Resource.Id.btnSelectImage).Click += btnSelectImage_Click;
+            return view;
         }
 
-        void _imageView_Click(object sender, System.EventArgs e)
+        void btnSelectThumb_Click(object sender, System.EventArgs e)
         {
             var imageIntent = new Intent();
             imageIntent.SetType("image/*");
@@ -52,7 +52,7 @@ namespace RBT.Droid.Views
             StartActivityForResult(Intent.CreateChooser(imageIntent, "Select Picture"), PickThumbnailId);
         }
 
-        void _imageView2_Click(object sender, System.EventArgs e)
+        void btnSelectImage_Click(object sender, System.EventArgs e)
         {
             var imageIntent = new Intent();
             imageIntent.SetType("image/*");
@@ -68,15 +68,13 @@ namespace RBT.Droid.Views
 
             if (requestCode == PickThumbnailId)
             {
-                var image = GetImage(data.Data, 128, 128);
-                ViewModel.ChangeThumbnail(image);
+                ViewModel.ChangeThumbnail(GetImage(data.Data, 128, 128));
             }
 
             if (requestCode == PickImageId)
             {
                 // Pulled image from gallery
-                var image = GetImage(data.Data, 768, 512);
-                ViewModel.ChangeImage(image);
+                ViewModel.ChangeImage(GetImage(data.Data, 768, 512));
             }
         }
 

@@ -38,8 +38,8 @@ namespace RBT.Droid.Views
 
                 // Removing the handler first means it is attached once, even if this runs again on
                 // the same calendar.
-                calview.CurrentMonthChanged -= new System.EventHandler(Cal_CurrentMonthChanged);
-                calview.CurrentMonthChanged += new System.EventHandler(Cal_CurrentMonthChanged);
+                calview.CurrentMonthChanged -= Cal_CurrentMonthChanged;
+                calview.CurrentMonthChanged += Cal_CurrentMonthChanged;
             }
 
             return ret;

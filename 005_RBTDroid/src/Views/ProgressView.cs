@@ -30,10 +30,10 @@ namespace RBT.Droid.Views
 
             // The chart comes from the view model. The binding assigns vm.Model to the PlotView,
             // so replacing Model in the view model replaces the displayed plot.
-            var _plotView = ret.FindViewById<PlotView>(Resource.Id.plot1);
+            var plotView = ret.FindViewById<PlotView>(Resource.Id.plot1);
 
             var set = this.CreateBindingSet<ProgressView, ProgressViewModel>();
-            set.Bind(_plotView).For(b => b.Model).To(vm => vm.Model);
+            set.Bind(plotView).For(b => b.Model).To(vm => vm.Model);
             set.Apply();
 
             return ret;

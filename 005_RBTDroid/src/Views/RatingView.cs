@@ -19,9 +19,7 @@ namespace RBT.Droid.Views
 
             // Registers itself as the current dialog activity before the layout is set, so code
             // that resolves ICurrentDialogActivity can reach this dialog.
-            var viewService = Mvx.Resolve<ICurrentDialogActivity>();
-
-            viewService.DialogActivity = this;
+            Mvx.Resolve<ICurrentDialogActivity>().DialogActivity = this;
             SetContentView(Resource.Layout.dlg_rating);
         }
     }

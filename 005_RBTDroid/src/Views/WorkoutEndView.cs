@@ -50,9 +50,7 @@ namespace RBT.Droid.Views
             if (!ViewModel.IsPro)
                 Mvx.Resolve<IAdNetwork>().ShowInterstitial();
 
-            var ret = base.OnCreateView(inflater, container, savedInstanceState);
-
-            return ret;
+            return base.OnCreateView(inflater, container, savedInstanceState);
         }
 
         public override bool CanPressBack()
