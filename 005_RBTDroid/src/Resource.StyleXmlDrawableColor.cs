@@ -4,7 +4,6 @@ namespace RBT.Droid
     {
         public partial class Style
         {
-            // Added by hand (there is no aapt step), as are Drawable and Color below.
             public const int AppTheme = 2131427328;
             public const int MyDialogTheme = 2131427329;
 

@@ -1059,12 +1059,7 @@ namespace RBT.Droid {
 			// aapt resource value: 0x7f0a0155
 			public const int widelatpulldown = 2131362133;
 			
-			// Added by hand (there is no aapt step): strings the layouts use.
 			public const int AddBand = 2131362144;
-			public const int AverageResistance = 2131362145;
-			public const int BandTensionType = 2131362146;
-			public const int MaxResistance = 2131362147;
-			public const int MinResistance = 2131362148;
 			public const int SignInFacebook = 2131362149;
 			public const int SignInGoogle = 2131362150;
 			public const int SignInMicrosoft = 2131362151;

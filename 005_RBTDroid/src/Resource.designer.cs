@@ -752,7 +752,6 @@ namespace RBT.Droid
 			// aapt resource value: 0x7f10009e
 			public const int wrapper_messages_buttons = 2131755166;
 			
-			// Added by hand (there is no aapt step): ids the layouts use.
 			public const int anchorPoint = 2131755255;
 			public const int ankleStrap = 2131755256;
 			public const int arms = 2131755257;
@@ -1257,7 +1256,6 @@ namespace RBT.Droid
 			// aapt resource value: 0x7f03006f
 			public const int frag_workoutsettings = 2130903151;
 			
-			// Added by hand (there is no aapt step).
 			public const int frag_selectexercise = 2130903152;
 			
 			static Layout()
