@@ -1,8 +1,8 @@
 namespace RBT.Wear
 {
 	/// <summary>
-	/// The watch app's resource ids, written by hand (there is no aapt step): the phone app's value
-	/// (RBT.Droid.Resource) where the same name and kind exists there, otherwise a fresh unused one.
+	/// The watch app's resource ids: the phone app's value (RBT.Droid.Resource) where the same name
+	/// and kind exists there, otherwise a fresh unused one.
 	/// </summary>
 	public partial class Resource
 	{

@@ -27,11 +27,11 @@ namespace RBT.Wear
 			SetContentView (Resource.Layout.activity_main);
 
 			// The list is the only view on the home screen; its id comes from activity_main.
-			var Test = this.FindViewById<WearableListView> (Resource.Id.activitymainListView1);
+			var list = this.FindViewById<WearableListView> (Resource.Id.activitymainListView1);
 
-            Test.SetAdapter (new MyAdapter (this));
+            list.SetAdapter (new MenuAdapter (this));
 
-            Test.Click += ListView_Click;
+            list.Click += ListView_Click;
 
             // The connection object is built once per activity, but it only connects while the
             // screen is visible; OnResume connects it and OnPause disconnects it.
@@ -45,9 +45,7 @@ namespace RBT.Wear
         {
             // The /StartApp message carries an empty dictionary; the path alone tells the phone
             // the watch app has started.
-            var message = Wear.NewDictionnary ();
-
-            Wear.SendData ("/StartApp", message);
+            Wear.SendData ("/StartApp", Wear.NewDictionnary ());
 
         }
 
@@ -75,13 +73,13 @@ namespace RBT.Wear
             Wear.Disconnect ();
         }
 
-		private class MyAdapter : RecyclerView.Adapter
+		private class MenuAdapter : RecyclerView.Adapter
 		{
 			private Context mContext;
 
 			private LayoutInflater mInflater;
 
-			public MyAdapter(Context context)
+			public MenuAdapter(Context context)
 			{
 				mContext = context;
 				mInflater = LayoutInflater.From (context);

@@ -79,9 +79,9 @@ namespace RBT.Wear
 			var message = Wear.NewDictionnary ();
 			for (int i = 0; i < SamplesPerMessage; i++)
 			{
-				message.Add (100 + i * 3, (double)_samples[i][0]);
-				message.Add (101 + i * 3, (double)_samples[i][1]);
-				message.Add (102 + i * 3, (double)_samples[i][2]);
+				message.Add (100 + i * 3, _samples[i][0]);
+				message.Add (101 + i * 3, _samples[i][1]);
+				message.Add (102 + i * 3, _samples[i][2]);
 			}
 			_samples.Clear ();
 			Wear.SendData (message);
